@@ -1,0 +1,82 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Game_Initialize : MonoBehaviour
+{
+	[NonSerialized]
+	public static bool game_Initialize = false;
+
+	public virtual void Start()
+	{
+		GameInitialize();
+	}
+
+	/// <summary>
+	/// Runs its body at most once per process because the static flag is set first; later scenes
+	/// calling Start again skip all setup.
+	/// </summary>
+	public static void GameInitialize()
+	{
+		if (!((bool)game_Initialize))
+		{
+			game_Initialize = true;
+			Game.SoundInitialize();
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
+			bool isMobilePlatform = default(bool);
+			isMobilePlatform = false;
+			// These runtimes are treated as mobile, which rules out the saved or largest desktop
+			// resolution below.
+			if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.BB10Player || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.WP8Player || Application.platform == RuntimePlatform.MetroPlayerARM || Application.platform == RuntimePlatform.MetroPlayerX64 || Application.platform == RuntimePlatform.MetroPlayerX86)
+			{
+				isMobilePlatform = true;
+			}
+			if (OuyaSDK.IsOUYA())
+			{
+				Screen.SetResolution((int)1280, (int)720, (bool)true);
+			}
+			else
+			{
+				// Tall mobile screens render at 70% size, e.g. 1920x1080 becomes 1344x756.
+				if (isMobilePlatform && Screen.height > 800)
+				{
+					Vector2 resolution = new Vector2(Screen.width * 0.7f, Screen.height * 0.7f);
+					Screen.SetResolution((int)resolution.x, (int)resolution.y, (bool)true);
+				}
+				else
+				{
+					// The saved value is an index into Screen.resolutions, so it only holds while
+					// that list keeps the same order and length.
+					if (!((bool)isMobilePlatform) && ((Resolution[])((Resolution[])Screen.resolutions)).Length != 1 && PlayerPrefs.HasKey("resolution"))
+					{
+						Screen.SetResolution((int)Screen.resolutions[PlayerPrefs.GetInt("resolution")].width, (int)Screen.resolutions[PlayerPrefs.GetInt("resolution")].height, (bool)Screen.fullScreen);
+					}
+					else
+					{
+						// First desktop run with more than one mode: raise quality and take the
+						// last listed resolution, then store its index for next time.
+						if (!((bool)isMobilePlatform) && ((Resolution[])((Resolution[])Screen.resolutions)).Length != 1)
+						{
+							QualitySettings.SetQualityLevel(2, true);
+							Screen.SetResolution((int)Screen.resolutions[((Resolution[])((Resolution[])Screen.resolutions)).Length - 1].width, (int)Screen.resolutions[((Resolution[])((Resolution[])Screen.resolutions)).Length - 1].height, (bool)Screen.fullScreen);
+							PlayerPrefs.SetInt("resolution", (int)(((Resolution[])((Resolution[])Screen.resolutions)).Length - 1));
+						}
+					}
+				}
+			}
+			// A stored language wins; otherwise the system language name is used and saved so
+			// later runs keep it.
+			if (PlayerPrefs.HasKey("language"))
+			{
+				Language_Manager.current_language = (string)((string)PlayerPrefs.GetString("language"));
+				print((object)(" language : " + Language_Manager.current_language));
+			}
+			else
+			{
+				string currentLanguage = (string)((SystemLanguage)Application.systemLanguage).ToString();
+				Language_Manager.current_language = (string)((string)currentLanguage);
+				PlayerPrefs.SetString("language", (string)((SystemLanguage)Application.systemLanguage).ToString());
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ObjectList : MonoBehaviour {
+	
+	public GameObject[] @object;
+}

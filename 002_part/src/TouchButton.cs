@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TouchButton 
+{
+	[HideInInspector]
+	public Rect rect;
+	public GUITexture guitexture;
+	public Touch_Effect touch_effect;
+}
