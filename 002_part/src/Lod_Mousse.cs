@@ -90,7 +90,7 @@ public partial class Lod_Mousse : UnityEngine.MonoBehaviour
         {
             // Budget of 2% of the objects per frame, accumulated as a fraction. With 200 objects,
             // 4 are updated per frame and a full sweep takes 50 frames.
-            max += ((Array)objects).Length * 0.02f;
+            max += ((System.Array)objects).Length * 0.02f;
             j = current + 1;
             while (j < max)
             {

@@ -48,7 +48,7 @@ public class Random_Dialog : MonoBehaviour
 		}
 		// Picks a playlist index in 0..length-1; Random.value can reach 1, which gives an index
 		// equal to the length.
-		this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length((Array)((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
+		this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length((System.Array)((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
 		if (this.play_once_at_start)
 		{
 			((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).ForcePlayList(this.random_playlist);
@@ -71,7 +71,7 @@ public class Random_Dialog : MonoBehaviour
 			// Without a fixed playlist, a new index is drawn for every play.
 			if (!this.fixed_playlist)
 			{
-				this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length((Array)((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
+				this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length((System.Array)((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
 			}
 			if ((bool)this.dialog_pack)
 			{

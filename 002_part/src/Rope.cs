@@ -87,7 +87,7 @@ public class Rope : MonoBehaviour
 		this.i = 0;
 		// A free player within 1.5 rope lengths grabs the first point within one unit of a spot 2
 		// units above their position. The last point is never grabbable.
-		for (; this.i < Extensions.get_length((Array)Game.current_players_cc); this.i++)
+		for (; this.i < Extensions.get_length((System.Array)Game.current_players_cc); this.i++)
 		{
 			if ((bool)Game.current_players_cc[this.i] && !(bool)Game.current_players_cc[this.i].rope && !(Vector3.Distance(Game.current_players_cc[this.i].transform.position, this.transform.position) >= (float)this.length * 1.5f))
 			{
@@ -156,7 +156,7 @@ public class Rope : MonoBehaviour
 				this.j = 0;
 				// Each sphere_collider entry packs centre x, y and radius in z; points inside are
 				// pushed out to the surface.
-				while (this.j < Extensions.get_length((Array)this.sphere_collider))
+				while (this.j < Extensions.get_length((System.Array)this.sphere_collider))
 				{
 					this.vector3buffer.Set(this.sphere_collider[this.j].x, this.sphere_collider[this.j].y, 0f);
 					this.sc_distance = this.ropeposition[this.i] - this.vector3buffer;
@@ -184,7 +184,7 @@ public class Rope : MonoBehaviour
 			Gizmos.DrawLine(new Vector3(this.wall_right + this.transform.position.x, this.transform.position.y, 0f), new Vector3(this.wall_right + this.transform.position.x, this.transform.position.y - (float)this.length, 0f));
 		}
 		this.i = 0;
-		for (; this.i < Extensions.get_length((Array)this.sphere_collider); this.i++)
+		for (; this.i < Extensions.get_length((System.Array)this.sphere_collider); this.i++)
 		{
 			Gizmos.DrawWireSphere(new Vector3(this.sphere_collider[this.i].x, this.sphere_collider[this.i].y, 0f), this.sphere_collider[this.i].z);
 		}
