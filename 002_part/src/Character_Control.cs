@@ -635,6 +635,24 @@ public partial class Character_Control : MonoBehaviour
 		Game_local.Score();
 	
 	}
+	//-----------------------Mode_box-----------------
+	/// <summary>
+	/// Boxed, the player stops its actions; it may unbox 1 s later and dies if still boxed 20 s
+	/// later. Unboxing clears both timers.
+	/// </summary>
+	public virtual IEnumerator ModeBox(bool box_on)
+	{mode_box = box_on;
+	Stop();
+	if(box_on)
+		{can_unbox = false;
+		autokill_time = Time.time + 20;
+		yield return new WaitForSeconds(1);
+		can_unbox = mode_box;}
+	else
+		{can_unbox = true;
+		autokill_time = 99999999;
+		action_freeze_time = Mathf.Max(Time.time + 0.3f, action_freeze_time);}
+	}
 	//-----------------------Update-----------------
 	public  virtual void  Update()
 	{	//----------------------------box&menu----------------------------

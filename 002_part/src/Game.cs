@@ -1272,6 +1272,33 @@ public partial class Game : MonoBehaviour
 		return save_uniq;
 	}
 
+	/// <summary>
+	/// Records the key in uniq. True only the first time, so whatever it gates happens once per
+	/// save.
+	/// </summary>
+	public virtual bool SaveUniq(string key)
+	{
+		if (TestUniq(key))
+		{
+			return false;
+		}
+		string[] new_uniq = new string[uniq.Length + 1];
+		uniq.CopyTo(new_uniq, 0);
+		new_uniq[uniq.Length] = key;
+		uniq = new_uniq;
+		return true;
+	}
+
+	public virtual bool TestUniq(string key)
+	{
+		if (uniq == null)
+		{
+			uniq = new string[0];
+		}
+		test_uniq_result = System.Array.IndexOf(uniq, key) != -1;
+		return test_uniq_result;
+	}
+
 	public virtual IEnumerator SlowMotion()
 	{
 		// Uses real time under the slowed scale: WaitForSeconds counts scaled time, so 0.2 s of
@@ -1513,6 +1540,30 @@ public partial class Game : MonoBehaviour
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// Rect of the help bubble of a "?" button (60 px square centred on position): beside it on the
+	/// bubble_position side, or above it for middle, 300 px wide, one 22 px line per 35 characters
+	/// and per line break, kept inside the 800x600 menu panel.
+	/// </summary>
+	public static Rect HelpDialog(HelpButton help_button)
+	{
+		float width = 300f;
+		float height = 20f + 22f * (help_button.text.Split('\n').Length + help_button.text.Length / 35);
+		float x = help_button.position.x - width * 0.5f;
+		float y = help_button.position.y - 30f - height;
+		if (help_button.bubble_position == BubblePosition.left)
+		{
+			x = help_button.position.x - 30f - width;
+			y = help_button.position.y - height * 0.5f;
+		}
+		else if (help_button.bubble_position == BubblePosition.right)
+		{
+			x = help_button.position.x + 30f;
+			y = help_button.position.y - height * 0.5f;
+		}
+		return new Rect(Mathf.Clamp(x, 0f, 800f - width), Mathf.Clamp(y, 0f, Mathf.Max(0f, 600f - height)), width, height);
 	}
 
 	public static void PlayAnm(PlayAnime[] anm)
@@ -2220,6 +2271,47 @@ public partial class Game : MonoBehaviour
 		if (Input_Relay.is_touch_control)
 		{
 			StartCoroutine_Auto(ShowInfo());
+		}
+	}
+
+	/// <summary>
+	/// Recounts the legs from the save's uniq keys: 1 per gift ("&amp;leg"), 5 per full search level
+	/// ("#search") and per boss, n+1 per time prize n ("#_price").
+	/// </summary>
+	public virtual void LegChecker()
+	{
+		int leg_count = 0;
+		string key = null;
+		if (uniq == null)
+		{
+			uniq = new string[0];
+		}
+		for (int u = 0; u < uniq.Length; u++)
+		{
+			key = uniq[u];
+			if (string.IsNullOrEmpty(key))
+			{
+				continue;
+			}
+			if (key.StartsWith("&leg"))
+			{
+				leg_count += 1;
+			}
+			else if (key.StartsWith("#search") || key == "boss1" || key == "boss3")
+			{
+				leg_count += 5;
+			}
+			else if (key.StartsWith("#_price") && key.Length > 7)
+			{
+				leg_count += key[7] - '0' + 1;
+			}
+		}
+		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("LegChecker : ", cadeaux), " -> "), leg_count));
+		cadeaux = leg_count;
+		need_check_leg = false;
+		if (icon_leg)
+		{
+			UpdateLegGUI();
 		}
 	}
 

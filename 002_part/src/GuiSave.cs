@@ -27,6 +27,10 @@ public partial class GuiSave : MonoBehaviour {
 	private string tilte_text;
 	private int i;
 	private int y;
+	//temps de reference des developpeurs, gardes pour les nouvelles parties
+	private static float[] time_first_defaut = (float[])Game.time_first.Clone();
+	private static float[] time_second_defaut = (float[])Game.time_second.Clone();
+	private static float[] time_third_defaut = (float[])Game.time_third.Clone();
 	
 	public virtual void Start () {
 		nav_menu = (Nav_Menu)Camera.main.GetComponent(typeof(Nav_Menu));//recuperation des scripts utiles		
@@ -130,6 +134,53 @@ public partial class GuiSave : MonoBehaviour {
 		
 		GUI.EndGroup();
 		GUI.EndScrollView (); //on termine le scroll
+	}
+	
+	/// <summary>
+	/// Reads back into Game every key that Game.SaveGame writes for the slot; a slot without "_lvl"
+	/// gets the values of a new game and goes through the intro cinematic, a used one to the map.
+	/// </summary>
+	public virtual void LoadSave(int current_save){
+		Game.current_save = current_save;
+		Game.level_in_progress = PlayerPrefs.GetInt("save"+current_save+"_lvl", 0);
+		Game.cadeaux = PlayerPrefs.GetInt("save"+current_save+"_leg", 0);
+		i = 0;
+		while (i < 8){
+			Game.search_levels[i] = PlayerPrefs.GetFloat("save"+current_save+"_search"+i, 0);
+			i++;
+		}
+		// The keys were joined with "\n" by Game.SaveUniqs; an empty string means none.
+		string save_uniq = PlayerPrefs.GetString("save"+current_save+"_uniq", "");
+		if (string.IsNullOrEmpty(save_uniq)) Game.uniq = new string[0];
+		else Game.uniq = save_uniq.Split('\n');
+		Game.boxs = new int[12];
+		i = 0;
+		while (i < 12){
+			Game.boxs[i] = PlayerPrefs.GetInt("save"+current_save+"_b"+i, 0);
+			i++;
+		}
+		i = 0;
+		while (i < 7){
+			Game.time_first[i] = PlayerPrefs.GetFloat("save"+current_save+"_Tfirst"+i, time_first_defaut[i]);
+			Game.time_second[i] = PlayerPrefs.GetFloat("save"+current_save+"_Tsecond"+i, time_second_defaut[i]);
+			Game.time_third[i] = PlayerPrefs.GetFloat("save"+current_save+"_Tthird"+i, time_third_defaut[i]);
+			Game.time_best[i] = PlayerPrefs.GetFloat("save"+current_save+"_Tbest"+i, -1);
+			Game.time_last[i] = PlayerPrefs.GetFloat("save"+current_save+"_Tlast"+i, -1);
+			i++;
+		}
+		Game.tod_reply_number = PlayerPrefs.GetInt("save"+current_save+"_reply", 0);
+		Game.tod_death_number = PlayerPrefs.GetInt("save"+current_save+"_death", 0);
+		Game.level_last = -1;
+		Game.leg_transition_number = 0;
+		Destroy(gameObject);
+		if (PlayerPrefs.HasKey("save"+current_save+"_lvl")){
+			Nav_Menu.relay.LoadLevel("Atlas map");
+		}
+		else{//nouvelle partie : cinematique d'introduction, qui propose le tutoriel
+			cinematic_script.scene_after_cinematic = "Atlas map";
+			cinematic_script.suggest_tuto = true;
+			Nav_Menu.relay.LoadLevel("cinematique_intro_");
+		}
 	}
 	
 	public virtual void DelSave(int current_save){

@@ -14,6 +14,10 @@ public partial class Masks : UnityEngine.MonoBehaviour
     public Boolean mask_to_value;
     public Boolean value_to_mask;
     public int mask_value;
+    /// <summary>
+    /// Index names into ti, for the code that reads a mask by name.
+    /// </summary>
+    public enum T { obstacle_all = 5 }
     public Masks()
     {
     }

@@ -93,6 +93,8 @@ public class PoulpeIA : MonoBehaviour
 	public  float fear;
 	[HideInInspector]
 	public  float state;
+	// Named values of state; 1 is the hunt, when the eyes look for a foe and the weapons act.
+	public enum TETA { eye_hunt = 1 }
 	[HideInInspector]
 	public  float boredom;
 	public  string codex_code;

@@ -59,6 +59,21 @@ public partial class Toggle_Visibility : MonoBehaviour {
 		Collid_Trigger(false);
 	}
 	/// <summary>
+	/// Shows or hides as toggle_visibility and toggle_collider say; with scale_fade a shown object
+	/// grows back over one second. The trigger objects are set active or not along with it.
+	/// </summary>
+	public virtual void Collid_Trigger(bool on_off) {
+		enable = on_off;
+		if (toggle_visibility && renderer)	renderer.enabled = on_off;
+		if (toggle_collider && collider)	collider.enabled = on_off;
+		if (scale_fade && on_off) {
+			transform.localScale = Vector3.zero;
+			scale_time = Time.time + 1;
+		}
+		for (i = 0; i < trigger.Length; i++)
+			if (trigger[i])	trigger[i].SetActive(on_off);
+	}
+	/// <summary>
 	/// Index 1 carries the hit force; index 4 is set to "hit" to mark the hit as taken.
 	/// </summary>
 	public virtual void  SendHit ( UnityScript.Lang.Array hit_ar ){

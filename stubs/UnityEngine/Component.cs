@@ -54,6 +54,7 @@ namespace UnityEngine
 		public GUIText guiText { get { return owner.guiText; } }
 		public GUITexture guiTexture { get { return owner.guiTexture; } }
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
+		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
 		public Camera camera { get { return owner.camera; } }
 	}
 

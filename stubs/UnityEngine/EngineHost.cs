@@ -37,6 +37,7 @@ namespace UnityEngine
 			Application.Reset();
 			PlayerPrefs.Reload();
 			Input.Reset();
+			Screen.Reset();
 			Physics.Reset();
 		}
 

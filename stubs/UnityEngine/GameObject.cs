@@ -156,6 +156,7 @@ namespace UnityEngine
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 }

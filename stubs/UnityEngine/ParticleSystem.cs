@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's ParticleSystem (the engine can't be had here): it keeps its settings, play state and clock; nothing is drawn.
+// Stand-in for UnityEngine's ParticleSystem and legacy ParticleEmitter (the engine can't be had here): they keep their settings, play state and clock; nothing is drawn.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
@@ -26,5 +26,15 @@ namespace UnityEngine
 		public void Emit(int count) { emitted += count; }
 
 		protected internal override void Tick(float dt) { if (playing) time += dt; }
+	}
+
+	/// <summary>The legacy emitter: settings kept, emit switched on and off.</summary>
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+		public float minSize = 0.1f, maxSize = 0.1f;
+		public float minEnergy = 3f, maxEnergy = 3f;
+		public float minEmission = 50f, maxEmission = 50f;
+		public Vector3 worldVelocity, rndVelocity;
 	}
 }

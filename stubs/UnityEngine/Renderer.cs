@@ -44,6 +44,9 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+		/// <summary>The blank placeholder Resources.Load makes.</summary>
+		Texture2D() : this(1, 1) { }
 	}
 
 	public class Mesh : Object { }

@@ -1,0 +1,20 @@
+// The scenes' content, composed in code as the engine's scene files would hold it (scenes are not part of the
+// sources): "menu", "LoadLevelScene" and "Atlas map", and the prefabs the menu opens.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void Install()
+	{
+		EngineHost.Scenes = new[] { "menu", "LoadLevelScene", "Atlas map" };
+		EngineHost.Composer = Compose;
+	}
+
+	static void Compose(string scene)
+	{
+		switch (scene)
+		{
+			default: Debug.Log("Scene \"" + scene + "\" has no content here."); break;
+		}
+	}
+}
