@@ -8,12 +8,20 @@ public static partial class Scenes
 	{
 		EngineHost.Scenes = new[] { "menu", "LoadLevelScene", "Atlas map" };
 		EngineHost.Composer = Compose;
+		InstallMenu();
+		InstallOptions();
+		InstallSave();
+		InstallCodex();
+		InstallBattle();
 	}
 
 	static void Compose(string scene)
 	{
 		switch (scene)
 		{
+			case "menu": Menu(); break;
+			case "LoadLevelScene": LoadLevelScene(); break;
+			case "Atlas map": AtlasMapScene(); break;
 			default: Debug.Log("Scene \"" + scene + "\" has no content here."); break;
 		}
 	}

@@ -24,11 +24,11 @@ public class BoxBall : MonoBehaviour
 	}
 
 
-	public void Hit(bool phys, Vector3 force, Vector3 point, GameObject hitsource, HitReceiverResult result)
+	public void SendHit(UnityScript.Lang.Array hit_ar)
 	{
-		StartCoroutine("BattleHitPoint", force.magnitude);
+		StartCoroutine("BattleHitPoint", ((Vector3)hit_ar[1]).magnitude);
 
-		result.result = "hit";
+		((HitReceiverResult)hit_ar[4]).result = "hit";
 	}
 
 

@@ -288,11 +288,8 @@ public partial class Character_Control : MonoBehaviour
 		arms_scale[i] = arms[i].localScale.x;
 		i += 1;
 		}
-	// team and player are read only after this yield, so values set on them during the spawning
-	// frame are the ones used.
-	yield return new WaitForEndOfFrame();
 	//-->sweat
-	sweat_effect = (ParticleSystem) GameObject.Instantiate(Resources.Load("Prefabs/Effects/"+team+"/sweat"));
+	sweat_effect = ((GameObject) GameObject.Instantiate(Resources.Load("Prefabs/Effects/"+team+"/sweat"))).particleSystem;
 	sweat_effect.transform.parent = transform;
 	sweat_effect.transform.localPosition = new Vector3(0, 0, 0);
 	// This overrides the line above; the sweat effect ends up 0.5 below this object's local y.
@@ -309,6 +306,9 @@ public partial class Character_Control : MonoBehaviour
 	shield.transform.localScale = new Vector3(1, 1, 1);
 	shield.transform.localPosition = new Vector3(0, 0, 0);
 	shield.transform.rotation = transform.rotation;
+	// player is read only after this yield, so a value set on it during the spawning frame is
+	// the one used; the parts above exist before the first Update reads them.
+	yield return new WaitForEndOfFrame();
 	//-->icons
 	icons = GameObject.FindGameObjectsWithTag("icon_"+player);
 	i = 0;
@@ -2518,6 +2518,10 @@ public partial class Character_Control : MonoBehaviour
 	{balance = -2;
 	rigidbody.velocity = projection_force;}
 	
+	// Hit_Receiver.Imbalance sends it: knocks the balance down by the force.
+	public virtual void  ImbalanceHit(float imbalance_force)
+	{balance -= imbalance_force;}
+	
 	//-----------------------TriggeredFunction-----------------
 	public  virtual void  DefautAmbiance()
 	{RenderSettings.fogColor = fog_defaut_color;
@@ -2695,6 +2699,40 @@ public partial class Character_Control : MonoBehaviour
 	public  virtual void  Main()
 	{
 	resurection_effect = (GameObject) Resources.Load("Prefabs/Effects/Resurection");
+	arms_scale = new float[arms.Length];
+	}
+	
+	// tod and player are set by Game.AddPlayer between the spawn and this first frame.
+	public  virtual void  Start()
+	{
+	Game_local = (Game) GameObject.Find("Ent_Base").GetComponent(typeof(Game));
+	Game_local.team[team].list.Add(transform);
+	pivot = transform.Find("pivot");
+	root_direction = transform.Find("root_direction").gameObject;
+	anime_model = ((Animation) pivot.GetComponentInChildren(typeof(Animation))).gameObject;
+	foot = new Transform[] {anime_model.transform.Find("Pelvis/Hip_L/Knee_L/Foot_L"), anime_model.transform.Find("Pelvis/Hip_R/Knee_R/Foot_R")};
+	resist_point = max_resist_point;
+	concentration = max_concentration;
+	balance = max_balance;
+	concentration_regeneration = 10;
+	balance_regeneration = 10;
+	fog_defaut_color = RenderSettings.fogColor;
+	fog_defaut_ambiant = RenderSettings.ambientLight;
+	fog_defaut_start_distance = RenderSettings.fogStartDistance;
+	fog_defaut_end_distance = RenderSettings.fogEndDistance;
+	if(tod)
+		{
+		Respawn_Point = new GameObject("Respawn_Point").transform;
+		Respawn_Point.position = transform.position;
+		PtitGars ptitgars_script = (PtitGars) GetComponentInChildren(typeof(PtitGars));
+		ptitgars = ptitgars_script.gameObject;
+		ptitgars_script.tod_ia = this;
+		materials_light = new Material[] {((Renderer) anime_model.GetComponentInChildren(typeof(Renderer))).material, ((Renderer) arms[0].GetComponentInChildren(typeof(Renderer))).material, ((Renderer) arms[1].GetComponentInChildren(typeof(Renderer))).material};
+		start_material_color = materials_light[0].GetColor("_Emission");
+		tod_light = (Light) GetComponentInChildren(typeof(Light));
+		start_color = tod_light.color;
+		start_intensity = tod_light.intensity;
+		}
 	}
 	//--------------End-------------
 }

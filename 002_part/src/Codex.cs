@@ -71,6 +71,7 @@ public class Codex : MonoBehaviour {
 		screen_rect.y = Screen.height * 0.05f;
 		screen_rect.width = Screen.width * 0.90f;
 		screen_rect.height = Screen.height * 0.90f;
+		current_category=select_category;
 		UpdateList();
 
 

@@ -21,10 +21,10 @@ public class Demo_mode : MonoBehaviour {
 	public virtual void SetState (int new_state) {
 
 
-	// State 2 is sticky: once reached it is never left, and each later call stores the purchase.
+	// State 2 is sticky: once reached it is never left, and each call at state 2 stores the purchase.
 	if (demo_state!=2)
 	demo_state=new_state;
-	else if (demo_state==2)
+	if (demo_state==2)
 	{
 
 		PlayerPrefs.SetInt("game_bought",1);

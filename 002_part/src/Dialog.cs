@@ -47,9 +47,8 @@ public class Dialog : MonoBehaviour {
 	public virtual void PlayDialog (string dialog_text) {
 		
 
-		// Accepts empty text or text longer than one character; a single character only logs a
-		// warning.
-		if ( string.IsNullOrEmpty(dialog_text) || dialog_text.Length>1)
+		// An empty or one-character text only logs a warning.
+		if ( !string.IsNullOrEmpty(dialog_text) && dialog_text.Length>1)
 		{
 
 		// Only one bubble per speaker; the previous one is removed first.

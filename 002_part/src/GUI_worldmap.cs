@@ -61,7 +61,7 @@ public class GUI_worldmap : MonoBehaviour
 	string[] best_time = new string[]{"X","X","X","X","X","X","X"};
 	
 	/// <summary>
-	/// Three flags per level for levels 0 to 6: index level*3 is first place, +1 second, +2 third.
+	/// Three flags per level for levels 0 to 6, one per prize "#_price" n: index level*3+2 is first place, +1 second, +0 third.
 	/// </summary>
 	bool[] prices = new bool[21];
 	
@@ -79,7 +79,22 @@ public class GUI_worldmap : MonoBehaviour
 	
 	public virtual IEnumerator Start()
 	{
-		
+		nav_menu = (Nav_Menu)Camera.main.GetComponent(typeof(Nav_Menu));//recuperation des scripts utiles
+		GotLeg(leg_winning);//jambes gagnees depuis la derniere visite
+		while (Game.announcement != null && Game.announcement.Count != 0) {//annonces du niveau pas encore lues
+			AddAnnouncement(Game.announcement[0]);
+			Game.announcement.RemoveAt(0);
+		}
+		for (i = 0; i < 7; i++) {//progression de la sauvegarde
+			legs_found[i] = Best_time.legs[0][i].leg_0;
+			search_levels[i] = (int)Game.search_levels[i];
+			first_time[i] = ToMinute(Game.time_first[i]);
+			second_time[i] = ToMinute(Game.time_second[i]);
+			third_time[i] = ToMinute(Game.time_third[i]);
+			last_time[i] = ToMinute(Game.time_last[i]);
+			best_time[i] = ToMinute(Game.time_best[i]);
+			for (p = 0; p < 3; p++) prices[i * 3 + p] = Game.uniq != null && System.Array.IndexOf(Game.uniq, "#_price" + p + i) != -1;
+		}
 		yield return new WaitForEndOfFrame();
 		
 	}

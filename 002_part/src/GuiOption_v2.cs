@@ -450,6 +450,17 @@ public class GuiOption_v2 : MonoBehaviour {
             			GUI.Label(sound_label[i].position, sound_label[i].text, skin.customStyles[sound_label[i].customStyles_number]);
 		}
 
+                for (i = 0; i < help_button_audio.Length; i++)
+                {
+                    if (GUI.Button(new Rect(help_button_audio[i].position.x - 30, help_button_audio[i].position.y - 30, 60, 60), "?", skin.GetStyle("help")))
+                    {
+                        current_helper = help_button_audio[i];
+                        helper_rect = Game.HelpDialog(current_helper);
+
+                        helper_time = Time.time + Mathf.Max(4, current_helper.text.Length * 0.25f);
+                    }
+                }
+
             }
             else if (select_tab_current == 2)
             {
@@ -557,15 +568,13 @@ public class GuiOption_v2 : MonoBehaviour {
             // menu.
             if ((GUI.Button(retour.rect_position, retour.text, skin.customStyles[retour.customStyles_number]) || Input.GetKey("escape") || (Input_Relay.xbox_controler[0] > 0 && Input.GetKey(Input_Relay.key_parry[0])) || nav_menu.NavControl(retour.rect_position, NavControlType.quit)))
             {
-                // Save is called before the four values below are set, so they are written to disk
-                // only by a later save.
-                PlayerPrefs.Save();
-
                 PlayerPrefs.SetInt("resolution", resolution);
 
                 PlayerPrefs.SetFloat("sound_volume", AudioListener.volume);
                 PlayerPrefs.SetFloat("music_volume", Game.music_volume);
                 PlayerPrefs.SetFloat("voice_volume", Game.voice_volume);
+
+                PlayerPrefs.Save();
 
                 // Destroying the game object ends the menu, and nothing in this class restores it.
                 Destroy(gameObject);

@@ -28,9 +28,9 @@ public partial class GuiSave : MonoBehaviour {
 	private int i;
 	private int y;
 	//temps de reference des developpeurs, gardes pour les nouvelles parties
-	private static float[] time_first_defaut = (float[])Game.time_first.Clone();
-	private static float[] time_second_defaut = (float[])Game.time_second.Clone();
-	private static float[] time_third_defaut = (float[])Game.time_third.Clone();
+	private static float[] time_first_defaut = new float[] { 65f, 65f, 100f, 120f, 120f, 185f, 125f };
+	private static float[] time_second_defaut = new float[] { 90f, 90f, 115f, 155f, 140f, 230f, 185f };
+	private static float[] time_third_defaut = new float[] { 130f, 130f, 150f, 220f, 180f, 300f, 260f };
 	
 	public virtual void Start () {
 		nav_menu = (Nav_Menu)Camera.main.GetComponent(typeof(Nav_Menu));//recuperation des scripts utiles		

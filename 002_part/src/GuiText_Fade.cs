@@ -11,7 +11,7 @@ public class GuiText_Fade : MonoBehaviour { //animation de texte fonctionelle
 	public bool start_fade=true;
 	
 	/// <summary>
-	/// Main is not a Unity message in C#, so start_time stays 0 unless something calls it.
+	/// The engine calls Main at setup, as it did for UnityScript; the fade and the autokill count from here.
 	/// </summary>
 	public virtual void Main () {
 		start_time = Time.time;

@@ -46,7 +46,7 @@ public class Hit_Receiver : MonoBehaviour {
 	
     public virtual IEnumerator  Imbalance (float imbalance_force) {
 		if (root_script)
-			root_script.gameObject.SendMessage("Imabalance", imbalance_force, SendMessageOptions.DontRequireReceiver);
+			root_script.gameObject.SendMessage("ImbalanceHit", imbalance_force, SendMessageOptions.DontRequireReceiver);
 
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
 	}

@@ -304,7 +304,6 @@ public class Input_Relay : MonoBehaviour{
 						box_direction.Normalize();
 					}
 					else if(box_force > .02f){
-						box_force=0;
 						box_direction.Normalize();
 					}
 					else{
@@ -701,7 +700,6 @@ public class Input_Relay : MonoBehaviour{
 					else if (controler_type[i]==ControlerType.playstation){
 						
 						
-						// Every PlayStation slot uses Joystick1 codes, whatever the player index.
 						switch (i){	
 							case 0:
 							key_jump[i]=KeyCode.Joystick1Button14;
@@ -713,31 +711,31 @@ public class Input_Relay : MonoBehaviour{
 							key_start[i]=KeyCode.Joystick1Button3;
 							break;
 							case 1:
-							key_jump[i]=KeyCode.Joystick1Button14;
-							key_attack[i]=KeyCode.Joystick1Button15;
-							key_parry[i]=KeyCode.Joystick1Button13;
-							key_aspire[i]=KeyCode.Joystick1Button12;
-							key_box[i]=KeyCode.Joystick1Button11;
-							key_box_menu[i]=KeyCode.Joystick1Button10;
-							key_start[i]=KeyCode.Joystick1Button3;
+							key_jump[i]=KeyCode.Joystick2Button14;
+							key_attack[i]=KeyCode.Joystick2Button15;
+							key_parry[i]=KeyCode.Joystick2Button13;
+							key_aspire[i]=KeyCode.Joystick2Button12;
+							key_box[i]=KeyCode.Joystick2Button11;
+							key_box_menu[i]=KeyCode.Joystick2Button10;
+							key_start[i]=KeyCode.Joystick2Button3;
 							break;
 							case 2:
-							key_jump[i]=KeyCode.Joystick1Button14;
-							key_attack[i]=KeyCode.Joystick1Button15;
-							key_parry[i]=KeyCode.Joystick1Button13;
-							key_aspire[i]=KeyCode.Joystick1Button12;
-							key_box[i]=KeyCode.Joystick1Button11;
-							key_box_menu[i]=KeyCode.Joystick1Button10;
-							key_start[i]=KeyCode.Joystick1Button3;
+							key_jump[i]=KeyCode.Joystick3Button14;
+							key_attack[i]=KeyCode.Joystick3Button15;
+							key_parry[i]=KeyCode.Joystick3Button13;
+							key_aspire[i]=KeyCode.Joystick3Button12;
+							key_box[i]=KeyCode.Joystick3Button11;
+							key_box_menu[i]=KeyCode.Joystick3Button10;
+							key_start[i]=KeyCode.Joystick3Button3;
 							break;
 							case 3:
-							key_jump[i]=KeyCode.Joystick1Button14;
-							key_attack[i]=KeyCode.Joystick1Button15;
-							key_parry[i]=KeyCode.Joystick1Button13;
-							key_aspire[i]=KeyCode.Joystick1Button12;
-							key_box[i]=KeyCode.Joystick1Button11;
-							key_box_menu[i]=KeyCode.Joystick1Button10;
-							key_start[i]=KeyCode.Joystick1Button3;
+							key_jump[i]=KeyCode.Joystick4Button14;
+							key_attack[i]=KeyCode.Joystick4Button15;
+							key_parry[i]=KeyCode.Joystick4Button13;
+							key_aspire[i]=KeyCode.Joystick4Button12;
+							key_box[i]=KeyCode.Joystick4Button11;
+							key_box_menu[i]=KeyCode.Joystick4Button10;
+							key_start[i]=KeyCode.Joystick4Button3;
 							break;
 						}
 
@@ -757,6 +755,7 @@ public class Input_Relay : MonoBehaviour{
 				key_jump[i]=(KeyCode)System.Enum.Parse( typeof(KeyCode),(PlayerPrefs.GetInt("key_jump_p" + i)).ToString());
 				key_attack[i]=(KeyCode)System.Enum.Parse( typeof(KeyCode),(PlayerPrefs.GetInt("key_attack_p" + i)).ToString());
 				key_parry[i]=(KeyCode)System.Enum.Parse( typeof(KeyCode),(PlayerPrefs.GetInt("key_parry_p" + i)).ToString());
+				key_aspire[i]=(KeyCode)System.Enum.Parse( typeof(KeyCode),(PlayerPrefs.GetInt("key_aspire_p" + i)).ToString());
 				if (i==0){
 					key_box[i]=(KeyCode)System.Enum.Parse( typeof(KeyCode),(PlayerPrefs.GetInt("key_box_p" + i)).ToString());
 					key_box_menu[i]=(KeyCode)System.Enum.Parse( typeof(KeyCode),(PlayerPrefs.GetInt("key_box_menu_p" + i)).ToString());

@@ -43,6 +43,8 @@ public class Intro : MonoBehaviour
                     // Static flag survives scene reloads, so a later Start destroys any new intro
                     // at once.
                     intro_initialize = true;
+                    if (new_control_alerte)
+                        new_control_alerte.SendMessage("On");
                     is_on = false;
                     // Half a second delay lets the last fade frame show before removal.
                     Destroy(gameObject, 0.5f);

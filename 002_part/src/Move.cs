@@ -58,8 +58,6 @@ public class Move : MonoBehaviour
 			if (distance > 0 && Vector3.Distance(start_position, transform.localPosition) > distance) {
 				Game.SendCMD(SendComand);
 				if (loop) {
-					// Looping resets position but not the time_ deadline, so with time_max once
-					// that deadline passes the object is reset on every check.
 					current_position = start_position;
 				} else {
 					Destroy(gameObject);
@@ -68,6 +66,7 @@ public class Move : MonoBehaviour
 				Game.SendCMD(SendComand);
 				if (loop) {
 					current_position = start_position;
+					time_ = Time.time + time_max;
 				} else {
 					Destroy(gameObject);
 				}

@@ -43,7 +43,7 @@ public class Part : MonoBehaviour
                 part[UnityEngine.Random.Range(0, part.Length)], transform.position, transform.rotation) as GameObject;
 
             // particules
-            if (rigidbody && rigidbody.isKinematic && ps.rigidbody && !ps.rigidbody.isKinematic)
+            if (rigidbody && !rigidbody.isKinematic && ps.rigidbody && !ps.rigidbody.isKinematic)
             {
                 // Only a non-kinematic copy is moved by physics, so only it inherits the motion.
                 ps.rigidbody.velocity = rigidbody.velocity;

@@ -143,8 +143,8 @@ public class PoulpeHit : MonoBehaviour
 		}
 	}
 
-	// Hit_Receiver.Imbalance sends this name.
-	public virtual void Imabalance(float imbalance_force)
+	// Hit_Receiver.Imbalance sends this name (as KeepUpRight receives it).
+	public virtual void ImbalanceHit(float imbalance_force)
 	{
 		balance -= imbalance_force;
 	}

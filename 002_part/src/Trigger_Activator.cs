@@ -32,13 +32,13 @@ public class Trigger_Activator : MonoBehaviour {
 		while (true){
 			yield return new WaitForSeconds(frequenty);
 			contact = is_contact;
-			// Acts only when the object's active state differs from contact and no freeze is
-			// running.
-			if (active_object.active != contact && ! (freeze_time >= Time.time)){
+			// Acts only when no freeze is running and, in normal mode, when the object's active
+			// state differs from contact.
+			if ((invers || active_object.active != contact) && ! (freeze_time >= Time.time)){
 				if (invers){
 					if (contact && active_object.active == true){
 						active_object.SetActive(false);
-					}else if (!active_object){
+					}else if (!contact){
 						active_object.SetActive(true);
 					}
 				}

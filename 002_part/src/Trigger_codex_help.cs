@@ -41,6 +41,7 @@ public class Trigger_codex_help : MonoBehaviour {
         if (is_on && current_time > time_max) {
 			collider.enabled = false;
 			is_on =false;
+			if (group != -1 && group < 3) group_help[group] = true;
 			Game.SendCMD (SendComand);
 			yield return new WaitForSeconds (delay);
 			Codex.scroll_trophy.x = codex_scroll_trophy_x;

@@ -50,7 +50,7 @@ namespace UnityEngine
 
 		internal void Advance(float dt)
 		{
-			weight = Mathf.MoveTowards(weight, targetWeight, fadeSpeed * dt);
+			weight = Mathf.MoveTowards(weight, targetWeight, float.IsInfinity(fadeSpeed) ? fadeSpeed : fadeSpeed * dt);
 			if (weight <= 0f && targetWeight <= 0f) { Halt(); return; }
 			time += speed * dt;
 			if (!Loops && (time >= length || time < 0f)) Halt();

@@ -11,11 +11,13 @@ namespace UnityEngine
 		internal static bool quit;
 		internal static float levelStart;
 
-		internal static void Reset() { levelName = ""; levelIndex = 0; quit = false; levelStart = 0; }
+		internal static RuntimePlatform runtimePlatform = RuntimePlatform.WindowsPlayer;
+
+		internal static void Reset() { levelName = ""; levelIndex = 0; quit = false; levelStart = 0; runtimePlatform = RuntimePlatform.WindowsPlayer; }
 
 		internal static void SetLoaded(string name, int index) { levelName = name; levelIndex = index; levelStart = Time.time; }
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+		public static RuntimePlatform platform { get { return runtimePlatform; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get { return levelName; } }

@@ -54,7 +54,10 @@ namespace UnityEngine
 			{
 				if (!co.owner || !co.owner.gameObject.activeInHierarchy) { Finish(co); return; }
 				IEnumerator top = co.stack.Peek();
-				if (!top.MoveNext())
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { EngineHost.Report(e); Finish(co); return; } // the engine logs it; that coroutine ends
+				if (!more)
 				{
 					co.stack.Pop();
 					if (co.stack.Count == 0) { Finish(co); return; }

@@ -32,6 +32,8 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToList()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); doomed.Clear(); assets.Clear(); Errors.Clear(); Drawn.Clear(); drawnRects.Clear();
 			pendingScene = null;
+			Composer = null;
+			Scenes = new string[0];
 			Coroutines.Reset();
 			Time.Reset();
 			Application.Reset();
@@ -56,6 +58,10 @@ namespace UnityEngine
 		public static void Key(string name) { Input.SetKey(name, true); keysToRelease.Add(name); }
 		public static void Hold(string name, bool down) { Input.SetKey(name, down); }
 		public static void Axis(string name, float value) { Input.SetAxisValue(name, value); }
+		/// <summary>The fingers on the screen (none after Reset).</summary>
+		public static void Touches(params Touch[] touches) { Input.SetTouches(touches); }
+		/// <summary>The player the host plays: a desktop player unless set (Reset sets it back).</summary>
+		public static RuntimePlatform Platform { get { return Application.platform; } set { Application.runtimePlatform = value; } }
 		public static void Click(float x, float y)
 		{
 			Input.SetMousePosition(new Vector3(x, Screen.height - y, 0));

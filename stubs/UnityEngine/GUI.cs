@@ -54,10 +54,11 @@ namespace UnityEngine
 			return selected;
 		}
 
-		/// <summary>While mouse 0 is held over the rect, the value under it (leftValue at the left edge); else value.</summary>
+		/// <summary>While mouse 0 is held over the rect, the value under it (leftValue at the left edge); else value, kept within the range.</summary>
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
 		{
-			if (!Input.GetKey("mouse 0") || !Under(Abs(position)) || position.width <= 0) return value;
+			if (!Input.GetKey("mouse 0") || !Under(Abs(position)) || position.width <= 0)
+				return Mathf.Clamp(value, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue));
 			float t = (MousePoint().x - area.origin.x - position.x) / position.width;
 			return leftValue + Mathf.Clamp01(t) * (rightValue - leftValue);
 		}

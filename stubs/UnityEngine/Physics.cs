@@ -44,7 +44,7 @@ namespace UnityEngine
 		static readonly HashSet<long> ignoredPairs = new HashSet<long>();
 		static readonly HashSet<int> ignoredLayers = new HashSet<int>();
 		static List<Touching> touching = new List<Touching>();
-		static Collider pressed;
+		static Component pressed;
 
 		class Touching
 		{
@@ -359,15 +359,22 @@ namespace UnityEngine
 			}
 			if (Input.GetKeyUp("mouse 0"))
 			{
-				Collider released = pressed;
+				Component released = pressed;
 				pressed = null;
 				if (released && released.gameObject.activeInHierarchy)
 					released.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
-		static Collider UnderMouse()
+		/// <summary>A GUI element (GUIText, GUITexture) under the mouse takes it first, the front one (highest z); else the collider under the ray.</summary>
+		static Component UnderMouse()
 		{
+			GUIElement front = null;
+			foreach (GameObject go in EngineHost.SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (GUIElement e in go.GetComponents<GUIElement>())
+						if (e.enabled && e.HitTest(Input.mousePosition) && (!front || e.transform.position.z > front.transform.position.z)) front = e;
+			if (front) return front;
 			Camera cam = Camera.main;
 			if (!cam) return null;
 			Ray ray = cam.ScreenPointToRay(Input.mousePosition);

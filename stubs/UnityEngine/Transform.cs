@@ -13,8 +13,6 @@ namespace UnityEngine
 		Transform parentTr;
 		internal List<Transform> children = new List<Transform>();
 
-		protected internal override void OnCloned(Component source) { children = new List<Transform>(); parentTr = null; }
-
 		static Quaternion Valid(Quaternion q)
 		{
 			float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
