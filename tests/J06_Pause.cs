@@ -8,6 +8,7 @@ public class J06_Pause : LevelTest
 	/// <summary>A level whose HUD (Game.gui_menu) holds the pause button, a "Return" behind the pause menu's own.</summary>
 	Game Level(bool battle = false)
 	{
+		Input_Relay.is_touch_control = false;
 		return LoadLevel(2, battle, g =>
 		{
 			EngineHost.Register("Prefabs/GUI/Pause", Scenes.Pause(false));

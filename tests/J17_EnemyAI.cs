@@ -101,4 +101,24 @@ public class J17_EnemyAI : LevelTest
 		Assert.False(again);
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	[Fact]
+	public void J17_CanonPoulpeBombsBlastTheHeroOffBalance_ShieldUpWhileOnItsFeet_JetpackRisesOverItsTarget()
+	{
+		PoulpeIA canon = Load(Poulpes.Canon, 6f);
+		PoulpeIA jet = Poulpes.Spawn(Poulpes.Jetpack, -6f);
+		jet.transform.forward = Vector3.right;
+		Step(2);
+		Assert.True(canon.GetComponent<Canon_Poulpe>().shield_collid.enabled);
+		float life = hero.resist_point;
+		bool blasted = false;
+		for (int i = 0; i < 400 && !blasted; i++) { Step(); blasted = hero.imbalance; }
+		Assert.True(blasted, "bomb blast");
+		Assert.True(hero.resist_point < life);
+		Assert.True(jet.transform.position.y > 3f, "jetpack rose: " + jet.transform.position);
+		canon.GetComponent<PoulpeHit>().ImbalanceHit(10f);
+		Step(2);
+		Assert.False(canon.GetComponent<Canon_Poulpe>().shield_collid.enabled);
+		Assert.Empty(EngineHost.Errors);
+	}
 }

@@ -92,29 +92,38 @@ public class J20_Bosses : LevelTest
 			boss = Boss1(new Vector3(4, 4, 0));
 		});
 		var states = new System.Collections.Generic.List<int>();
-		float heroBalance = hero.balance;
 		for (int f = 0; f < 120; f++)
 		{
 			Step();
 			if (states.Count == 0 || states[states.Count - 1] != boss.state) states.Add(boss.state);
 		}
-		System.Console.WriteLine(string.Join(",", states) + " " + hero.transform.position + " " + hero.balance);
+		Assert.Equal(new[] { 2, 3 }, states.GetRange(0, 2));              // reaches out, its hand takes the hero
+		Assert.True(states.Contains(6) || states.Contains(8), string.Join(",", states));   // then throws or slams it
+		Assert.True(hero.transform.position.x < -5 || hero.transform.position.y > 5, hero.transform.position.ToString());
 		// Its nervousness past 20 starts the inhale (state 10): hands up, then the mouth draws in; a rock thrown in stuns it.
 		boss.state = 10;
 		for (int f = 0; f < 60 && boss.state != 11; f++) Step();
 		Assert.Equal(11, boss.state);
-		System.Console.WriteLine("inhale at " + Time.time + " " + boss.aspire_effect.isPlaying + boss.transform.position);
+		Assert.True(boss.aspire_effect.isPlaying);
 		var rock = Go("rock", null, boss.aspire_effect.transform.position);
 		rock.AddComponent<BoxCollider>();
 		rock.AddComponent<Rigidbody>().useGravity = false;
 		Step(3);
-		System.Console.WriteLine("st " + boss.state + " turret " + boss.turret.GetComponent<Turret>().is_on + " lightning " + boss.lightning_effect.isPlaying + " mt " + (rock.GetComponent<Move_Transition>() != null));
+		Assert.Equal(13, boss.state);
+		Assert.False(boss.turret.GetComponent<Turret>().is_on);
+		Assert.True(boss.lightning_effect.isPlaying);
+		Assert.NotNull(rock.GetComponent<Move_Transition>());              // swallowed
 		Command(boss.gameObject, "Kill", 0.5f);
-		float y = boss.transform.position.y;
+		Transform body = boss.transform;
+		float y = body.position.y;
 		EngineHost.RunFor(2f);
-		System.Console.WriteLine("uniq " + game.TestUniq("boss1") + " cadeaux " + Game.cadeaux + " fly " + (boss.GetComponent<fly_resource>() != null) + " boss " + (boss != null) + " dy " + (boss.transform.position.y - y));
-		foreach (var e in EngineHost.Errors) System.Console.WriteLine(e.ToString());
-		foreach (var l in log) if (l.Contains("send")) System.Console.WriteLine(l);
+		Assert.Contains("send : Kill to Boss1", log);
+		Assert.True(game.TestUniq("boss1"));
+		Assert.Equal(5, Game.cadeaux);
+		Assert.False(body.GetComponent<fly_resource>());
+		Assert.False(boss);
+		Assert.True(body.position.y < y - 5);                       // no longer held up: it falls
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	/// <summary>Boss3 as its prefab holds it: a jetpack poulpe (PoulpeIA marked boss3, its PoulpeHit and Hit_Receiver,
@@ -138,7 +147,9 @@ public class J20_Bosses : LevelTest
 		root.AddComponent<Hit_Receiver>().root_script = ia;
 		root.AddComponent<PhysLookAt>();
 		var jet = root.AddComponent<poulpe_jetpack>();
-		jet.damping = new Vector2(0.1f, 0.1f);
+		jet.damping = new Vector2(0.05f, 0.1f);
+		jet.move_force = 2;
+		jet.max_move_force = 20;
 		jet.trigger_down = Go("trigger_down", root, new Vector3(0, -1, 0)).AddComponent<Trigger_Listener>();
 		var boss = root.AddComponent<Boss3>();
 		boss.poulpe_ia = ia;
@@ -169,13 +180,140 @@ public class J20_Bosses : LevelTest
 			boss = Boss3(new Vector3(-5, 5, 0));
 			Command(boss.gameObject, "StartBattle", 0.5f);
 		});
-		for (int f = 0; f < 30; f++)
+		EngineHost.RunFor(3f);
+		Assert.Equal(1, boss.state);
+		Assert.False(boss.rigidbody.isKinematic);
+		Assert.True(boss.collider.enabled);
+		Assert.True(boss.transform.position.x > 10);                       // the jetpack chase runs ahead of the hero, leaning forward
+		Assert.True(boss.transform.forward.x > 0.8f && boss.transform.forward.y < -0.2f, boss.transform.forward.ToString());
+		hero.transform.position = new Vector3(35, 1, 0);                   // past right_.x: the battle zone
+		EngineHost.RunFor(2f);
+		Assert.Same(hero.transform, boss.poulpe_ia.current_target);
+		Assert.True(boss.transform.position.x > 26, boss.transform.position.ToString());   // it flies at the hero, facing it
+		Assert.True(GameObject.Find("Mine(Clone)"));
+		hero.transform.position = boss.punch_point.position;
+		hero.rigidbody.velocity = Vector3.zero;
+		float life = hero.resist_point;
+		Step(2);
+		Assert.True(boss.anime_model.animation["blunt"].enabled);
+		EngineHost.RunFor(1f);
+		Assert.True(hero.resist_point < life);
+		// Two blows of 20 (a third of them counts while it keeps its balance) take its 10 points: it dies.
+		var receiver = boss.GetComponent<Hit_Receiver>();
+		Assert.Equal("hit", receiver.Hit(false, new Vector3(20, 0, 0), boss.transform.position, hero.gameObject));
+		Assert.True(boss.anime_model.animation["hit"].enabled);
+		receiver.Hit(false, new Vector3(20, 0, 0), boss.transform.position, hero.gameObject);
+		Assert.False(boss.GetComponent<PoulpeHit>().isalive);
+		Assert.True(game.TestUniq("boss3"));
+		Assert.Equal(5, Game.cadeaux);
+		Assert.True(boss.rigidbody.isKinematic);
+		Assert.True(boss.anime_model.animation["panic"].enabled);
+		Vector3 exit = boss.death_point.position;
+		float away = Vector3.Distance(boss.transform.position, exit);
+		EngineHost.RunFor(2.5f);
+		Assert.True(Vector3.Distance(boss.transform.position, exit) < away - 8, boss.transform.position.ToString());  // carried to its death point
+		EngineHost.RunFor(1f);
+		Assert.False(boss);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>The final level's parts for Boss4: the box menu, the grabbers that carry the boss, and "boss3", the
+	/// path that goes on ("Continue") each time the boss is beaten.</summary>
+	static linear_path FinalLevel(Game game)
+	{
+		var go = new GameObject("Gui_BoxMenu");
+		go.SetActive(false);
+		var menu = go.AddComponent<Gui_BoxMenu>();
+		menu.touch_zone = new GameObject("touch_zone").AddComponent<GUITexture>();
+		menu.icon_scale = new[] { 64, 64 };
+		menu.ank_position = new[] { new Vector3(0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) };
+		menu.first_open_position = menu.current_box_position = menu.prev_box_position = menu.next_box_position = menu.out_prev_box_position = menu.out_next_box_position = menu.position_increment = new Vector2[2];
+		menu.icons_fyrefly = new Texture2D[2];
+		menu.grow_curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		go.SetActive(true);
+		game.GetComponent<Input_Relay>().gui_box_menu = menu;
+		Game.boxs = new int[12];
+		Go("grabber_1", null, new Vector3(0, 8, 0));
+		Go("grabber_2", null, new Vector3(3, 8, 0));
+		Go("grabber_3", null, new Vector3(-3, 8, 0));
+		GameObject ship = Go("boss3", null, new Vector3(0, 20, 0));
+		ship.SetActive(false);
+		var path = ship.AddComponent<linear_path>();
+		path.is_on = false;
+		path.paths = new[] { Go("p0", ship, Vector3.zero).AddComponent<linear_path_info>(), Go("p1", ship, new Vector3(10, 0, 0)).AddComponent<linear_path_info>(), Go("p2", ship, new Vector3(20, 0, 0)).AddComponent<linear_path_info>() };
+		path.paths[1].pause = true;
+		ship.SetActive(true);
+		return path;
+	}
+
+	[Fact]
+	public void J20_Boss4_TakesTheHeroAtTheCommand_FliesToItsGrabber_RevivesAndDecides_SecondDefeatEndsTheGame()
+	{
+		int progress = Game.level_in_progress;
+		linear_path ship = null;
+		LoadLevel(beforeStart: g => ship = FinalLevel(g));
+		Command(hero.gameObject, "Boss4TakeControl", 0.2f);
+		EngineHost.RunFor(0.5f);
+		var boss = hero.GetComponent<Boss4>();
+		Assert.True(boss);
+		Assert.Equal(4, hero.player);
+		Assert.Equal(4, Gui_BoxMenu.relay.box_menu_controller);
+		Assert.Equal(13, hero.gameObject.layer);
+		Assert.False(hero.GetComponentInChildren<PtitGars>());              // "Detach": the little guy leaves the boss
+		EngineHost.RunFor(5f);                                               // after 3 s it flies, held at its grabber
+		Assert.True(Vector3.Distance(hero.transform.position, new Vector3(0, 8, 0)) < 2, hero.transform.position.ToString());
+		Assert.True(hero.berserker_effect.isPlaying);
+		// Beaten once: it is carried on to the next grabber, revived at 55 %, and the level's path goes on.
+		Command(hero.gameObject, "Kill", 0.1f);
+		bool threw = false;
+		for (int f = 0; f < 300 && !threw; f++)
 		{
-			EngineHost.RunFor(0.2f);
-			System.Console.WriteLine(Time.time + " st " + boss.state + " boss " + boss.transform.position + " kin " + boss.rigidbody.isKinematic + " fwd " + boss.transform.forward + " mines " + Object.FindObjectsOfType(typeof(Rigidbody)).Length + " hero " + hero.transform.position);
-			if (f == 15) hero.transform.position = new Vector3(35, 1, 0);
+			Step();
+			threw = Input_Relay.box[4] && Input_Relay.horizontal[4] == -0.05f && Game.box_current[0] == 6;
+			if (f == 10)
+			{
+				Assert.True(hero.is_alive);
+				Assert.Equal(hero.max_resist_point * 0.55f, hero.resist_point, 3);
+				Assert.True(ship.is_on);
+				Assert.True(Input_Relay.aspire[4]);
+			}
 		}
-		foreach (var e in EngineHost.Errors) System.Console.WriteLine(e.ToString());
-		foreach (var l in log) if (l.Contains("send")) System.Console.WriteLine(l);
+		Assert.True(threw);                                                  // no foe near: it throws a robox box up-left
+		// Beaten with no grabber left: the end cutscene, then the credits.
+		Command(hero.gameObject, "Kill", 0.1f);
+		EngineHost.RunFor(2f);
+		Assert.Equal(8, Game.level_in_progress);
+		Assert.True(hero.transform.position.x > 500);
+		EngineHost.Composer = null;
+		EngineHost.RunFor(28f);
+		Assert.Equal("generique", Load_Screen.current_load_level);
+		Assert.Equal("LoadLevelScene", Application.loadedLevelName);
+		Assert.Empty(EngineHost.Errors);
+		Game.level_in_progress = progress;
+	}
+
+	[Fact]
+	public void J20_BossTentacleHit_HitsWhatIsInItOnlyWhileOpenedByTrigger()
+	{
+		LoadLevel();
+		GameObject tentacle = Go("tentacle", null, hero.transform.position);
+		tentacle.transform.forward = Vector3.right;
+		var box = tentacle.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(3, 3, 3);
+		box.enabled = false;
+		var hit = tentacle.AddComponent<BossTentacleHit>();
+		hit.force = 10;
+		hit.damage = 8;
+		float life = hero.resist_point;
+		Step(5);
+		Assert.Equal(life, hero.resist_point);                              // closed: nothing
+		Command(tentacle, "Trigger", 0.1f);
+		Step(20);
+		Assert.True(hero.resist_point < life);
+		Assert.True(hero.rigidbody.velocity.x > 5, hero.rigidbody.velocity.ToString());
+		EngineHost.RunFor(0.6f);
+		Assert.False(box.enabled);                                          // shut again after half a second
+		Assert.Empty(EngineHost.Errors);
 	}
 }

@@ -12,6 +12,7 @@ public class J27_Dialogue : LevelTest
 	Game Load()
 	{
 		Game.uniq = new string[0];
+		Game.search_levels = new float[8];
 		Game.voice_volume = 0.5f;
 		return LoadLevel(beforeStart: g =>
 		{

@@ -10,6 +10,7 @@ public class J28_Codex : LevelTest
 	{
 		Game.current_save = save;
 		Game.uniq = new string[0];
+		Game.search_levels = new float[8];
 		Input_Relay.is_touch_control = false;
 		Codex.select_category = Codex.select_trophy = 0;
 		PlayerPrefs.SetInt("save" + save + "_codex_news", 1);

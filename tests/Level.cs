@@ -227,6 +227,9 @@ public abstract class LevelTest : EngineTest
 		Game.robox_box = null;
 		Game.current_players_cc = null;
 		Game.current_spawner = 0;
+		// Statics holding times of an earlier run (the clock restarts at 0 with each test).
+		Gui_BoxMenu.freeze_box_menu = Gui_BoxMenu.freeze_create = 0f;
+		Input_Relay.box_menu_charge = new float[5];
 		EngineHost.Scenes = Level.SceneNames;
 		EngineHost.Composer = name =>
 		{

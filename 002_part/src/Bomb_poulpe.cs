@@ -17,7 +17,7 @@ public class Bomb_poulpe : MonoBehaviour
 
     void Start()
     {
-        prevpos = transform.position;
+        prevpos = prevpos2 = transform.position;
         destroy_time = Time.time + 10;
 
         Game.PlayEffect(game_effect_start_int, transform.position + transform.forward * effect_start_add_position, -transform.forward);

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Turns the rigidbody, by forces, so that it faces the way reference faces. Without a reference
-/// one is made at Start, facing the way the body faces.
+/// Turns the rigidbody, by forces, so that it faces the way reference faces, its spin damped so that
+/// it settles there. Without a reference one is made at Start, facing the way the body faces.
 /// </summary>
 [Serializable]
 public class PhysLookAt : MonoBehaviour
@@ -34,6 +34,7 @@ public class PhysLookAt : MonoBehaviour
 			force_up = (reference.up - transform.up) * rot_force;
 			rigidbody.AddForceAtPosition(force_up, transform.position + transform.up, ForceMode.Acceleration);
 			rigidbody.AddForceAtPosition(-force_up, transform.position - transform.up, ForceMode.Acceleration);
+			rigidbody.AddTorque(rigidbody.angularVelocity * -rot_force, ForceMode.Acceleration);
 		}
 	}
 }

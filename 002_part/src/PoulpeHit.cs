@@ -11,6 +11,7 @@ public class PoulpeHit : MonoBehaviour
 {
 	[HideInInspector]
 	public PoulpeIA poulpe_ia;
+	private Boss3 boss3;
 	[HideInInspector]
 	public bool isalive = true;
 	[HideInInspector]
@@ -41,6 +42,7 @@ public class PoulpeHit : MonoBehaviour
 	{
 		if (!poulpe_ia)
 			poulpe_ia = (PoulpeIA)gameObject.GetComponent(typeof(PoulpeIA));
+		boss3 = (Boss3)gameObject.GetComponent(typeof(Boss3));
 		max_resist_point = poulpe_ia.max_resist_point;
 		max_balance = poulpe_ia.max_balance;
 		resist_point = max_resist_point;
@@ -64,12 +66,21 @@ public class PoulpeHit : MonoBehaviour
 				//reveil : equilibre retrouve, actions gelees pendant wakeup_time
 				imbalance = false;
 				balance = max_balance;
-				poulpe_ia.Animes("wakeup", Vector3.zero);
+				Animes("wakeup", Vector3.zero);
 				poulpe_ia.action_freeze_time = Mathf.Max(Time.time + poulpe_ia.wakeup_time, poulpe_ia.action_freeze_time);
 			}
 			else if (!imbalance)
 				balance = Mathf.Min(max_balance, balance + Time.deltaTime);
 		}
+	}
+
+	// A boss plays its reactions on its own model (Boss3.Animes), a poulpe on PoulpeIA's.
+	void Animes(string anime_name, Vector3 effect_force)
+	{
+		if (boss3)
+			boss3.Animes(anime_name, effect_force);
+		else
+			poulpe_ia.Animes(anime_name, effect_force);
 	}
 
 	//---------------------- Hit receive ----------------//
@@ -97,11 +108,11 @@ public class PoulpeHit : MonoBehaviour
 			}
 			if (balance >= 0)
 			{
-				poulpe_ia.Animes("active_parry", force);
+				Animes("active_parry", force);
 				hResult.result = "active_parry";
 			}
 			else
-				poulpe_ia.Animes("parry", force);
+				Animes("parry", force);
 			return;
 		}
 		//coup encaisse : plein degat a terre, un tiers debout
@@ -111,7 +122,7 @@ public class PoulpeHit : MonoBehaviour
 			Hurt(force.magnitude * 0.3f);
 		balance -= force.magnitude;
 		poulpe_ia.freeze_time = Mathf.Max(Time.time + force.magnitude * 0.03f, poulpe_ia.freeze_time);
-		poulpe_ia.Animes("hit", force);
+		Animes("hit", force);
 		if (poulpe_ia.hit_effect)
 		{
 			last_effect = (GameObject)Instantiate(poulpe_ia.hit_effect, point, new Quaternion(0, 0, 0, 0));
@@ -176,7 +187,7 @@ public class PoulpeHit : MonoBehaviour
 		if (collision.rigidbody && !(collision.rigidbody.mass >= 1))
 			collision_force = collision.relativeVelocity * collision.rigidbody.mass;
 		if (isalive && !imbalance && collision.relativeVelocity.y > 4)
-			poulpe_ia.Animes("reception", Vector3.zero);
+			Animes("reception", Vector3.zero);
 		// Shocks up to 5 + collisions_protection do nothing.
 		if (!(collision_force.magnitude <= 5 + poulpe_ia.collisions_protection))
 			SendHit(new UnityScript.Lang.Array(true, (collision_force.magnitude - 5 - poulpe_ia.collisions_protection) * collision_force.normalized, collision.contacts[0].point, collision.gameObject, collision_hit_result));

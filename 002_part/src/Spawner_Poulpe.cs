@@ -60,7 +60,7 @@ public class Spawner_Poulpe : MonoBehaviour {
 			// An empty Ents array falls back to the single Ent prefab.
 			if(Ents.Length==0) poulpe = Instantiate(Ent,transform.position,transform.rotation) as GameObject;
 			else poulpe = Instantiate(Ents[Random.Range(0,Ents.Length)],transform.position,transform.rotation) as GameObject;
-			poulpe.SendMessage("SetLevel",Game.search_level,SendMessageOptions.DontRequireReceiver);
+			poulpe.SendMessage("SetLevel",(int)Game.search_level,SendMessageOptions.DontRequireReceiver);
 			poulpe.SendMessage("ScaleSearchAdd",scale_search_add,SendMessageOptions.DontRequireReceiver);
 			poulpe.SendMessage("Aggressive",SendMessageOptions.DontRequireReceiver);
 			
