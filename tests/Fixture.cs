@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,9 +15,22 @@ public abstract class EngineTest : IDisposable
 	protected readonly System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
+	// The game keeps its state in static fields, as the engine's one process does; each test starts from their first values.
+	static readonly (FieldInfo field, object value)[] statics = typeof(Game).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Fresh(f.GetValue(null)))).ToArray();
+
+	static object Fresh(object value)
+	{
+		if (value is Array a) return a.Clone();
+		if (value is IList list && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), list);
+		return value;
+	}
+
 	protected EngineTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		foreach (var s in statics) s.field.SetValue(null, Fresh(s.value));
 		EngineHost.Reset();
 		EngineHost.Output = log.Add;
 		UnityEngine.Random.seed = 1;

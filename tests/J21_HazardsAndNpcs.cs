@@ -77,4 +77,62 @@ public class J21_HazardsAndNpcs : LevelTest
 		Assert.Equal(0, siren.light.intensity);
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	static GameObject Zone(string name, Vector3 at, params System.Type[] types)
+	{
+		GameObject go = Go(name, null, at, types);
+		var box = go.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(4, 4, 4);
+		return go;
+	}
+
+	[Fact]
+	public void J21_ScientistSeesTheHeroOnlyWhenLookingAround_SendsOnce_DeadBagBleedsTalksAndRevives()
+	{
+		Scientific sci = null;
+		Alarme siren = null;
+		DeadBag bag = null;
+		int lines = Dialog_Pack.last_dialog_int;
+		LoadLevel(beforeStart: g =>
+		{
+			siren = Alarm("siren");
+			GameObject go = Zone("scientist", new Vector3(0, 1, 0), typeof(AudioSource));
+			Anim(go, "work", "look_around", "alerte");
+			sci = go.AddComponent<Scientific>();
+			sci.SendComand = new[] { new SendCmd { target = siren.gameObject, comand = "On" } };
+			var talk = new GameObject("bag_dialogs");
+			talk.SetActive(false);
+			talk.AddComponent<Dialog_Pack>().dialog_pack = new[] { new VarDialogPack { dialog_list = new[] { new VarDialog() } }, new VarDialogPack { dialog_list = new[] { new VarDialog() } } };
+			EngineHost.MakeAsset(talk);
+			GameObject b = Zone("dead_bag", new Vector3(-20, 1, 0), typeof(AudioSource));
+			b.SetActive(false);
+			bag = b.AddComponent<DeadBag>();
+			bag.dialog_pack = talk;
+			bag.anime_model = Anim(Go("model", b, Vector3.zero), "cut", "idle");
+			bag.blood_effect = Go("blood", b, Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			bag.sound = new AudioClip();
+			b.SetActive(true);
+		});
+		EngineHost.Register("Prefabs/Effects/Phylactery", Scenes.Phylactery("Phylactery"));
+		EngineHost.RunFor(5.5f);                                            // at work, its back turned: the hero stands by unseen
+		Assert.False(siren.is_on);
+		EngineHost.RunFor(1f);
+		Assert.True(siren.is_on);
+		Assert.True(sci.animation["alerte"].enabled);
+		EngineHost.RunFor(4f);                                              // seen again, but one command per 8 s
+		Assert.Single(log.FindAll(l => l == "send : On to siren"));
+
+		Assert.True(Dialog_Pack.last_dialog_int > lines);                   // the bag's chatter
+		hero.transform.position = bag.transform.position;                   // touched: it bleeds and is cut
+		Step(3);
+		Assert.False(bag.is_alive);
+		Assert.True(bag.blood_effect.isPlaying && bag.anime_model["cut"].enabled);
+		var revive = Zone("revive", bag.transform.position).AddComponent<Trigger_zone>();
+		revive.Trigger = bag.gameObject;
+		Step(3);                                                             // the hero in this zone too: "Trigger" revives it
+		Assert.True(bag.is_alive);
+		Assert.False(bag.blood_effect.isPlaying);
+		Assert.Empty(EngineHost.Errors);
+	}
 }

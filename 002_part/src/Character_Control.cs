@@ -1151,7 +1151,7 @@ public partial class Character_Control : MonoBehaviour
 		!(action_freeze_time >= Time.time) && !imbalance &&
 		Game.boxs[Game.box_current[box_stock]] > 0) ||
 		(force_robox && !Input_Relay.box[player] && create_stage == 0 && tod &&
-		!(Gui_BoxMenu.freeze_create >= Time.time) && Input_Relay.box[player] &&
+		!(Gui_BoxMenu.freeze_create >= Time.time) &&
 		!(create_timer >= Time.time) && Input_Relay.parry[player] == 0 &&
 		!(action_freeze_time >= Time.time) && !imbalance && Game.boxs[6] > 0))
 			{
