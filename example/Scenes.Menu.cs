@@ -200,11 +200,32 @@ public static partial class Scenes
 
 	// ---- "Atlas map" ----
 
-	/// <summary>The camera (Nav_Menu, Music) and the translations; the world map itself is AtlasMap() (Scenes.Save.cs).</summary>
+	/// <summary>The walkable world map, a level (Level.Compose: camera with Nav_Menu, Game on "Ent_Base" with the hero and
+	/// the HUD): the translations, the HUD's pause button (the "Return" that Escape triggers), the box menu that the pause
+	/// freezes, and an Atlas_spawner at each level's entrance (scene_number 0..7): the hero starts at the one after the
+	/// last level played, or at the level in progress.</summary>
 	public static void AtlasMapScene()
 	{
-		Wake(MainCamera(true), Go("Language_Manager", null, typeof(Language_Manager)));
-		AtlasMap();
+		Wake(Go("Language_Manager", null, typeof(Language_Manager)));
+		for (int i = 0; i < 8; i++)
+		{
+			GameObject at = Go("spawner_level" + i, null, typeof(Atlas_spawner));
+			at.transform.position = new Vector3(12f * i, 1f, 0f);
+			at.GetComponent<Atlas_spawner>().scene_number = i;
+			Wake(at);
+		}
+		Game game = Level.Compose();
+		TextButton(game.gui_menu, "Return", "II", 0.95f, "pause_on");
+		GameObject box = Go("Gui_BoxMenu", null, typeof(Gui_BoxMenu));
+		var menu = box.GetComponent<Gui_BoxMenu>();
+		menu.touch_zone = Go("touch_zone", box, typeof(GUITexture)).GetComponent<GUITexture>();
+		menu.icon_scale = new[] { 64, 64 };
+		menu.ank_position = new[] { new Vector3(0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) };
+		menu.first_open_position = menu.current_box_position = menu.prev_box_position = menu.next_box_position = menu.out_prev_box_position = menu.out_next_box_position = menu.position_increment = new Vector2[2];
+		menu.icons_fyrefly = new Texture2D[2];
+		menu.grow_curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		game.GetComponent<Input_Relay>().gui_box_menu = menu;
+		Wake(box);
 	}
 
 	// ---- prefabs: pause menus, cheat line, end screens ----

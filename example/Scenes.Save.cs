@@ -1,5 +1,5 @@
-// The save menu prefab ("Prefabs/GUI/SaveMenu", opened by the menu's "edit_save" command) and the world map that
-// "Atlas map" holds, composed in code as the prefab and the scene would hold them.
+// The save menu prefab ("Prefabs/GUI/SaveMenu", opened by the menu's "edit_save" command) and the world map menu
+// (GUI_worldmap), composed in code as the prefab and the scene would hold them.
 using UnityEngine;
 
 public static partial class Scenes
@@ -35,7 +35,8 @@ public static partial class Scenes
 		return EngineHost.MakeAsset(go);
 	}
 
-	/// <summary>What "Atlas map" holds beyond the camera and the menu's managers: the world map menu.</summary>
+	/// <summary>The world map menu (under a camera with Nav_Menu). "Atlas map" no longer holds it: it is the walkable map, a
+	/// level whose Escape opens the pause, while this menu's Escape leaves for "menu".</summary>
 	public static GameObject AtlasMap()
 	{
 		var go = new GameObject("Worldmap");

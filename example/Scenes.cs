@@ -6,8 +6,9 @@ public static partial class Scenes
 {
 	public static void Install()
 	{
-		EngineHost.Scenes = new[] { "menu", "LoadLevelScene", "Atlas map" };
+		EngineHost.Scenes = Level.SceneNames;
 		EngineHost.Composer = Compose;
+		Level.Install();
 		InstallMenu();
 		InstallOptions();
 		InstallSave();

@@ -53,4 +53,60 @@ public class J05_Menu : EngineTest
 		ClickButton("Quit");
 		Assert.True(Application.isQuitting);
 	}
+	[Fact]
+	public void J05_Old_3D_navigator_moves_one_button_a_push_and_the_mouse_triggers_the_shown_one()
+	{
+		EngineHost.Hold("mouse 0", true);		// Load_Atlas's Menu (clic_to_load off) loads only through Trigger
+		Step(2);
+		EngineHost.Hold("mouse 0", false);
+		Assert.Equal("menu", Application.loadedLevelName);
+		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
+		new GameObject("Buttons").AddComponent<Buttons>().start_button = System.Array.FindIndex(buttons, b => b.name == "Options");
+		for (int push = 0; push < 2; push++)
+		{
+			EngineHost.Hold("up", true);
+			Step(2);
+			EngineHost.Hold("up", false);
+			Step();
+		}
+		Assert.Equal(new[] { "Map" }, buttons.Where(b => b.renderer.enabled).Select(b => b.name));
+		EngineHost.Hold("mouse 0", true);
+		Step(2);
+		Assert.Equal("LoadLevelScene", Application.loadedLevelName);
+		Assert.Equal("Atlas map", Load_Screen.current_load_level);
+		Assert.True(Game.music_time > 0f);		// the menu music goes on where it was
+		Assert.Empty(EngineHost.Errors);
+	}
+}
+
+/// <summary>J05: a level's debug buttons (Button_GUI_CheckPoint, Button_GUI_states) walk the "CheckPoint" objects.</summary>
+public class J05_CheckPointButtons : LevelTest
+{
+	[Theory]
+	[InlineData(typeof(Button_GUI_CheckPoint))]
+	[InlineData(typeof(Button_GUI_states))]
+	public void J05_Debug_button_sends_the_hero_to_each_checkpoint_in_turn_then_back_to_the_first(System.Type type)
+	{
+		var cps = new GameObject[2];
+		LoadLevel(beforeStart: g =>
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				cps[i] = new GameObject("cp" + i, typeof(MeshRenderer), typeof(CheckPoint)) { tag = "CheckPoint" };
+				cps[i].transform.position = new Vector3(30f + 20f * i, 5f, 0f);
+			}
+			// In front of the camera, at the middle of the screen.
+			var button = new GameObject("cp_button", typeof(BoxCollider), type);
+			button.transform.parent = Camera.main.transform;
+			button.transform.localPosition = new Vector3(0f, 0f, 5f);
+		});
+		hero.rigidbody.isKinematic = true;
+		foreach (int i in new[] { 0, 1, 0 })
+		{
+			EngineHost.Click(640f, 360f);
+			Step(2);
+			Assert.True(Vector3.Distance(cps[i].transform.position, hero.transform.position) < 0.01f);
+		}
+		Assert.Empty(EngineHost.Errors);
+	}
 }

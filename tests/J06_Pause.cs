@@ -77,7 +77,7 @@ public class J06_Pause : LevelTest
 	[Theory]
 	[InlineData(false, "Menu", "Atlas map")]
 	[InlineData(true, "Menu", "menu")]
-	[InlineData(true, "Recommencer", "level_1")]
+	[InlineData(true, "Recommencer", "centre des tris des ordures partie 2")]
 	public void J06_Pause_buttons_save_and_load_their_scene(bool battle, string button, string scene)
 	{
 		Level(battle);

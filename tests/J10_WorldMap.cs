@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10: the world map ("Atlas map" of the example) and the level panels (Info_Scene with Best_time).</summary>
+/// <summary>J10: the world map menu (the example's Scenes.AtlasMap) and the level panels (Info_Scene with Best_time).</summary>
 public class J10_WorldMap : EngineTest
 {
 	readonly SaveStatics statics = new SaveStatics();
@@ -29,6 +29,16 @@ public class J10_WorldMap : EngineTest
 		Step();
 	}
 
+	/// <summary>The world map menu under the camera's Nav_Menu, with the translations and the menu's prefabs (load screen).</summary>
+	static void WorldMap()
+	{
+		Scenes.Install();
+		new GameObject("Language_Manager").AddComponent<Language_Manager>();
+		var cam = new GameObject("Main Camera", typeof(Camera), typeof(Nav_Menu));
+		cam.tag = "MainCamera";
+		Scenes.AtlasMap();
+	}
+
 	[Fact]
 	public void J10_Map_opens_levels_by_progress_shows_their_progress_and_loads_one()
 	{
@@ -36,8 +46,7 @@ public class J10_WorldMap : EngineTest
 		GUI_worldmap.leg_winning = 2;
 		GUI_worldmap.announcement = null;
 		Game.announcement = new List<string> { "{$CHRONO2}" };
-		Scenes.Install();
-		Application.LoadLevel("Atlas map");
+		WorldMap();
 		Step(3);
 		Assert.Contains("Laboratoires de recherches", EngineHost.Drawn);
 		Assert.DoesNotContain("Stations expérimentales", EngineHost.Drawn);
@@ -65,8 +74,7 @@ public class J10_WorldMap : EngineTest
 	{
 		Progress();
 		Game.search_levels[1] = 4.5f;
-		Scenes.Install();
-		Application.LoadLevel("Atlas map");
+		WorldMap();
 		Step(3);
 		Click("Centre de contamination des eaux");
 		Step();
@@ -147,7 +155,7 @@ public class J10_WorldMap : EngineTest
 }
 
 /// <summary>J10 on the walkable map (a level scene): Atlas_spawner opens the paths up to the progress and puts the hero
-/// at the entrance after the last level played; AtlasReturn labels the way back to the map.</summary>
+/// at the entrance after the last level played; AtlasReturn labels the way back to the map in a level, not on the map.</summary>
 public class J10_AtlasSpawn : LevelTest
 {
 	readonly SaveStatics statics = new SaveStatics();
@@ -183,6 +191,11 @@ public class J10_AtlasSpawn : LevelTest
 		Assert.InRange(Camera.main.transform.position.x, 25f, 31f);
 
 		var back = new GameObject("atlas_return").AddComponent<GUIText>().gameObject.AddComponent<AtlasReturn>();
+		Step();
+		Assert.Equal("", back.guiText.text);	// scene 9 is "Atlas map"
+		Application.LoadLevel(2);
+		Step();
+		back = new GameObject("atlas_return").AddComponent<GUIText>().gameObject.AddComponent<AtlasReturn>();
 		Step();
 		Assert.Equal(Language_Manager.GetTranslation("{$ATLAS}"), back.guiText.text);
 		Assert.Empty(EngineHost.Errors);

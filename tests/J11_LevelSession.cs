@@ -205,4 +205,49 @@ public class J11_LevelSession : LevelTest
 		Assert.Empty(Game.announcement);
 		Assert.Empty(EngineHost.Errors);
 	}
+	[Fact]
+	public void J11_A_fading_object_fades_its_children_with_its_own_shader_and_alone_takes_the_rays()
+	{
+		Load();
+		hero.rigidbody.isKinematic = true;
+		GameObject wall = Zone("wall", new Vector3(0f, 1f, -10f), "fade");
+		wall.transform.localScale = new Vector3(20f, 20f, 1f);
+		wall.AddComponent<Fade_object>().shader = "Transparent/Cutout/Diffuse";
+		GameObject part = Child(wall, "part");
+		part.AddComponent<MeshRenderer>();
+		part.AddComponent<BoxCollider>();
+		part.AddComponent<Fade_object>();
+		hero.gameObject.AddComponent<Fade>().mask = 1 << 15;
+		EngineHost.RunFor(0.5f);
+		Assert.False(part.collider || part.GetComponent<Fade_object>());
+		foreach (GameObject go in new[] { wall, part })
+		{
+			Assert.InRange(go.renderer.material.color.a, 0.29f, 0.6f);
+			Assert.Equal("Transparent/Cutout/Diffuse", go.renderer.material.shader.name);
+		}
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void J11_Snap_camera_puts_its_camera_on_itself_or_on_the_hero_and_Off_frees_only_the_main_camera()
+	{
+		Load();
+		var spot = new GameObject("spot");
+		spot.transform.position = new Vector3(10f, 3f, -8f);
+		var snap = spot.AddComponent<snap_camera>();
+		Transform cut = snap.camera_ = new GameObject("cut_camera").transform;
+		spot.SendMessage("On");
+		Assert.Equal(spot.transform.position, cut.position);
+		snap.snap_on_tod = true;
+		spot.SendMessage("Snap");
+		spot.SendMessage("Off");
+		hero.transform.position = new Vector3(-7f, 4f, 0f);
+		Assert.Equal(hero.transform.position, cut.position);
+		snap.camera_ = null;
+		spot.SendMessage("Trigger");
+		Assert.Same(spot.transform, Camera.main.transform.parent);
+		spot.SendMessage("Off");
+		Assert.Null(Camera.main.transform.parent);
+		Assert.Empty(EngineHost.Errors);
+	}
 }

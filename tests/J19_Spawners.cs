@@ -96,4 +96,110 @@ public class J19_Spawners : LevelTest
 		Assert.Null(landed.GetComponent<Move_Transition>());
 		Assert.Empty(EngineHost.Errors);
 	}
+	[Fact]
+	public void J19_SpawnerPoulpeTransition_FliesTheEnemyFromTheNearestTube_SpawnsItOnArrival()
+	{
+		Spawner_Poulpe_Transition spawner = null;
+		LoadLevel(beforeStart: g =>
+		{
+			Poulpes.Install(g);
+			foreach (float x in new[] { -10f, 40f })
+			{
+				var tube = new GameObject("tube");
+				tube.tag = "tubing";
+				tube.transform.position = new Vector3(x, 8f, 3f);
+			}
+			var go = new GameObject("spawner_transition", typeof(MeshRenderer));
+			go.transform.position = new Vector3(5f, 1f, 0f);
+			spawner = go.AddComponent<Spawner_Poulpe_Transition>();
+			spawner.Ent = Resources.Load(Poulpes.Gun) as GameObject;
+		});
+		spawner.SendMessage("Trigger");
+		Step();
+		var flying = (PoulpeIA)Object.FindObjectOfType(typeof(PoulpeIA));
+		Assert.True(flying.transform.position.x < -9f && flying.GetComponent<Move_Transition>());
+		EngineHost.RunFor(1f);                                // 0.85 s of flight
+		Assert.False(flying);
+		var landed = (PoulpeIA)Object.FindObjectOfType(typeof(PoulpeIA));
+		Assert.Equal(1, Count("Gun poulpe"));
+		Assert.Equal(5f, landed.transform.position.x, 2);
+		Assert.True(landed.state == 1f && landed.rigidbody.velocity.y < -1f);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	static int Rocks() { return Object.FindObjectsOfType(typeof(Rigidbody)).Count(r => r.name == "rock(Clone)"); }
+
+	[Fact]
+	public void J19_Landslide_NearThePlayerShortOfRocks_OneSlideAtATime_OffStopsIt()
+	{
+		Landslide near = null, far = null, off = null;
+		LoadLevel(beforeStart: g =>
+		{
+			var rock = new GameObject("rock", typeof(Rigidbody));
+			rock.SetActive(false);
+			EngineHost.MakeAsset(rock);
+			foreach (float x in new[] { 4f, 60f, -4f })
+			{
+				var go = new GameObject("landslide", typeof(AudioSource));
+				go.transform.position = new Vector3(x, 10f, 0f);
+				go.audio.clip = new AudioClip();
+				var slide = go.AddComponent<Landslide>();
+				slide.parts = new[] { rock, rock };
+				slide.position = new Vector3(0f, -9f, 0f);
+				if (x == 4f) near = slide; else if (x == 60f) far = slide; else off = slide;
+			}
+		});
+		off.Off();
+		EngineHost.RunFor(2.1f);                              // its first look 2 s after the start
+		Assert.Equal(2, Rocks());
+		foreach (Rigidbody r in Object.FindObjectsOfType(typeof(Rigidbody)))
+			if (r.name == "rock(Clone)") Assert.InRange(r.transform.position.x, -1f, 9f);
+		Assert.True(near.audio.isPlaying && !far.audio.isPlaying && !off.audio.isPlaying);
+		near.On();                                            // a look while its rocks are there
+		Step();
+		Assert.Equal(2, Rocks());
+		foreach (Rigidbody r in Object.FindObjectsOfType(typeof(Rigidbody))) if (r.name == "rock(Clone)") Object.Destroy(r.gameObject);
+		Step();
+		Game.boxs[0] = 2;                                     // enough rocks in stock
+		near.On();
+		Assert.Equal(0, Rocks());
+		Game.boxs[0] = 1;
+		near.On();
+		Step();
+		Assert.Equal(2, Rocks());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void J19_Prime_TriggerSendsItsLegsOneByOneFromThePlayerToTheEnd()
+	{
+		Prime prime = null;
+		LoadLevel(beforeStart: g =>
+		{
+			var leg = new GameObject("leg", typeof(MeshRenderer));
+			leg.SetActive(false);
+			EngineHost.MakeAsset(leg);
+			prime = new GameObject("prime").AddComponent<Prime>();
+			prime.leg_model = leg;
+			prime.end_position = new GameObject("end").transform;
+			prime.end_position.position = new Vector3(-5f, 3f, 0f);
+		});
+		prime.SendMessage("Trigger");
+		var legs = new System.Collections.Generic.Dictionary<int, Vector3>();
+		for (int f = 0; f < 60; f++)
+		{
+			Step();
+			foreach (MeshRenderer leg in Object.FindObjectsOfType(typeof(MeshRenderer)))
+				if (leg.name == "leg(Clone)")
+				{
+					if (!legs.ContainsKey(leg.GetInstanceID())) Assert.True(Vector3.Distance(leg.transform.position, hero.transform.position) < 1f);
+					legs[leg.GetInstanceID()] = leg.transform.position;
+				}
+			if (f == 20) Assert.InRange(legs.Count, 4, 6);    // one each 0.07 s
+		}
+		Assert.Equal(10, legs.Count);
+		Assert.False(prime.is_on);
+		Assert.True(legs.Values.Min(at => Vector3.Distance(at, prime.end_position.position)) < 0.5f);
+		Assert.Empty(EngineHost.Errors);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -133,6 +134,91 @@ public class J21_HazardsAndNpcs : LevelTest
 		Step(3);                                                             // the hero in this zone too: "Trigger" revives it
 		Assert.True(bag.is_alive);
 		Assert.False(bag.blood_effect.isPlaying);
+		Assert.Empty(EngineHost.Errors);
+	}
+	[Fact]
+	public void J21_Hammer_SwingsBothWaysWithinItsBounds_OneSoundPerPass()
+	{
+		Hammer hammer = null;
+		LoadLevel(beforeStart: g =>
+		{
+			hammer = Go("hammer", null, new Vector3(3, 4, 0), typeof(Rigidbody)).AddComponent<Hammer>();
+			hammer.rigidbody.useGravity = false;                               // held by its hinge
+			hammer.sound = new AudioClip { name = "hammer" };
+		});
+		var sounds = new System.Collections.Generic.HashSet<int>();
+		float left = 0, right = 0, low = 1, spin = 0;
+		for (int f = 0; f < 160; f++)
+		{
+			Step();
+			Vector3 up = hammer.transform.up;
+			left = Mathf.Min(left, up.x);
+			right = Mathf.Max(right, up.x);
+			low = Mathf.Min(low, up.y);
+			spin = Mathf.Max(spin, hammer.rigidbody.angularVelocity.magnitude);
+			foreach (Sound s in Object.FindObjectsOfType(typeof(Sound))) if (s.name == "hammer") sounds.Add(s.GetInstanceID());
+		}
+		Assert.True(left < -0.7f && right > 0.7f && low > 0.3f, left + " " + right + " " + low);	// turns back past 30 degrees
+		Assert.True(spin <= hammer.limit_speed + 0.01f, "" + spin);
+		Assert.Equal(3, sounds.Count);                                      // start, and each pass since (not each frame)
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>A meka arm at x: base, forearm body pulled to the Ik by its spring, hand, a debris spot.</summary>
+	static MekaArm_v2 Arm(float x, float zone_x)
+	{
+		GameObject root = Go("meka", null, new Vector3(x, 5, 0));
+		root.SetActive(false);
+		var arm = root.AddComponent<MekaArm_v2>();
+		arm.root_min = x - 10;
+		arm.root_max = x + 10;
+		GameObject a = Go("arm_A", root, Vector3.zero, typeof(Rigidbody));
+		a.rigidbody.isKinematic = true;
+		Rigidbody fore = Go("arm_B", a, new Vector3(0, -5, 0), typeof(Rigidbody)).rigidbody;
+		fore.useGravity = false;
+		fore.drag = 1;
+		Go("arm_C", fore.gameObject, Vector3.zero);
+		GameObject ik = Go("Ik", root, new Vector3(0, -5, 0), typeof(Rigidbody), typeof(SpringJoint));
+		ik.rigidbody.isKinematic = true;
+		ik.GetComponent<SpringJoint>().connectedBody = fore;
+		ik.GetComponent<SpringJoint>().damper = 2;
+		arm.anime_model = Anim(Go("model", root, Vector3.zero), "idle", "take", "trow").gameObject;
+		arm.rigidbodys = new[] { fore };
+		Go("debris", root, new Vector3(2, -4, 0), typeof(MeshFilter), typeof(MeshRenderer));
+		arm.trigger_zone = Zone("zone", new Vector3(zone_x, 1, 0), typeof(Trigger_Listener)).GetComponent<Trigger_Listener>();
+		root.SetActive(true);
+		return arm;
+	}
+
+	[Fact]
+	public void J21_MekaArm_GrabsThePlayerInReachElseDebris_ThrowsIt_SleepsWithNobodyInItsZone()
+	{
+		MekaArm_v2 near = null, far = null, idle = null;
+		LoadLevel(beforeStart: g =>
+		{
+			GameObject trash = Go("ordure", null, Vector3.zero, typeof(Rigidbody), typeof(BoxCollider));
+			trash.SetActive(false);
+			EngineHost.Register("Prefabs/Physics/ordure", trash);
+			near = Arm(1, 0);
+			far = Arm(30, 0);                                                 // the hero out of reach
+			idle = Arm(-30, -40);
+		});
+		EngineHost.RunFor(1.2f);
+		Assert.Same(near.rigidbodys[0], hero.GetComponent<SpringJoint>().connectedBody);
+		Assert.True(near.anime_model.animation["take"].enabled);
+		var trash = (Rigidbody)Object.FindObjectsOfType(typeof(Rigidbody)).Single(r => r.name == "ordure(Clone)");
+		Assert.True(Vector3.Distance(trash.transform.position, far.rigidbodys[0].transform.position) < 1.5f);	// a new one in far's hand
+		Assert.Same(far.rigidbodys[0], trash.GetComponent<SpringJoint>().connectedBody);
+		Assert.True(idle.rigidbodys[0].isKinematic && !near.rigidbodys[0].isKinematic);
+		EngineHost.RunFor(0.5f);
+		Assert.True(near.anime_model.animation["trow"].enabled && hero.imbalance);
+		EngineHost.RunFor(0.3f);
+		Assert.Null(hero.GetComponent<SpringJoint>());                      // let go
+		Assert.Null(trash.GetComponent<SpringJoint>());
+		Assert.True(trash.velocity.x < -2f, "" + trash.velocity);           // flung to the back
+		var receiver = near.rigidbodys[0].gameObject.AddComponent<Hit_Receiver>();
+		receiver.root_script = near;
+		Assert.Equal("hit", receiver.Hit(false, Vector3.right, Vector3.zero, hero.gameObject));	// a blow lands on the arm
 		Assert.Empty(EngineHost.Errors);
 	}
 }

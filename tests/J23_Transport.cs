@@ -157,4 +157,49 @@ public class J23_Transport : LevelTest
 		Assert.False(cinematic_script.suggest_tuto);
 		Assert.Empty(EngineHost.Errors);
 	}
+	[Fact]
+	public void J23_Launcher_throws_only_players_and_the_teleport_freeze_mark_leaves_after_a_second()
+	{
+		Start_Projection pad = null;
+		LoadLevel(beforeStart: g =>
+		{
+			pad = Zone("launcher", new Vector3(-20, 1, 0)).AddComponent<Start_Projection>();
+			pad.transform.rotation = Quaternion.Euler(-90, 0, 0);	// forward is up
+			pad.force = 12;
+		});
+		Assert.False(pad.renderer.enabled);
+		var box = new GameObject("box");
+		box.AddComponent<BoxCollider>();
+		box.AddComponent<Rigidbody>().useGravity = false;
+		box.AddComponent<Freeze_Teleporte>();
+		box.transform.position = new Vector3(-20, 1, 0);
+		hero.transform.position = new Vector3(-20, 1, 0);
+		Step(2);
+		Assert.True(hero.rigidbody.velocity.y > 8f);
+		Assert.Equal(Vector3.zero, box.rigidbody.velocity);
+		EngineHost.RunFor(0.9f);
+		Assert.NotNull(box.GetComponent<Freeze_Teleporte>());
+		EngineHost.RunFor(0.2f);
+		Assert.True(box && box.GetComponent<Freeze_Teleporte>() == null);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void J23_Presents_end_screen_shows_the_legs_and_waits_3_s_before_a_key_loads_the_next_scene()
+	{
+		EngineHost.Composer = null;
+		Game.cadeaux = 12;
+		var end = new GameObject("end", typeof(GUIText)).AddComponent<End_Cadeaux>();
+		end.levelToLoad = "credits";
+		Step();
+		Assert.Contains(" 12 ", end.guiText.text);
+		EngineHost.RunFor(2.9f);
+		EngineHost.Key("space");
+		Step();
+		Assert.DoesNotContain("[scene] credits", log);
+		EngineHost.RunFor(0.2f);
+		EngineHost.Key("space");
+		Step();
+		Assert.Contains("[scene] credits", log);
+	}
 }

@@ -266,13 +266,10 @@ public class MekaArm_v2 : MonoBehaviour
 		}
     }
 
-	public void Hit(
-		float damages,
-		Vector3 force,
-		Vector3 point,
-		HitReceiverResult result
+	public void SendHit(
+		UnityScript.Lang.Array hit_ar
 		) {
-		result.result = "hit";
+		((HitReceiverResult)hit_ar[4]).result = "hit";
 	}
 
 }
