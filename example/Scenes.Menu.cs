@@ -216,6 +216,12 @@ public static partial class Scenes
 		}
 		Game game = Level.Compose();
 		TextButton(game.gui_menu, "Return", "II", 0.95f, "pause_on");
+		BoxMenu(game);
+	}
+
+	/// <summary>The level's box menu, handed to the Input_Relay on "Ent_Base" that opens it.</summary>
+	public static Gui_BoxMenu BoxMenu(Game game)
+	{
 		GameObject box = Go("Gui_BoxMenu", null, typeof(Gui_BoxMenu));
 		var menu = box.GetComponent<Gui_BoxMenu>();
 		menu.touch_zone = Go("touch_zone", box, typeof(GUITexture)).GetComponent<GUITexture>();
@@ -226,6 +232,7 @@ public static partial class Scenes
 		menu.grow_curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 		game.GetComponent<Input_Relay>().gui_box_menu = menu;
 		Wake(box);
+		return menu;
 	}
 
 	// ---- prefabs: pause menus, cheat line, end screens ----

@@ -221,17 +221,7 @@ public class J20_Bosses : LevelTest
 	/// path that goes on ("Continue") each time the boss is beaten.</summary>
 	static linear_path FinalLevel(Game game)
 	{
-		var go = new GameObject("Gui_BoxMenu");
-		go.SetActive(false);
-		var menu = go.AddComponent<Gui_BoxMenu>();
-		menu.touch_zone = new GameObject("touch_zone").AddComponent<GUITexture>();
-		menu.icon_scale = new[] { 64, 64 };
-		menu.ank_position = new[] { new Vector3(0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) };
-		menu.first_open_position = menu.current_box_position = menu.prev_box_position = menu.next_box_position = menu.out_prev_box_position = menu.out_next_box_position = menu.position_increment = new Vector2[2];
-		menu.icons_fyrefly = new Texture2D[2];
-		menu.grow_curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
-		go.SetActive(true);
-		game.GetComponent<Input_Relay>().gui_box_menu = menu;
+		Scenes.BoxMenu(game);
 		Game.boxs = new int[12];
 		Go("grabber_1", null, new Vector3(0, 8, 0));
 		Go("grabber_2", null, new Vector3(3, 8, 0));

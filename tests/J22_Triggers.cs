@@ -4,17 +4,6 @@ using Xunit;
 /// <summary>J22: level triggers send their commands and "Trigger"s, keep their once-only keys, branch by conditions.</summary>
 public class J22_Triggers : LevelTest
 {
-	static GameObject Zone(string name, Vector3 at)
-	{
-		var go = new GameObject(name);
-		go.transform.position = at;
-		go.AddComponent<MeshRenderer>();
-		var box = go.AddComponent<BoxCollider>();
-		box.isTrigger = true;
-		box.size = new Vector3(2, 2, 2);
-		return go;
-	}
-
 	static Door_move Door(string name)
 	{
 		var door = new GameObject(name).AddComponent<Door_move>();

@@ -4,17 +4,6 @@ using Xunit;
 /// <summary>J23: teleporters, rope, level ends and exits, the second end and the intro cinematic's end.</summary>
 public class J23_Transport : LevelTest
 {
-	static GameObject Zone(string name, Vector3 at)
-	{
-		var go = new GameObject(name);
-		go.transform.position = at;
-		go.AddComponent<MeshRenderer>();
-		var box = go.AddComponent<BoxCollider>();
-		box.isTrigger = true;
-		box.size = new Vector3(2, 2, 2);
-		return go;
-	}
-
 	Teleporte tube;
 	Transform exit;
 
