@@ -58,4 +58,13 @@ public abstract class EngineTest : IDisposable
 	}
 
 	protected static void Step(int frames = 1) { EngineHost.Step(frames); }
+
+	/// <summary>A left click on the middle of a text drawn this frame, then `frames` frames.</summary>
+	protected static void ClickOn(string text, int frames = 1)
+	{
+		Rect r = EngineHost.RectOf(text);
+		Assert.True(r.width > 0, text);
+		EngineHost.Click(r.center.x, r.center.y);
+		Step(frames);
+	}
 }

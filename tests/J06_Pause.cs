@@ -26,14 +26,6 @@ public class J06_Pause : LevelTest
 		});
 	}
 
-	static void Click(string text)
-	{
-		Rect r = EngineHost.RectOf(text);
-		Assert.True(r.width > 0, text);
-		EngineHost.Click(r.center.x, r.center.y);
-		Step(2);
-	}
-
 	[Fact]
 	public void J06_Escape_opens_the_pause_freezing_time_and_closes_it_restoring_time()
 	{
@@ -84,7 +76,7 @@ public class J06_Pause : LevelTest
 		Nav_Menu.relay.Consol("pause_on");
 		Step();
 		Assert.NotNull(GameObject.Find(battle ? "Pause_Battle(Clone)" : "Pause(Clone)"));
-		Click(button);
+		ClickOn(button, 2);
 		Assert.Equal(scene, Load_Screen.current_load_level);
 		Assert.Equal("LoadLevelScene", Application.loadedLevelName);
 		Assert.Empty(EngineHost.Errors);

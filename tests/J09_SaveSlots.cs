@@ -63,13 +63,6 @@ public class J09_SaveSlots : EngineTest
 
 	static string Slot(int n) { return EngineHost.Drawn.First(t => t.StartsWith(Language_Manager.GetTranslation("{$MENU2}") + " " + n + "\n")); }
 
-	static void ClickOn(string text)
-	{
-		Rect r = EngineHost.RectOf(text);
-		EngineHost.Click(r.center.x, r.center.y);
-		Step();
-	}
-
 	[Fact]
 	public void J09_Slot_loads_progress_into_Game_and_SaveGame_writes_it_back()
 	{

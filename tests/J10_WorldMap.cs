@@ -21,14 +21,6 @@ public class J10_WorldMap : EngineTest
 		Game.time_last[1] = 75f;
 	}
 
-	static void Click(string text)
-	{
-		Rect r = EngineHost.RectOf(text);
-		Assert.True(r.width > 0, text);
-		EngineHost.Click(r.center.x, r.center.y);
-		Step();
-	}
-
 	/// <summary>The world map menu under the camera's Nav_Menu, with the translations and the menu's prefabs (load screen).</summary>
 	static void WorldMap()
 	{
@@ -57,14 +49,14 @@ public class J10_WorldMap : EngineTest
 		EngineHost.RunFor(2f);
 		Assert.Contains("20", EngineHost.Drawn);
 
-		Click("Centre de contamination des eaux");
+		ClickOn("Centre de contamination des eaux");
 		Step();
 		Assert.Contains("Jambes trouvées : 7/11", EngineHost.Drawn);
 		Assert.Contains("Niveau de recherche : 5/5", EngineHost.Drawn);
 		Assert.Contains("Premier : 1 min 1.5 sec", EngineHost.Drawn);
 		Assert.Contains("Ton Meilleur : 1 min 10 sec", EngineHost.Drawn);
 		Assert.Contains("Ton Dernier : 1 min 15 sec", EngineHost.Drawn);
-		Click("Jouer !");
+		ClickOn("Jouer !");
 		Assert.Equal("centre des tris des ordures partie 2", Load_Screen.current_load_level);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -76,7 +68,7 @@ public class J10_WorldMap : EngineTest
 		Game.search_levels[1] = 4.5f;
 		WorldMap();
 		Step(3);
-		Click("Centre de contamination des eaux");
+		ClickOn("Centre de contamination des eaux");
 		Step();
 		Assert.Contains("Niveau de recherche : 4/5", EngineHost.Drawn);
 		Assert.Contains("pour débloquer le mode chrono !", EngineHost.Drawn);

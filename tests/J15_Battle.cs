@@ -7,13 +7,6 @@ using Xunit;
 /// the mode's objects give points, the round ends on the winner or a draw.</summary>
 public class J15_Battle : LevelTest
 {
-	static void ClickOn(string text)
-	{
-		Rect r = EngineHost.RectOf(text);
-		EngineHost.Click(r.center.x, r.center.y);
-		Step(1);
-	}
-
 	/// <summary>A battle map in `mode`; with `players`, that many players join by their attack keys.</summary>
 	Game Battle(BattleMode mode, int players, System.Action<Game> before = null)
 	{

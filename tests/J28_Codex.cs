@@ -29,13 +29,6 @@ public class J28_Codex : LevelTest
 		});
 	}
 
-	static void Click(string text)
-	{
-		Rect r = EngineHost.RectOf(text);
-		EngineHost.Click(r.center.x, r.center.y);
-		Step(2);
-	}
-
 	static Transform Turntable() { return GameObject.Find("Codex(Clone)").GetComponent<Codex>().trophy_center; }
 
 	[Fact]
@@ -47,7 +40,7 @@ public class J28_Codex : LevelTest
 		// Escape opens the pause menu, whose "Codex" button opens the codex.
 		EngineHost.Key("escape");
 		Step(2);
-		Click("Codex");
+		ClickOn("Codex", 2);
 		Assert.Null(GameObject.Find("Pause(Clone)"));
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0, PlayerPrefs.GetInt("save1_codex_news"));
@@ -60,7 +53,7 @@ public class J28_Codex : LevelTest
 		Assert.True(game.TestUniq("##New_0_0"));
 
 		// Boxes: only the unlocked rock box is listed; its model turns on the turntable.
-		Click("box");
+		ClickOn("box", 2);
 		Assert.Contains("new !\nrock box", EngineHost.Drawn);
 		Assert.DoesNotContain(EngineHost.Drawn, t => t.Contains("boing"));
 		Assert.Equal("rock box(Clone)", Turntable().GetChild(0).name);
@@ -68,21 +61,21 @@ public class J28_Codex : LevelTest
 		Assert.True(game.TestUniq("##New_1_0"));
 
 		// Cheats: the unlocked invincibility, index 2 of its category, runs its command.
-		Click("cheat");
+		ClickOn("cheat", 2);
 		Assert.Contains("new !\ninvincible", EngineHost.Drawn);
 		Assert.DoesNotContain(EngineHost.Drawn, t => t.EndsWith("infinite rock box"));
 		Assert.True(game.TestUniq("##New_2_2"));
 		Assert.False(game.TestUniq("##New_2_0"));
-		Click("Active Cheat");
+		ClickOn("Active Cheat", 2);
 		Assert.True(Game.god_tod);
 		Assert.Equal("Cheater !", Nav_Menu.relay.last_cheat_info.text);
 		Game.god_tod = false;
 
 		// Its "return" goes back to the pause menu; reopened, it shows the seen entries no longer new.
-		Click("return");
+		ClickOn("return", 2);
 		Assert.False(GameObject.Find("Codex(Clone)"));
 		Assert.Contains("Reprendre", EngineHost.Drawn);
-		Click("Codex");
+		ClickOn("Codex", 2);
 		Assert.Contains("invincible", EngineHost.Drawn);
 		Assert.Empty(EngineHost.Errors);
 	}
