@@ -6,9 +6,6 @@ using Xunit;
 /// its progress into Game and Game.SaveGame writes it back, delete clears it.</summary>
 public class J09_SaveSlots : EngineTest
 {
-	readonly SaveStatics statics = new SaveStatics();
-	public override void Dispose() { statics.Restore(); base.Dispose(); }
-
 	static readonly string uniq = "#_price12\n&leg3.5-2\n#search1";
 
 	/// <summary>A slot as Game.SaveGame leaves it.</summary>

@@ -5,9 +5,6 @@ using Xunit;
 /// <summary>J10: the world map menu (the example's Scenes.AtlasMap) and the level panels (Info_Scene with Best_time).</summary>
 public class J10_WorldMap : EngineTest
 {
-	readonly SaveStatics statics = new SaveStatics();
-	public override void Dispose() { statics.Restore(); base.Dispose(); }
-
 	/// <summary>A save's progress: level 2 reached, level 1 fully searched with its second time prize.</summary>
 	static void Progress()
 	{
@@ -150,9 +147,6 @@ public class J10_WorldMap : EngineTest
 /// at the entrance after the last level played; AtlasReturn labels the way back to the map in a level, not on the map.</summary>
 public class J10_AtlasSpawn : LevelTest
 {
-	readonly SaveStatics statics = new SaveStatics();
-	public override void Dispose() { statics.Restore(); base.Dispose(); }
-
 	[Fact]
 	public void J10_Spawners_open_paths_by_progress_and_place_the_hero_after_the_last_level()
 	{

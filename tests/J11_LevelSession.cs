@@ -2,30 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The save's progress statics outlive scenes: kept when a test starts, given back when it ends.</summary>
-sealed class SaveStatics
-{
-	readonly float[][] times = { (float[])Game.time_first.Clone(), (float[])Game.time_second.Clone(), (float[])Game.time_third.Clone(), (float[])Game.time_best.Clone(), (float[])Game.time_last.Clone() };
-	readonly int level_in_progress = Game.level_in_progress, level_last = Game.level_last, current_save = Game.current_save;
-
-	public void Restore()
-	{
-		Game.time_first = times[0]; Game.time_second = times[1]; Game.time_third = times[2]; Game.time_best = times[3]; Game.time_last = times[4];
-		Game.level_in_progress = level_in_progress; Game.level_last = level_last; Game.current_save = current_save;
-		Game.leg_transition_number = 0;
-		Game.announcement = null;
-		GUI_worldmap.leg_winning = 0;
-		GUI_worldmap.announcement = null;
-	}
-}
-
 /// <summary>J11: a level session (tests/Level.cs): the camera follows the hero, a checkpoint sets the respawn point and
 /// saves, a search star, legs and a chrono time are recorded with their announcements, codex news is kept.</summary>
 public class J11_LevelSession : LevelTest
 {
-	readonly SaveStatics statics = new SaveStatics();
-	public override void Dispose() { statics.Restore(); base.Dispose(); }
-
 	static GameObject Zone(string name, Vector3 at, string tag = "Untagged")
 	{
 		var go = new GameObject(name);

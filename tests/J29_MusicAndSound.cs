@@ -4,14 +4,6 @@ using Xunit;
 /// <summary>J29: music intro then loop, combat fade, mute by click; sounds at their volume, juke box by distance, Tod's voice.</summary>
 public class J29_MusicAndSound : LevelTest
 {
-	public override void Dispose()
-	{
-		Game.music_volume = 0.2f;
-		Game.music_boss_time = Game.music_time = Music.music_volume_reduce_timer = 0;
-		Game.last_music = null;
-		base.Dispose();
-	}
-
 	static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 
 	/// <summary>The level's music: the clickable speaker in front of the main camera, its combat track on a second source.</summary>

@@ -12,7 +12,6 @@ public class J31_OuyaGate : EngineTest
 	public override void Dispose()
 	{
 		OuyaGameObject.SetGameBoughtForTests(false);
-		Demo_mode.demo_state = 0;
 		base.Dispose();
 	}
 

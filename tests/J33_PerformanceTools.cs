@@ -7,7 +7,6 @@ public class J33_PerformanceTools : EngineTest
 	public override void Dispose()
 	{
 		QualitySettings.SetQualityLevel(1, true);
-		Game.moss_initialize = false;
 		base.Dispose();
 	}
 

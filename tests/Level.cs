@@ -24,13 +24,6 @@ public abstract class LevelTest : EngineTest
 	/// the scene: compose extra objects and prefab templates in `beforeStart`, not before the call.</summary>
 	protected Game LoadLevel(int scene = 2, bool battle = false, Action<Game> beforeStart = null, int frames = 3)
 	{
-		Game.boxs = null;
-		Game.robox_box = null;
-		Game.current_players_cc = null;
-		Game.current_spawner = 0;
-		// Statics holding times of an earlier run (the clock restarts at 0 with each test).
-		Gui_BoxMenu.freeze_box_menu = Gui_BoxMenu.freeze_create = 0f;
-		Input_Relay.box_menu_charge = new float[5];
 		EngineHost.Scenes = Level.SceneNames;
 		EngineHost.Composer = name =>
 		{
