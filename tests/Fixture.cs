@@ -13,6 +13,7 @@ using Xunit;
 public abstract class EngineTest : IDisposable
 {
 	protected readonly System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+	readonly System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentUICulture;
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
 	// The game keeps its state in static fields, as the engine's one process does; each test starts from their first values.
@@ -38,6 +39,7 @@ public abstract class EngineTest : IDisposable
 
 	public virtual void Dispose()
 	{
+		System.Globalization.CultureInfo.CurrentUICulture = culture;	// Application.systemLanguage reads it
 		EngineHost.Reset();
 		if (File.Exists(prefs)) File.Delete(prefs);
 	}

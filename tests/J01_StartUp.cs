@@ -5,10 +5,6 @@ using Xunit;
 /// <summary>J01: the menu's Game_Initialize (with Game.SoundInitialize) on a first and a second run.</summary>
 public class J01_StartUp : EngineTest
 {
-	readonly CultureInfo culture = CultureInfo.CurrentUICulture;
-
-	public override void Dispose() { CultureInfo.CurrentUICulture = culture; base.Dispose(); }
-
 	/// <summary>A new process: the statics start blank, the menu scene loads.</summary>
 	static void Run()
 	{

@@ -5,10 +5,6 @@ using Xunit;
 /// <summary>J02: Language_Manager and Language_Group in the menu scene. J03: the other part's LanguageMgr, by device language.</summary>
 public class J02_J03_Translation : EngineTest
 {
-	readonly CultureInfo culture = CultureInfo.CurrentUICulture;
-
-	public override void Dispose() { CultureInfo.CurrentUICulture = culture; base.Dispose(); }
-
 	static void Menu(string language)
 	{
 		Game_Initialize.game_Initialize = false;
