@@ -116,7 +116,7 @@ public class J17_EnemyAI : LevelTest
 		Assert.True(blasted, "bomb blast");
 		Assert.True(hero.resist_point < life);
 		Assert.True(jet.transform.position.y > 3f, "jetpack rose: " + jet.transform.position);
-		canon.GetComponent<PoulpeHit>().ImbalanceHit(10f);
+		canon.StartCoroutine(canon.GetComponent<Hit_Receiver>().Imbalance(10f));
 		Step(2);
 		Assert.False(canon.GetComponent<Canon_Poulpe>().shield_collid.enabled);
 		Assert.Empty(EngineHost.Errors);

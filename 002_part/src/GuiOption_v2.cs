@@ -568,13 +568,15 @@ public class GuiOption_v2 : MonoBehaviour {
             // menu.
             if ((GUI.Button(retour.rect_position, retour.text, skin.customStyles[retour.customStyles_number]) || Input.GetKey("escape") || (Input_Relay.xbox_controler[0] > 0 && Input.GetKey(Input_Relay.key_parry[0])) || nav_menu.NavControl(retour.rect_position, NavControlType.quit)))
             {
+                // Save is called before the four values below are set, so they are written to disk
+                // only by a later save.
+                PlayerPrefs.Save();
+
                 PlayerPrefs.SetInt("resolution", resolution);
 
                 PlayerPrefs.SetFloat("sound_volume", AudioListener.volume);
                 PlayerPrefs.SetFloat("music_volume", Game.music_volume);
                 PlayerPrefs.SetFloat("voice_volume", Game.voice_volume);
-
-                PlayerPrefs.Save();
 
                 // Destroying the game object ends the menu, and nothing in this class restores it.
                 Destroy(gameObject);

@@ -18,7 +18,7 @@ public class Phylactery : MonoBehaviour
 	public virtual void PlayDialog(Transform new_source, string dialog_text)
 	{
 		source = new_source;
-		text = dialog_text == null ? "" : dialog_text;
+		text = dialog_text;
 		transform.position = source.position + offset;
 		// The bubble stays 0.07 s per character, as Dialog_zone waits before the next line, plus
 		// 1 s, and at least 2 s.

@@ -24,7 +24,6 @@ public class PoulpeHit : MonoBehaviour
 	public float max_resist_point;
 	[HideInInspector]
 	public int last_source_player_damage = -1;
-	private float last_source_player_damage_timer;
 	private float max_balance;
 	private float imbalance_time;
 	private bool half_resist;
@@ -167,7 +166,6 @@ public class PoulpeHit : MonoBehaviour
 
 	public virtual void Set_Last_Source_Timer(float source_timer)
 	{
-		last_source_player_damage_timer = source_timer;
 	}
 
 	public virtual void Set_Friction_Freeze_Fime(float new_friction_freeze_time)
