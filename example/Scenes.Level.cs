@@ -44,10 +44,10 @@ public static class Level
 		Prefab("Prefabs/GUI/Timer", typeof(GUIText));
 		Prefab("Prefabs/GUI/icon_stars", typeof(GUITexture));
 		Prefab("Prefabs/GUI/icon_wanted", typeof(GUITexture));
-		Prefab("Prefabs/GUI/icon_leg", typeof(GUITexture), typeof(GuiTexture_Transition));
+		Prefab("Prefabs/GUI/icon_leg", typeof(GUITexture));
 		Prefab("Prefabs/GUI/icon_number", typeof(GUIText));
 		Prefab("Prefabs/GUI/icon_number_shadow", typeof(GUIText));
-		Prefab("Prefabs/GUI/icon_codex", typeof(GUITexture), typeof(GuiTexture_Transition));
+		Prefab("Prefabs/GUI/icon_codex", typeof(GUITexture));
 		Prefab("Prefabs/GUI/Wait_For_Player", typeof(GUIText));
 		Prefab("Prefabs/GUI/Result_Battle", typeof(GUIText));
 		Prefab("Prefabs/GUI/Info", typeof(GUIText));
@@ -102,7 +102,8 @@ public static class Level
 			hand.transform.localPosition = new Vector3(0f, -0.6f, 0f);
 			Go("Arm_mesh", hand, typeof(MeshRenderer));
 			var ik = hand.AddComponent<Ik_v2>();
-			ik.parent_ = pivot.transform;
+			ik.parent_ = root.transform;
+			ik.damping = 0.5f;
 			ik.reference = Go("reference", hand).transform;
 			ik.follow = Go("arm_target_" + side[i], root).transform;
 			cc.arms[i] = hand.transform;
@@ -173,6 +174,8 @@ public static class Level
 		game.codex_news_sound = new AudioClip();
 		game.listener = Go("listener", ent).transform;
 		game.sounds_ = new[] { Resources.Load("Prefabs/Effects/punch_sound") as GameObject };
+		game.tod_audio = new AudioClip[37];
+		for (int i = 0; i < 37; i++) game.tod_audio[i] = new AudioClip();
 		game.tod_death_reply_number = new int[41];
 		for (int i = 0; i < 41; i++) game.tod_death_reply_number[i] = -1;
 		game.impacts = new GameObject[8];

@@ -115,7 +115,8 @@ public class J11_LevelSession : LevelTest
 
 		game.CodexNews();
 		Assert.Equal(1, PlayerPrefs.GetInt("save2_codex_news"));
-		EngineHost.RunFor(1f);
+		EngineHost.RunFor(1.1f);
+		Assert.Null(GameObject.Find("icon_codex(Clone)")); // flown to the codex and removed
 		Assert.True(game.codex_news_text.enabled != game.codex_news_empty.enabled);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -180,6 +181,9 @@ public class J11_LevelSession : LevelTest
 		Assert.Equal(new[] { "#_C0" }, Game.uniq);
 		EngineHost.RunFor(1f);
 		Assert.Contains(Language_Manager.GetTranslation("{$CHEAT}"), EngineHost.Drawn);
+		// The legs' icons fly to the HUD's and are removed; the HUD's stays in its place.
+		EngineHost.RunFor(2f);
+		Assert.Equal(new[] { new Vector3(0.07f, 0.1f, 0f) }, Object.FindObjectsOfType<GUITexture>().Where(t => t.name == "icon_leg(Clone)").Select(t => t.transform.position));
 		game.GotLeg(1);
 		Assert.Equal(new[] { "#_C0" }, Game.uniq);
 		Assert.Empty(Game.announcement);

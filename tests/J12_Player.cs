@@ -19,8 +19,10 @@ public class J12_Player : LevelTest
 		EngineHost.Hold("mouse 0", false);
 		Step(10);
 		Assert.True(robox.resist_point < robox.max_resist_point && robox.rigidbody.velocity.x > 1f, "punched");
+		Assert.InRange(Reach(hero), 1.9f, 2.41f); // the punching hand, held at the robox it hit
 
 		Step(30);
+		Assert.InRange(Reach(hero), 0f, 0.6f); // both hands back
 		EngineHost.Key("z");
 		Step(4);
 		Assert.True(hero.rigidbody.velocity.y > 10f, "jump");
@@ -39,6 +41,13 @@ public class J12_Player : LevelTest
 		Assert.True(hero.is_alive);
 		Assert.Equal(hero.max_resist_point, hero.resist_point);
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	static float Reach(Character_Control cc)
+	{
+		float reach = 0f;
+		foreach (Ik_v2 ik in cc.ik) reach = Mathf.Max(reach, Vector3.Distance(ik.transform.position, ik.shoulder.position));
+		return reach;
 	}
 
 	static string HitFrom(Character_Control cc, float x) { return cc.GetComponent<Hit_Receiver>().Hit(false, new Vector3(x, 0f, 0f), cc.transform.position, cc.gameObject); }

@@ -18,7 +18,6 @@ public class J27_Dialogue : LevelTest
 		{
 			new GameObject("Language_Manager").AddComponent<Language_Manager>();
 			Scenes.InstallCodex();
-			g.tod_audio = new AudioClip[37];
 			scientist = new GameObject("scientist", typeof(Dialog), typeof(AudioSource), typeof(Animation));
 			scientist.transform.position = new Vector3(30f, 1f, 0f);
 			scientist.GetComponent<Animation>().AddClip(new AnimationClip(), "talk");

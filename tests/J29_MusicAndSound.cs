@@ -137,8 +137,6 @@ public class J29_MusicAndSound : LevelTest
 		Assert.Equal(Mathf.Lerp(0.2f, 1, 0.5f), played.GetComponentInChildren<AudioSource>().volume, 3);
 
 		hero.gameObject.AddComponent<AudioSource>();
-		game.tod_audio = new AudioClip[37];
-		for (int i = 0; i < 37; i++) game.tod_audio[i] = Clip("tod" + i);
 		game.TodTalk(TodIntonation.agressif);
 		Assert.True(hero.audio.isPlaying);
 		Assert.Empty(EngineHost.Errors);
