@@ -13,7 +13,7 @@ static class Program
 
 	static void Frames(int n)
 	{
-		for (int i = 0; i < n && !Application.isQuitting; i++)
+		for (int i = 0; i < n && !EngineHost.IsQuitting; i++)
 		{
 			EngineHost.Step();
 			foreach (string text in EngineHost.Drawn.Where(t => !shown.Contains(t))) Console.WriteLine("[gui] " + text);
@@ -28,7 +28,7 @@ static class Program
 		Application.LoadLevel("menu");
 		Frames(1);
 		string line;
-		while (!Application.isQuitting && (line = Console.ReadLine()) != null)
+		while (!EngineHost.IsQuitting && (line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;

@@ -211,7 +211,7 @@ public static class Level
 		((GameObject)Resources.Load("Prefabs/Robox")).GetComponent<Hit_Receiver>().give_point = true;
 		GameObject wait = Prefab("Prefabs/Physics/Robox_wait_player", typeof(BoxCollider));
 		wait.tag = "robox_wait";
-		wait.AddComponent<Rigidbody>().useGravity = false;
+		wait.AddComponent<Rigidbody>();
 		GameObject spawner = Go("spawner_1", null, typeof(MeshRenderer));
 		spawner.tag = "spawner";
 		spawner.transform.position = new Vector3(8f, 1f, 0f);

@@ -51,7 +51,7 @@ public class J05_Menu : EngineTest
 	public void J05_Quit_quits()
 	{
 		ClickButton("Quit");
-		Assert.True(Application.isQuitting);
+		Assert.True(EngineHost.IsQuitting);
 	}
 	[Fact]
 	public void J05_Old_3D_navigator_moves_one_button_a_push_and_the_mouse_triggers_the_shown_one()

@@ -35,7 +35,6 @@ public class J11_LevelSession : LevelTest
 		Transform cam = Camera.main.transform;
 		Vector3 at = new Vector3(20f, 1f, 0f);
 		hero.transform.position = at;
-		hero.rigidbody.isKinematic = true;
 		EngineHost.RunFor(3f);
 		Assert.InRange(cam.position.x, 19f, 21f);
 		Assert.InRange(cam.position.z, -35f, -5f);
@@ -158,7 +157,6 @@ public class J11_LevelSession : LevelTest
 	public void J11_Scenery_between_the_hero_and_the_camera_fades_while_it_hides_him()
 	{
 		Load();
-		hero.rigidbody.isKinematic = true;
 		GameObject wall = Zone("wall", new Vector3(0f, 1f, -10f), "fade");
 		wall.transform.localScale = new Vector3(20f, 20f, 1f);
 		hero.gameObject.AddComponent<Fade>().mask = 1 << 15;
@@ -193,7 +191,6 @@ public class J11_LevelSession : LevelTest
 	public void J11_A_fading_object_fades_its_children_with_its_own_shader_and_alone_takes_the_rays()
 	{
 		Load();
-		hero.rigidbody.isKinematic = true;
 		GameObject wall = Zone("wall", new Vector3(0f, 1f, -10f), "fade");
 		wall.transform.localScale = new Vector3(20f, 20f, 1f);
 		wall.AddComponent<Fade_object>().shader = "Transparent/Cutout/Diffuse";

@@ -26,7 +26,9 @@ public class J12_Player : LevelTest
 		EngineHost.Key("z");
 		Step(4);
 		Assert.True(hero.rigidbody.velocity.y > 10f, "jump");
-		Step(60);
+		EngineHost.RunFor(3f);
+		Assert.Equal(1f, hero.transform.position.y, 2);	// landed back on the ground, standing still
+		Assert.Equal(Vector3.zero, hero.rigidbody.velocity);
 		EngineHost.Hold("d", true);
 		Step(15);
 		EngineHost.Hold("d", false);
@@ -78,7 +80,7 @@ public class J12_Player : LevelTest
 		hero.transform.position = new Vector3(0f, 6f, 0f);
 		hero.rigidbody.velocity = Vector3.zero;
 		wall.transform.position = new Vector3(1.5f, 6f, 0f);
-		Step(2);
+		Step(15);	// past the 0.2 s after leaving the ground in which a jump is still a ground jump
 		EngineHost.Key("z");
 		Step(3);
 		Assert.True(hero.rigidbody.velocity.x < -3f && hero.rigidbody.velocity.y > 3f && hero.look_side == -1, "wall jump " + hero.rigidbody.velocity);

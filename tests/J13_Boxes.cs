@@ -103,7 +103,7 @@ public class J13_Boxes : LevelTest
 			var wait = Template("Robox_wait_player");
 			wait.tag = "robox_wait";
 			wait.AddComponent<BoxCollider>();
-			wait.AddComponent<Rigidbody>().useGravity = false;
+			wait.AddComponent<Rigidbody>();
 			EngineHost.Register("Prefabs/Physics/Robox_wait_player", wait);
 			Game.boxs = new int[12];
 			Game.boxs[6] = 1;

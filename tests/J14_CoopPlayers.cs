@@ -14,6 +14,7 @@ public class J14_CoopPlayers : LevelTest
 			wait.tag = "robox_wait";
 			wait.transform.position = new Vector3(3f, 1f, 0f);
 			wait.AddComponent<More_player>();
+			GameObject.Find("ground").transform.position = new Vector3(0f, -2.3f, 0f);	// a robox stands on it at the box's rest height, y -0.3
 		});
 		EngineHost.Hold("k", true);
 		Step(30);

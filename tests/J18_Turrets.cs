@@ -67,7 +67,7 @@ public class J18_Turrets : LevelTest
 		{
 			Step();
 			pulled |= hero.rigidbody.velocity.x > 2f;
-			thrown = pulled && hero.rigidbody.velocity.x > 10f;
+			thrown = pulled && hero.rigidbody.velocity.x < -10f;	// along the turret's aim, away from it
 		}
 		Assert.True(pulled, "aspired");
 		Assert.True(thrown && hero.imbalance, "repulsed off balance");

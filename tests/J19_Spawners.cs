@@ -118,7 +118,7 @@ public class J19_Spawners : LevelTest
 		Step();
 		var flying = (PoulpeIA)Object.FindObjectOfType(typeof(PoulpeIA));
 		Assert.True(flying.transform.position.x < -9f && flying.GetComponent<Move_Transition>());
-		EngineHost.RunFor(1f);                                // 0.85 s of flight
+		EngineHost.RunFor(0.9f);                              // 0.85 s of flight
 		Assert.False(flying);
 		var landed = (PoulpeIA)Object.FindObjectOfType(typeof(PoulpeIA));
 		Assert.Equal(1, Count("Gun poulpe"));

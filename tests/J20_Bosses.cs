@@ -122,7 +122,8 @@ public class J20_Bosses : LevelTest
 		Assert.Equal(5, Game.cadeaux);
 		Assert.False(body.GetComponent<fly_resource>());
 		Assert.False(boss);
-		Assert.True(body.position.y < y - 5);                       // no longer held up: it falls
+		Assert.True(body.position.y < y - 1, body.position.ToString());   // no longer held up: it falls to the ground
+		Assert.Equal(1.5f, body.position.y, 1);
 		Assert.Empty(EngineHost.Errors);
 	}
 

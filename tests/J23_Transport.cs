@@ -31,6 +31,7 @@ public class J23_Transport : LevelTest
 		Assert.False(hero.rigidbody.isKinematic);
 		Assert.True(hero.rigidbody.velocity.y > 3f);
 
+		EngineHost.RunFor(3f);	// the hero lands below the exit
 		var box = new GameObject("box");
 		box.AddComponent<BoxCollider>();
 		box.AddComponent<Rigidbody>().useGravity = false;

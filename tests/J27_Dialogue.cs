@@ -54,7 +54,6 @@ public class J27_Dialogue : LevelTest
 
 	void Enter(Dialog_zone zone)
 	{
-		hero.rigidbody.isKinematic = true;
 		hero.transform.position = zone.transform.position;
 		Step(3);
 	}

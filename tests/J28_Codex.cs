@@ -84,7 +84,6 @@ public class J28_Codex : LevelTest
 	public void J28_Help_trigger_opens_codex_at_its_category_and_entry_once_per_group()
 	{
 		Load(0);
-		hero.rigidbody.isKinematic = true;
 		GameObject Help(float x, float time_max)
 		{
 			var go = new GameObject("help");

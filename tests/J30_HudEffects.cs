@@ -14,7 +14,7 @@ public class J30_HudEffects : LevelTest
 	[Fact]
 	public void J30_RoboxLabelFollowsItOnScreen_LabelsWithoutTargetHideOrGo()
 	{
-		LoadLevel(beforeStart: g => ((GameObject)Resources.Load("Prefabs/GUI/Follow_P2")).guiText.material = new Material((Shader)null));
+		LoadLevel();
 		game.AddPlayer(1, new Vector3(3, 1, 0)); // a robox joins: its label follows it
 		Step(2);
 		Transform robox = game.players[1].transform;

@@ -5,8 +5,7 @@ using UnityEngine;
 /// The enemies' prefabs as their prefab files hold them (J17-J19): a poulpe is a body on the enemy layer tagged
 /// "poulpe" (rigidbody, collider, voice, PoulpeIA with its head "lookat", eyes and animated model, a Hit_Receiver
 /// handing hits to PoulpeIA's object, where PoulpeIA adds its PoulpeHit) and its weapon; the lasers and bombs they
-/// fire; the "Spawner poulpe" that spawners instantiate. The stand-in has no contact solver: a poulpe's body floats
-/// where it is put (no gravity, some drag) instead of resting on the ground.
+/// fire; the "Spawner poulpe" that spawners instantiate.
 /// </summary>
 public static class Poulpes
 {
@@ -77,9 +76,7 @@ public static class Poulpes
 		GameObject root = Prefab(path);
 		root.tag = "poulpe";
 		root.layer = Level.EnemyLayer;
-		var body = root.AddComponent<Rigidbody>();
-		body.useGravity = false;
-		body.drag = 2f;	// in place of the ground's friction
+		root.AddComponent<Rigidbody>();
 		var box = root.AddComponent<BoxCollider>();
 		box.size = Vector3.one;
 		root.AddComponent<AudioSource>();
@@ -114,7 +111,7 @@ public static class Poulpes
 	}
 
 	/// <summary>Places a poulpe standing on the level's ground (its pivot is the body's centre) at x.</summary>
-	public static PoulpeIA Spawn(string path, float x, float y = 0.4f)
+	public static PoulpeIA Spawn(string path, float x, float y = 0.5f)
 	{
 		return ((GameObject)Object.Instantiate(Resources.Load(path), new Vector3(x, y, 0f), Quaternion.identity)).GetComponent<PoulpeIA>();
 	}

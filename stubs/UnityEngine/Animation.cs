@@ -30,12 +30,6 @@ namespace UnityEngine
 
 		public float length { get { return clip != null ? clip.length : 1f; } }
 
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
-
 		internal bool Loops { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong; } }
 
 		internal void FadeTo(float target, float fade)

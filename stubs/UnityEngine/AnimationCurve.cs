@@ -38,10 +38,6 @@ namespace UnityEngine
 			return new AnimationCurve(new Keyframe(t0, v0, 0, slope), new Keyframe(t1, v1, slope, 0));
 		}
 
-		/// <summary>From (t0, v0) to (t1, v1), flat at both ends.</summary>
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
-			new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-
 		/// <summary>Value at time; before the first key or after the last, that key's value; 0 with no keys.</summary>
 		public float Evaluate(float time)
 		{

@@ -9,20 +9,17 @@ namespace UnityEngine
 		static string levelName = "";
 		static int levelIndex;
 		internal static bool quit;
-		internal static float levelStart;
 
 		internal static RuntimePlatform runtimePlatform = RuntimePlatform.WindowsPlayer;
 
-		internal static void Reset() { levelName = ""; levelIndex = 0; quit = false; levelStart = 0; runtimePlatform = RuntimePlatform.WindowsPlayer; }
+		internal static void Reset() { levelName = ""; levelIndex = 0; quit = false; runtimePlatform = RuntimePlatform.WindowsPlayer; }
 
-		internal static void SetLoaded(string name, int index) { levelName = name; levelIndex = index; levelStart = Time.time; }
+		internal static void SetLoaded(string name, int index) { levelName = name; levelIndex = index; }
 
 		public static RuntimePlatform platform { get { return runtimePlatform; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get { return levelName; } }
 		public static int loadedLevel { get { return levelIndex; } }
-		public static bool isQuitting { get { return quit; } }
 
 		public static SystemLanguage systemLanguage
 		{

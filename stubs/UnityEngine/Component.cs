@@ -82,6 +82,4 @@ namespace UnityEngine
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	public enum Space { World = 0, Self = 1 }
-
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
 
-		class Invocation { public MonoBehaviour owner; public string method; public float at, rate; }
+		class Invocation { public MonoBehaviour owner; public string method; public float at; }
 		static readonly List<Invocation> invokes = new List<Invocation>();
 
 		internal static void Reset() { running.Clear(); invokes.Clear(); }
@@ -108,9 +108,9 @@ namespace UnityEngine
 
 		internal static void StopAll(MonoBehaviour owner) { Stop(owner, (string)null); }
 
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float rate)
+		internal static void Invoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, rate = rate });
+			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -128,9 +128,8 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToList())
 			{
 				if (!invokes.Contains(i) || Time.time < i.at) continue;
-				if (!i.owner) { invokes.Remove(i); continue; }
-				if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
-				if (i.owner.isActiveAndEnabled) Messages.Call(i.owner, i.method);
+				invokes.Remove(i);
+				if (i.owner && i.owner.isActiveAndEnabled) Messages.Call(i.owner, i.method);
 			}
 		}
 	}

@@ -83,6 +83,9 @@ namespace UnityEngine
 			return i < 0 ? new Rect(-1, -1, 0, 0) : drawnRects[i];
 		}
 
+		/// <summary>True once the game has called Application.Quit (until Reset).</summary>
+		public static bool IsQuitting { get { return Application.quit; } }
+
 		public static void RunFor(float seconds) { Step(Mathf.CeilToInt(seconds / Time.frameStep)); }
 
 		public static void Step(int frames = 1)
@@ -251,7 +254,7 @@ namespace UnityEngine
 		{
 			string scene = pendingScene;
 			pendingScene = null;
-			foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(go);
+			foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
 			doomed.RemoveAll(d => !d.obj);
 			Application.SetLoaded(scene, Array.IndexOf(Scenes, scene));
 			Output("[scene] " + scene);

@@ -40,8 +40,14 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public int fontSize { get; set; }
-		/// <summary>No font exists here, so it stays null until the game sets one.</summary>
-		public Material material { get; set; }
+		Material fontMaterial;
+
+		/// <summary>The font's material (a plain text material here) until the game sets one.</summary>
+		public Material material
+		{
+			get { return fontMaterial ?? (fontMaterial = new Material(Shader.Find("GUI/Text Shader"))); }
+			set { fontMaterial = value; }
+		}
 		public Vector2 pixelOffset { get; set; }
 
 		/// <summary>A box below and right of the anchor: half a font size wide per character, one font size high.</summary>

@@ -1,10 +1,9 @@
-// Stand-in for UnityEngine's Gizmos (the engine can't be had here): editor drawing, nothing is drawn; color and matrix are kept.
+// Stand-in for UnityEngine's Gizmos (the engine can't be had here): editor drawing, nothing is drawn; color is kept.
 namespace UnityEngine
 {
 	public static class Gizmos
 	{
 		public static Color color = Color.white;
-		public static Matrix4x4 matrix = Matrix4x4.identity;
 
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }

@@ -8,8 +8,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Epsilon = float.Epsilon;
-		public const float Infinity = float.PositiveInfinity;
 
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
@@ -36,14 +34,6 @@ namespace UnityEngine
 		/// <summary>a to b by t, t clamped to [0, 1].</summary>
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-		/// <summary>Like Lerp, but going the short way round 360 degrees.</summary>
-		public static float LerpAngle(float a, float b, float t)
-		{
-			float d = Repeat(b - a, 360f);
-			if (d > 180f) d -= 360f;
-			return a + d * Clamp01(t);
-		}
-
 		/// <summary>current toward target by at most maxDelta.</summary>
 		public static float MoveTowards(float current, float target, float maxDelta) =>
 			Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
@@ -58,24 +48,5 @@ namespace UnityEngine
 			return length - Math.Abs(t - length);
 		}
 
-		public static bool Approximately(float a, float b) =>
-			Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-
-		/// <summary>Critically damped spring toward target (a game-programming classic), velocity kept by the caller.</summary>
-		public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			smoothTime = Math.Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float x = omega * deltaTime;
-			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float maxChange = maxSpeed * smoothTime;
-			float change = Clamp(current - target, -maxChange, maxChange);
-			float goal = current - change;
-			float temp = (velocity + omega * change) * deltaTime;
-			velocity = (velocity - omega * temp) * exp;
-			float result = goal + (change + temp) * exp;
-			if (target - current > 0f == result > target) { result = target; velocity = (result - target) / deltaTime; }
-			return result;
-		}
 	}
 }

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null, false); }
@@ -24,8 +22,7 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
 		public void StopAllCoroutines() { Coroutines.Stop(this, (string)null); }
 
-		public void Invoke(string methodName, float time) { Coroutines.Invoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.Invoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Coroutines.Invoke(this, methodName, time); }
 		public void CancelInvoke() { Coroutines.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
 		public bool IsInvoking() { return Coroutines.IsInvoking(this, null); }

@@ -262,6 +262,36 @@ namespace UnityEngine
 			foreach (Touching t in touching)
 				if (!after.Contains(t.key)) Notify(t, "Exit");
 			touching = now;
+			foreach (Touching t in now)
+				if (!t.trigger) Separate(t.a, t.b);
+		}
+
+		// After the contact messages (which carry the velocities of the impact): a moving body is pushed out of
+		// the solid collider along the axis of least overlap and loses its velocity into that surface; two
+		// moving bodies share the push and the stop by mass.
+		static void Separate(Collider a, Collider b)
+		{
+			if (!a || !b || !a.enabled || !b.enabled) return;
+			Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+			float ma = Moving(ra) ? ra.mass : 0f, mb = Moving(rb) ? rb.mass : 0f;
+			if (ma + mb == 0f) return;
+			Vector3 minA, maxA, minB, maxB;
+			a.WorldBox(out minA, out maxA);
+			b.WorldBox(out minB, out maxB);
+			Vector3 normal = Contact(a, b).normal;
+			float depth = Math.Abs(Vector3.Dot(Vector3.Min(maxA, maxB) - Vector3.Max(minA, minB), normal));
+			float va = Vector3.Dot(Velocity(ra), normal), vb = Vector3.Dot(Velocity(rb), normal);
+			float common = ma > 0f && mb > 0f ? (ma * va + mb * vb) / (ma + mb) : 0f;
+			if (ma > 0f)
+			{
+				ra.transform.position += normal * (depth * (mb > 0f ? mb / (ma + mb) : 1f));
+				if (va < vb) ra.velocity += normal * (common - va);
+			}
+			if (mb > 0f)
+			{
+				rb.transform.position -= normal * (depth * (ma > 0f ? ma / (ma + mb) : 1f));
+				if (va < vb) rb.velocity += normal * (common - vb);
+			}
 		}
 
 		static bool Moving(Rigidbody body) { return body && !body.isKinematic; }

@@ -69,6 +69,5 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Store.Remove(key)) Save(); }
-		public static void DeleteAll() { Store.Clear(); Save(); }
 	}
 }

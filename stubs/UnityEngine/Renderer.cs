@@ -91,8 +91,6 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class SkinnedMeshRenderer : Renderer { }
-
 	public class SpriteRenderer : Renderer
 	{
 		public Color color = Color.white;

@@ -4,16 +4,15 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal const float frameStep = 1f / 60f;
-		static float now, fixedNow, realNow, scale = 1f, fixedStep = 0.02f, frameDelta;
+		static float now, fixedNow, scale = 1f, fixedStep = 0.02f, frameDelta;
 		static int frames;
 		static bool inFixed;
 
-		internal static void Reset() { now = fixedNow = realNow = frameDelta = 0; scale = 1f; fixedStep = 0.02f; frames = 0; inFixed = false; }
+		internal static void Reset() { now = fixedNow = frameDelta = 0; scale = 1f; fixedStep = 0.02f; frames = 0; inFixed = false; }
 
 		internal static void BeginFrame()
 		{
 			frames++;
-			realNow += frameStep;
 			frameDelta = frameStep * scale;
 			now += frameDelta;
 		}
@@ -29,14 +28,9 @@ namespace UnityEngine
 		internal static void EndFixedStep() { inFixed = false; }
 
 		public static float time { get { return inFixed ? fixedNow : now; } }
-		public static float timeSinceLevelLoad { get { return now - Application.levelStart; } }
-		public static float fixedTime { get { return fixedNow; } }
 		public static float deltaTime { get { return inFixed ? fixedStep : frameDelta; } }
-		public static float smoothDeltaTime { get { return frameDelta; } }
-		public static float unscaledDeltaTime { get { return frameStep; } }
 		public static float fixedDeltaTime { get { return fixedStep; } set { fixedStep = value; } }
 		public static float timeScale { get { return scale; } set { scale = value; } }
-		public static float realtimeSinceStartup { get { return realNow; } }
 		public static int frameCount { get { return frames; } }
 	}
 }
