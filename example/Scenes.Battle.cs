@@ -14,6 +14,7 @@ public static partial class Scenes
 	{
 		var go = new GameObject("MultiMenu");
 		go.SetActive(false);
+		PanelBackground(go);
 		var m = (GuiMultiplayer)go.AddComponent(typeof(GuiMultiplayer));
 		m.skin = MenuSkin();
 		m.icon_map_disable = new Texture2D(490, 300);

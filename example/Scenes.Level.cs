@@ -15,8 +15,8 @@ public static class Level
 
 	/// <summary>The scene list (the example's and the tests'): 0 menu, 1..8 the levels in the world map's order
 	/// (Game.level_int = loadedLevel - 1: 0..7), 9 "Atlas map" (level_int 8: no search, not kept as the last level
-	/// played), then the battle maps and the load screen.</summary>
-	public static readonly string[] SceneNames = { "menu", "centre des tris des ordures", "centre des tris des ordures partie 2", "labos poulpes partie 1", "labos poulpes partie 2", "cite poulpe partie 1", "cite poulpe partie 2", "prisons", "spatioport", "Atlas map", "battle", "battle_2", "LoadLevelScene" };
+	/// played), then the battle maps, the load screen, the intro cinematic and the tutorial.</summary>
+	public static readonly string[] SceneNames = { "menu", "centre des tris des ordures", "centre des tris des ordures partie 2", "labos poulpes partie 1", "labos poulpes partie 2", "cite poulpe partie 1", "cite poulpe partie 2", "prisons", "spatioport", "Atlas map", "battle", "battle_2", "LoadLevelScene", "cinematique_intro_", "salle d'entrainement" };
 
 	static GameObject Go(string name, GameObject parent = null, params Type[] types)
 	{

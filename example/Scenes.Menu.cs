@@ -1,4 +1,5 @@
-// The first scene ("menu"), the load screen scene ("LoadLevelScene"), the world map ("Atlas map"), and the prefabs of
+// The first scene ("menu"), the load screen scene ("LoadLevelScene"), the world map ("Atlas map"), the intro cinematic
+// ("cinematique_intro_") and the tutorial ("salle d'entrainement"), and the prefabs of
 // the load screen, the pause menus and the cheat line, composed in code as the scene and prefab files would hold them.
 // Scene objects are composed inactive and woken together at the end, as a scene loads.
 // Menu buttons (3D, camera at z -10 looking at z 0; screen point of a button at height y: x 640, y 360 - 62.35 * y):
@@ -159,6 +160,7 @@ public static partial class Scenes
 		GameObject init = Go("Game_Initialize", null, typeof(Game_Initialize));
 		GameObject lang = Go("Language_Manager", null, typeof(Language_Manager));
 		GameObject masks = MasksObject();
+		masks.AddComponent<Input_Relay>();	// the keys the menu's navigation reads, as a level's Ent_Base holds it
 		GameObject alert = NewControlAlerteObject();
 		GameObject intro = IntroObject(cam.GetComponent<Nav_Menu>(), alert);
 		GameObject to_atlas = Go("Load_Atlas", null, typeof(Menu));
@@ -215,8 +217,30 @@ public static partial class Scenes
 			Wake(at);
 		}
 		Game game = Level.Compose();
-		TextButton(game.gui_menu, "Return", "II", 0.95f, "pause_on");
+		TextButton(game.gui_menu, "Return", "II", 0.95f, "pause_on").GetComponent<Button_GUI_v2>().focus = new Rect();	// no keyboard focus
 		BoxMenu(game);
+	}
+
+	/// <summary>The intro cinematic: its camera (Nav_Menu) and its cinematic_script, which Escape ends (the tutorial
+	/// offer first, or scene_after_cinematic).</summary>
+	public static void CinematicScene()
+	{
+		GameObject cam = MainCamera(false);
+		cam.AddComponent<Nav_Menu>();
+		GameObject script = Go("cinematic_script", null, typeof(cinematic_script));
+		script.GetComponent<cinematic_script>().skin = MenuSkin();
+		Wake(cam, Go("Language_Manager", null, typeof(Language_Manager)), script);
+	}
+
+	/// <summary>The tutorial, a level (Level.Compose) whose exit ahead of the hero takes the player on to tutorial.end_map.</summary>
+	public static void TutorialScene()
+	{
+		Wake(Go("Language_Manager", null, typeof(Language_Manager)));
+		Level.Compose();
+		GameObject exit = Go("tutorial_exit", null, typeof(BoxCollider), typeof(tutorial));
+		exit.GetComponent<BoxCollider>().isTrigger = true;
+		exit.transform.position = new Vector3(30f, 1f, 0f);
+		Wake(exit);
 	}
 
 	/// <summary>The level's box menu, handed to the Input_Relay on "Ent_Base" that opens it.</summary>

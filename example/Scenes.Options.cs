@@ -19,6 +19,13 @@ public static partial class Scenes
 		return skin;
 	}
 
+	/// <summary>The plain screen-wide background GUITexture of a menu panel prefab: a click on the panel is the panel's, not
+	/// the 3D menu's behind it.</summary>
+	static void PanelBackground(GameObject panel)
+	{
+		panel.AddComponent<GUITexture>().pixelInset = new Rect(0f, 0f, Screen.width, Screen.height);
+	}
+
 	static Button Btn(float x, float y, float w, float h, int style)
 	{
 		return new Button { rect_position = new Rect(x, y, w, h), customStyles_number = style };
@@ -29,6 +36,7 @@ public static partial class Scenes
 	{
 		var go = new GameObject("Options");
 		go.SetActive(false);
+		PanelBackground(go);
 		var o = (GuiOption_v2)go.AddComponent(typeof(GuiOption_v2));
 		o.skin = MenuSkin();
 		o.sound_label = new[]
@@ -59,6 +67,7 @@ public static partial class Scenes
 	{
 		var go = new GameObject("GUI_Score");
 		go.SetActive(false);
+		PanelBackground(go);
 		var s = (GUI_Score)go.AddComponent(typeof(GUI_Score));
 		s.skin = MenuSkin();
 		Rect Block(int i) { return new Rect(15 + i % 5 * 155, 60 + i / 5 * 220, 150, 200); }

@@ -16,6 +16,7 @@ public static partial class Scenes
 	{
 		var go = new GameObject("SaveMenu");
 		go.SetActive(false);
+		PanelBackground(go);
 		var save = go.AddComponent<GuiSave>();
 		save.skin = MenuSkin();
 		save.title = new Rect(250, 20, 300, 40);

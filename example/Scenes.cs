@@ -1,5 +1,6 @@
 // The scenes' content, composed in code as the engine's scene files would hold it (scenes are not part of the
-// sources): "menu", "LoadLevelScene" and "Atlas map", and the prefabs the menu opens.
+// sources): "menu", "LoadLevelScene", "Atlas map", the battle maps, the intro cinematic and the tutorial, and the
+// prefabs the menu opens.
 using UnityEngine;
 
 public static partial class Scenes
@@ -23,6 +24,9 @@ public static partial class Scenes
 			case "menu": Menu(); break;
 			case "LoadLevelScene": LoadLevelScene(); break;
 			case "Atlas map": AtlasMapScene(); break;
+			case "battle": case "battle_2": Level.Battle(Level.Compose(true)); break;
+			case "cinematique_intro_": CinematicScene(); break;
+			case "salle d'entrainement": TutorialScene(); break;
 			default: Debug.Log("Scene \"" + scene + "\" has no content here."); break;
 		}
 	}

@@ -32,6 +32,9 @@ public class J05_Menu : EngineTest
 	{
 		ClickButton("Options");
 		Assert.NotNull(GameObject.Find("Options(Clone)"));
+		EngineHost.Click(640f, 485f);	// on the panel, over the 3D "Intro" button: the panel's background takes it
+		Step(2);
+		Assert.Equal("menu", Application.loadedLevelName);
 		Object.Destroy(GameObject.Find("Options(Clone)"));
 		Step();
 
@@ -44,7 +47,28 @@ public class J05_Menu : EngineTest
 		Assert.Contains(tip, EngineHost.Drawn);
 		EngineHost.RunFor(0.6f);
 		Assert.Equal("Atlas map", Application.loadedLevelName);
+
+		// Running and jumping leave the map running (the HUD's pause button takes no keys); Escape pauses.
+		EngineHost.Key("d");
+		Step(3);
+		EngineHost.Key("z");
+		Step(5);
+		Assert.Equal(1f, Time.timeScale);
+		EngineHost.Key("escape");
+		Step(2);
+		Assert.Equal(0f, Time.timeScale);
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void J05_Keys_move_the_focus_to_the_first_entry_and_act_on_it()
+	{
+		Step(5);	// the menu takes its first focus
+		EngineHost.Key("d");
+		Step(3);
+		EngineHost.Key("z");
+		Step(5);
+		Assert.NotNull(GameObject.Find("SaveMenu(Clone)"));	// "Play"
 	}
 
 	[Fact]

@@ -115,6 +115,16 @@ public class J09_SaveSlots : EngineTest
 		Assert.Equal("Atlas map", cinematic_script.scene_after_cinematic);
 		Assert.True(cinematic_script.suggest_tuto);
 		Assert.Equal("cinematique_intro_", Load_Screen.current_load_level);
+		// Escape ends the cinematic: the tutorial is offered first, and "Play" goes on to the map and its hero.
+		EngineHost.RunFor(1f);
+		Assert.Equal("cinematique_intro_", Application.loadedLevelName);
+		EngineHost.Key("escape");
+		Step();
+		Assert.Contains(Language_Manager.GetTranslation("{$TUTOCINE_A}"), EngineHost.Drawn);
+		ClickOn(Language_Manager.GetTranslation("{$CINE}"));
+		EngineHost.RunFor(1f);
+		Assert.Equal("Atlas map", Application.loadedLevelName);
+		Assert.NotNull(Game.relay.players[0]);
 		Assert.Empty(EngineHost.Errors);
 	}
 }

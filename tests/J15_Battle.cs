@@ -76,15 +76,8 @@ public class J15_Battle : LevelTest
 		Game.battle_mode = BattleMode.battle;
 		Game.current_players_cc = null;
 		Scenes.Install();
-		EngineHost.Scenes = Level.SceneNames;
-		EngineHost.Composer = name =>
-		{
-			if (name == "menu") { Scenes.Menu(); return; }
-			Level.Install();
-			game = Level.Compose(true);
-			Level.Battle(game);
-			Basket();
-		};
+		System.Action<string> scenes = EngineHost.Composer;
+		EngineHost.Composer = name => { scenes(name); if (name == "battle") Basket(); };	// the example's scenes; this map holds a hoop
 		Application.LoadLevel("menu");
 		for (int i = 0; i < 2; i++) { Step(5); EngineHost.Key("space"); }	// skips the splash screens
 		Step(30);
@@ -95,6 +88,7 @@ public class J15_Battle : LevelTest
 		Step(3);
 		Assert.Equal("battle", Application.loadedLevelName);
 		Assert.Equal(BattleMode.boxball, Game.battle_mode);
+		game = Game.relay;
 
 		Join(1);
 		GameObject ball = GameObject.Find("BoxBall(Clone)");

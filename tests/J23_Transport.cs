@@ -76,7 +76,6 @@ public class J23_Transport : LevelTest
 	}
 
 	SecondEnd second;
-	tutorial tuto;
 	Door_move door;
 
 	void ComposeSecondEnd(Game g)
@@ -86,7 +85,6 @@ public class J23_Transport : LevelTest
 		second.SendComand_if_on = new[] { new SendCmd { target = door.gameObject, comand = "On" } };
 		second.SendComand_if_off = new[] { new SendCmd { target = door.gameObject, comand = "Off" } };
 		second.end_scene = "credits";
-		tuto = Zone("tuto_exit", new Vector3(-30, 1, 0)).AddComponent<tutorial>();
 	}
 
 	[Fact]
@@ -108,9 +106,12 @@ public class J23_Transport : LevelTest
 		EngineHost.RunFor(0.2f);
 		Assert.Single(log.FindAll(l => l == "[scene] credits"));
 
+		// The example's tutorial: its exit, ahead of the hero, resets the progress and goes on to its end map.
 		tutorial.end_map = "Atlas map";
-		LoadLevel(beforeStart: ComposeSecondEnd);
-		hero.transform.position = new Vector3(-30, 1, 0);
+		Scenes.Install();
+		Application.LoadLevel("salle d'entrainement");
+		Step(3);
+		Game.relay.players[0].transform.position = new Vector3(30, 1, 0);
 		Step(3);
 		Assert.Equal(0, Game.cadeaux);
 		Assert.Equal(0, Game.level_in_progress);
@@ -119,7 +120,6 @@ public class J23_Transport : LevelTest
 	[Fact]
 	public void J23_CinematicChainEnds_TutorialOfferedFirst_ItsButtonLoadsTutorialThenTheMap()
 	{
-		EngineHost.Composer = null;                               // the cinematic's scenes have no content here
 		Language_Manager.current_language = "English";
 		new GameObject("Language_Manager").AddComponent<Language_Manager>();
 		new GameObject("Cin_timer").AddComponent<Cin_timer>();
