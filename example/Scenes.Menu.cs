@@ -1,6 +1,6 @@
 // The first scene ("menu"), the load screen scene ("LoadLevelScene"), the world map ("Atlas map"), the intro cinematic
-// ("cinematique_intro_") and the tutorial ("salle d'entrainement"), and the prefabs of
-// the load screen, the pause menus and the cheat line, composed in code as the scene and prefab files would hold them.
+// ("cinematique_intro_") and the tutorial ("salle d'entrainement"), and the prefabs of the load screen, the pause
+// menus and the cheat line, composed in code as the scene and prefab files would hold them.
 // Scene objects are composed inactive and woken together at the end, as a scene loads.
 // Menu buttons (3D, camera at z -10 looking at z 0; screen point of a button at height y: x 640, y 360 - 62.35 * y):
 // Play 3 (y 173), Map 2 (235), Multiplayer 1 (298), Options 0 (360), Scores -1 (422), Intro -2 (485), Donate -3 (547),
