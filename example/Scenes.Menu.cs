@@ -203,9 +203,8 @@ public static partial class Scenes
 	// ---- "Atlas map" ----
 
 	/// <summary>The walkable world map, a level (Level.Compose: camera with Nav_Menu, Game on "Ent_Base" with the hero and
-	/// the HUD): the translations, the HUD's pause button (the "Return" that Escape triggers), the box menu that the pause
-	/// freezes, and an Atlas_spawner at each level's entrance (scene_number 0..7): the hero starts at the one after the
-	/// last level played, or at the level in progress.</summary>
+	/// the HUD): the translations, the HUD's pause button and box menu (LevelHud), and an Atlas_spawner at each level's
+	/// entrance (scene_number 0..7): the hero starts at the one after the last level played, or at the level in progress.</summary>
 	public static void AtlasMapScene()
 	{
 		Wake(Go("Language_Manager", null, typeof(Language_Manager)));
@@ -216,7 +215,13 @@ public static partial class Scenes
 			at.GetComponent<Atlas_spawner>().scene_number = i;
 			Wake(at);
 		}
-		Game game = Level.Compose();
+		LevelHud(Level.Compose());
+	}
+
+	/// <summary>A level's HUD parts that Nav_Menu needs: the pause button (the "Return" that Escape triggers) in
+	/// Game.gui_menu, and the box menu that the pause freezes.</summary>
+	public static void LevelHud(Game game)
+	{
 		TextButton(game.gui_menu, "Return", "II", 0.95f, "pause_on").GetComponent<Button_GUI_v2>().focus = new Rect();	// no keyboard focus
 		BoxMenu(game);
 	}
@@ -232,11 +237,11 @@ public static partial class Scenes
 		Wake(cam, Go("Language_Manager", null, typeof(Language_Manager)), script);
 	}
 
-	/// <summary>The tutorial, a level (Level.Compose) whose exit ahead of the hero takes the player on to tutorial.end_map.</summary>
+	/// <summary>The tutorial, a level (Level.Compose, LevelHud) whose exit ahead of the hero takes the player on to tutorial.end_map.</summary>
 	public static void TutorialScene()
 	{
 		Wake(Go("Language_Manager", null, typeof(Language_Manager)));
-		Level.Compose();
+		LevelHud(Level.Compose());
 		GameObject exit = Go("tutorial_exit", null, typeof(BoxCollider), typeof(tutorial));
 		exit.GetComponent<BoxCollider>().isTrigger = true;
 		exit.transform.position = new Vector3(30f, 1f, 0f);

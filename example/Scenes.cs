@@ -24,7 +24,7 @@ public static partial class Scenes
 			case "menu": Menu(); break;
 			case "LoadLevelScene": LoadLevelScene(); break;
 			case "Atlas map": AtlasMapScene(); break;
-			case "battle": case "battle_2": Level.Battle(Level.Compose(true)); break;
+			case "battle": case "battle_2": Game game = Level.Compose(true); LevelHud(game); Level.Battle(game); break;
 			case "cinematique_intro_": CinematicScene(); break;
 			case "salle d'entrainement": TutorialScene(); break;
 			default: Debug.Log("Scene \"" + scene + "\" has no content here."); break;

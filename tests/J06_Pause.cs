@@ -5,7 +5,7 @@ using Xunit;
 /// Escape on the topmost "Return", their buttons' commands, and the cheats.</summary>
 public class J06_Pause : LevelTest
 {
-	/// <summary>A level whose HUD (Game.gui_menu) holds the pause button, a "Return" behind the pause menu's own.</summary>
+	/// <summary>A level with the example's HUD (Scenes.LevelHud): the pause button, a "Return" behind the pause menu's own.</summary>
 	Game Level(bool battle = false)
 	{
 		Input_Relay.is_touch_control = false;
@@ -14,15 +14,7 @@ public class J06_Pause : LevelTest
 			EngineHost.Register("Prefabs/GUI/Pause", Scenes.Pause(false));
 			EngineHost.Register("Prefabs/GUI/Pause_Battle", Scenes.Pause(true));
 			EngineHost.Register("Prefabs/GUI/cheat_info", Scenes.CheatInfo());
-			GameObject pause = Child(g.gui_menu, "Return");
-			pause.tag = "Button";
-			pause.transform.position = new Vector3(0.9f, 0.9f, 1f);
-			pause.AddComponent<GUIText>().text = "II";
-			pause.AddComponent<Button_GUI_v2>().comand = "pause_on";
-			// The box menu that the pause freezes (asleep here: J13 runs it).
-			GameObject box_menu = Child(g.gameObject, "gui_box_menu");
-			box_menu.SetActive(false);
-			Gui_BoxMenu.relay = box_menu.AddComponent<Gui_BoxMenu>();
+			Scenes.LevelHud(g);
 		});
 	}
 

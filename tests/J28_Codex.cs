@@ -19,13 +19,7 @@ public class J28_Codex : LevelTest
 			new GameObject("Language_Manager").AddComponent<Language_Manager>();
 			Scenes.InstallCodex();
 			EngineHost.Register("Prefabs/GUI/Pause", Scenes.Pause(false));
-			// The HUD's pause button (the "Return" that Escape triggers), and the box menu that the pause freezes.
-			GameObject pause = Child(g.gui_menu, "Return");
-			pause.tag = "Button";
-			pause.AddComponent<Button_GUI_v2>().comand = "pause_on";
-			var box_menu = Child(g.gameObject, "gui_box_menu");
-			box_menu.SetActive(false);
-			Gui_BoxMenu.relay = box_menu.AddComponent<Gui_BoxMenu>();
+			Scenes.LevelHud(g);
 		});
 	}
 
