@@ -111,10 +111,7 @@ public class J08_InputMapping : LevelTest
 				pad.AddComponent<Touch_Effect>();
 				relay.button[i] = new TouchButton { guitexture = tex };
 			}
-			// The box menu's relay, which Input_Relay's Initialize call would set with a full box menu.
-			var box_menu = new GameObject("box_menu");
-			box_menu.SetActive(false);
-			Gui_BoxMenu.relay = box_menu.AddComponent<Gui_BoxMenu>();
+			Scenes.BoxMenu(g);
 		});
 	}
 
