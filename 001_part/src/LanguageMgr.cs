@@ -235,7 +235,7 @@ public class LanguageMgr : MonoBehaviour
 		Translations["English"]["{$NAME_CHOICE}"]="Choose a Nickname";
 
 //Scoreboard
-		Translations["English"]["{$SCOREBOARD}"]="Tableau des scores";
+		Translations["English"]["{$SCOREBOARD}"]="Scoreboard";
 		Translations["English"]["{$LOCAL_SCORE}"]="Local";
 		Translations["English"]["{$WORLD_SCORE}"]="World";
 		Translations["English"]["{$NM_SCORE}"]="Normal";
