@@ -51,5 +51,12 @@ public class J01_StartUp : EngineTest
 		Assert.Equal("English", Language_Manager.current_language);
 		Assert.Equal(0.1f, Game.music_volume);
 		Assert.Empty(EngineHost.Errors);
+
+		// A saved mode past the end of this display's list is taken as a first run; the language is still read.
+		PlayerPrefs.SetInt("resolution", Screen.resolutions.Length + 2);
+		Run();
+		Assert.Equal(Screen.resolutions.Length - 1, PlayerPrefs.GetInt("resolution"));
+		Assert.Equal("French", Language_Manager.current_language);
+		Assert.Empty(EngineHost.Errors);
 	}
 }

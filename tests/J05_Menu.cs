@@ -86,6 +86,11 @@ public class J05_Menu : EngineTest
 		Assert.Equal("menu", Application.loadedLevelName);
 		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
 		new GameObject("Buttons").AddComponent<Buttons>().start_button = System.Array.FindIndex(buttons, b => b.name == "Options");
+		EngineHost.Hold("mouse 0", true);		// a click held for some frames triggers the shown button once
+		Step(3);
+		EngineHost.Hold("mouse 0", false);
+		Assert.Single(Object.FindObjectsOfType<GuiOption_v2>());
+		Object.Destroy(GameObject.Find("Options(Clone)"));
 		for (int push = 0; push < 2; push++)
 		{
 			EngineHost.Hold("up", true);

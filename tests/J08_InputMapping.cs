@@ -49,6 +49,12 @@ public class J08_InputMapping : LevelTest
 		Frame();
 		Assert.True(Input_Relay.box_menu[0]);
 		Assert.True(Input_Relay.box_menu_charge[0] > Time.time);
+
+		// A level command gives the relay its fifth slot: the keyboard is still read, slot 0 included.
+		game.gameObject.SendMessage("Boos4");
+		EngineHost.Hold("d", true);
+		Frame();
+		Assert.Equal(1f, Input_Relay.horizontal[0]);
 		NoRelayErrors();
 	}
 
@@ -149,6 +155,19 @@ public class J08_InputMapping : LevelTest
 		Frame();
 		Assert.False(Input_Relay.box[0]);
 
+		// Parry pressed, released, then pressed again by another finger.
+		EngineHost.Touches(Finger(6, 1210, 70));
+		Frame();
+		Assert.Equal(2, Input_Relay.parry[0]);
+		EngineHost.Touches();
+		Frame();
+		Assert.Equal(0, Input_Relay.parry[0]);
+		EngineHost.Touches(Finger(7, 1210, 70));
+		Frame();
+		Assert.Equal(2, Input_Relay.parry[0]);
+		EngineHost.Touches();
+		Frame();
+
 		// The pause handle follows the finger up and opens the pause menu past 60 px.
 		EngineHost.Touches(Finger(5, 1200, 655));
 		Frame();
@@ -161,6 +180,25 @@ public class J08_InputMapping : LevelTest
 		Assert.NotNull(GameObject.Find("Pause(Clone)"));
 		Assert.False(game.gui_menu.activeSelf);
 		Assert.True(game.gui_info.activeSelf);
+		NoRelayErrors();
+	}
+
+	// A finger that starts on the box menu's zone and is dragged up steps one box per 30 px, as long as it is held.
+	[Fact]
+	public void J08_Touch_DragFromTheBoxZoneStepsSeveralBoxes()
+	{
+		TouchLevel();
+		Game.boxs = new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
+		Game.box_current[0] = 0;
+		var menu = Object.FindObjectOfType<Gui_BoxMenu>();
+		menu.touch_zone.pixelInset = new Rect(20, 300, 100, 100);
+		menu.UpdateBoxMenu();
+		Frame();
+		EngineHost.Touches(Finger(1, 70, 350));
+		Frame();
+		EngineHost.Touches(Finger(1, 70, 445));
+		for (int f = 0; f < 10; f++) Frame();
+		Assert.Equal(9, Game.box_current[0]);
 		NoRelayErrors();
 	}
 

@@ -70,9 +70,12 @@ public class J10_WorldMap : EngineTest
 		Assert.Contains("Niveau de recherche : 4/5", EngineHost.Drawn);
 		Assert.Contains("pour débloquer le mode chrono !", EngineHost.Drawn);
 		Assert.DoesNotContain("Premier : 1 min 1.5 sec", EngineHost.Drawn);
-		EngineHost.Key("escape");
+		EngineHost.Hold("escape", true);     // held, it goes back to the map on its release and does not quit it too
+		Step(3);
+		EngineHost.Hold("escape", false);
 		Step(2);
 		Assert.Contains("Quitter", EngineHost.Drawn);
+		Assert.Null(Load_Screen.current_load_level);
 		EngineHost.Key("escape");
 		Step(2);
 		Assert.Equal("menu", Load_Screen.current_load_level);
@@ -113,12 +116,18 @@ public class J10_WorldMap : EngineTest
 		Game.uniq = new[] { "#_price00", "#_price10", "#_price20", "#search0", "#_price11" };
 		Game.time_best[0] = 75.5f;
 		new GameObject("Language_Manager").AddComponent<Language_Manager>();
-		Info_Scene first = Panel(0), second = Panel(1);
-		var hero = new GameObject("hero");
-		hero.transform.position = new Vector3(0f, 50f, 0f);
-		hero.AddComponent<Rigidbody>().useGravity = false;
-		hero.AddComponent<BoxCollider>();
+		Info_Scene first = Panel(0), second = Panel(1), third = Panel(2);
+		GameObject hero = null;
+		foreach (float x in new[] { 0f, 40f })      // the second is in the third panel's zone from the start
+		{
+			hero = new GameObject("hero");
+			hero.transform.position = new Vector3(x, x > 0f ? 0f : 50f, 0f);
+			hero.AddComponent<Rigidbody>().useGravity = false;
+			hero.AddComponent<BoxCollider>();
+		}
 		EngineHost.RunFor(1f);
+		Assert.Equal(1f, third.scaled_parent.localScale.x);
+		hero = GameObject.Find("hero");
 
 		Assert.Equal(Language_Manager.GetTranslation("{$LVL0}"), first.txt_title.text);
 		Assert.Equal("11 / 11", first.txt_leg.text);
@@ -147,6 +156,21 @@ public class J10_WorldMap : EngineTest
 /// at the entrance after the last level played; AtlasReturn labels the way back to the map in a level, not on the map.</summary>
 public class J10_AtlasSpawn : LevelTest
 {
+	[Fact]
+	public void J10_A_new_game_launches_the_hero_once_from_the_first_level()
+	{
+		Game.level_in_progress = 0;
+		LoadLevel(9, beforeStart: g =>
+		{
+			Game.level_last = -1;
+			var go = new GameObject("spawner_level0");
+			go.transform.position = new Vector3(30f, 2f, 0f);
+			go.AddComponent<Atlas_spawner>().start_force = new Vector3(0f, 2f, 0f);
+		}, frames: 2);
+		Assert.InRange(hero.transform.position.x, 29f, 31f);
+		Assert.Equal(6f / hero.rigidbody.mass, hero.rigidbody.velocity.y, 0);
+	}
+
 	[Fact]
 	public void J10_Spawners_open_paths_by_progress_and_place_the_hero_after_the_last_level()
 	{

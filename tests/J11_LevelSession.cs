@@ -167,6 +167,15 @@ public class J11_LevelSession : LevelTest
 		hero.transform.position = new Vector3(40f, 1f, 0f);
 		EngineHost.RunFor(1.5f);
 		Assert.NotEqual("Transparent/Diffuse", wall.renderer.material.shader?.name);
+
+		// A tagged group without a renderer of its own fades through its children.
+		GameObject group = new GameObject("group");
+		group.tag = "fade";
+		group.transform.position = new Vector3(40f, 1f, -10f);
+		Child(group, "part").AddComponent<MeshRenderer>();
+		hero.gameObject.AddComponent<Fade>().mask = 1 << 15;
+		EngineHost.RunFor(0.5f);
+		Assert.True(group.GetComponent<Fade_object>().alpha < 1f);
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -185,6 +194,12 @@ public class J11_LevelSession : LevelTest
 		game.GotLeg(1);
 		Assert.Equal(new[] { "#_C0" }, Game.uniq);
 		Assert.Empty(Game.announcement);
+		// Legs won while others still fly: each flies once and the HUD ends at the total.
+		EngineHost.RunFor(0.3f);
+		game.GotLeg(3);
+		EngineHost.RunFor(4f);
+		Assert.Equal(0, Game.leg_transition_number);
+		Assert.Equal(Game.cadeaux.ToString(), GameObject.Find("icon_number(Clone)").guiText.text);
 		Assert.Empty(EngineHost.Errors);
 	}
 	[Fact]

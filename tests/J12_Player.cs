@@ -84,6 +84,14 @@ public class J12_Player : LevelTest
 		EngineHost.Key("z");
 		Step(3);
 		Assert.True(hero.rigidbody.velocity.x < -3f && hero.rigidbody.velocity.y > 3f && hero.look_side == -1, "wall jump " + hero.rigidbody.velocity);
+
+		// At half its points the damage effect shows, and stays while it is hurt.
+		hero.resist_point = hero.max_resist_point * 0.5f;
+		Step(2);
+		GameObject damages = GameObject.Find("damages(Clone)");
+		Assert.True(damages);
+		Step(5);
+		Assert.True(damages);
 		Assert.Empty(EngineHost.Errors);
 	}
 }

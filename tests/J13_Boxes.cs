@@ -191,6 +191,12 @@ public class J13_Boxes : LevelTest
 		Assert.True(!falling.rigidbody.isKinematic && !falling.GetComponent<Imbed>(), "only a first-frame hit sticks");
 		Assert.True(pulled.rigidbody.velocity.x < 0f, "pulled in");
 		Assert.False(shrink || killed);
+		EngineHost.Platform = RuntimePlatform.Android;   // on a phone it shrinks before it goes
+		shrink = new GameObject("shrink", typeof(Scale_Destroy));
+		shrink.GetComponent<Scale_Destroy>().start_on = true;
+		shrink.GetComponent<Scale_Destroy>().time_scale = 0.5f;
+		Step(10);
+		Assert.True(shrink.transform.localScale.x < 1f, shrink.transform.localScale.ToString());
 		Assert.Empty(EngineHost.Errors);
 	}
 }

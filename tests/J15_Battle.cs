@@ -172,7 +172,7 @@ public class J15_Battle : LevelTest
 		GameObject[] kept = null, removed = null;
 		Battle(BattleMode.zone, 2, g =>
 		{
-			// The hover box (its balance point on layer 12, which meets players only) and its spawner.
+			// The hover box (its balance point on layer 12, which meets players and their trigger listeners) and its spawner.
 			GameObject hover = Template("McFly_box");
 			hover.AddComponent<Rigidbody>().useGravity = false;
 			hover.AddComponent<BoxCollider>();
@@ -187,7 +187,6 @@ public class J15_Battle : LevelTest
 			spawner.Mcfly = EngineHost.MakeAsset(hover);
 			spawner.random_force = 0f;
 			Physics.IgnoreLayerCollision(12, 0);
-			Physics.IgnoreLayerCollision(12, 2);
 			kept = new[] { ModeObject("zone_only", true, BattleMode.zone), ModeObject("not_battle", false, BattleMode.battle) };
 			removed = new[] { ModeObject("battle_only", true, BattleMode.battle), ModeObject("not_zone", false, BattleMode.zone) };
 		});
@@ -202,6 +201,12 @@ public class J15_Battle : LevelTest
 		// Standing on the hover box that the spawner launched: a point a second.
 		EngineHost.RunFor(2f);
 		GameObject box = GameObject.Find("McFly_box(Clone)");
+		var listener = new GameObject("listener", typeof(BoxCollider));   // a trigger listener's box (layer 2) is no player
+		listener.layer = 2;
+		listener.collider.isTrigger = true;
+		listener.transform.position = box.transform.position;
+		Step(3);
+		Object.Destroy(listener);
 		game.players[0].transform.position = box.transform.position + new Vector3(0f, 1.5f, 0f);
 		EngineHost.RunFor(2.5f);
 		Assert.InRange(game.player_scores[0], 2, 3);

@@ -59,6 +59,11 @@ public class J17_EnemyAI : LevelTest
 		var wall = new GameObject("wall");
 		wall.AddComponent<BoxCollider>().size = new Vector3(1f, 10f, 4f);
 		wall.transform.position = new Vector3(-4f, 2f, 0f);
+		var noise = new GameObject("noise").AddComponent<Noise>();   // a noise source switched off stays silent
+		noise.transform.position = back.transform.position;
+		noise.is_on = false;
+		noise.repeat = 0.5f;
+		noise.suspect = 0.5f;
 		EngineHost.RunFor(1.2f);
 		Assert.Null(back.current_target);
 		Assert.Null(walled.current_target);

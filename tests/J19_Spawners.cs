@@ -122,8 +122,8 @@ public class J19_Spawners : LevelTest
 		Assert.False(flying);
 		var landed = (PoulpeIA)Object.FindObjectOfType(typeof(PoulpeIA));
 		Assert.Equal(1, Count("Gun poulpe"));
-		Assert.Equal(5f, landed.transform.position.x, 2);
 		Assert.True(landed.state == 1f && landed.rigidbody.velocity.y < -1f);
+		Assert.True(landed.rigidbody.velocity.x > 1f, landed.rigidbody.velocity.ToString());   // on along its arc, away from the tube
 		Assert.Empty(EngineHost.Errors);
 	}
 

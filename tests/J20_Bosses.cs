@@ -127,6 +127,24 @@ public class J20_Bosses : LevelTest
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	[Fact]
+	public void J20_Boss1_SwallowsARobox_AndFightsOnWhenItIsGone()
+	{
+		Boss1 boss = null;
+		LoadLevel(beforeStart: g => boss = Boss1(new Vector3(4, 4, 0)));
+		boss.state = 10;
+		for (int f = 0; f < 60 && boss.state != 11; f++) Step();
+		game.AddPlayer(1, boss.aspire_effect.transform.position);
+		GameObject robox = game.players[1];
+		robox.rigidbody.useGravity = false;
+		Step(3);
+		Assert.Equal(12, boss.state);                                       // held in its mouth
+		Object.Destroy(robox);
+		EngineHost.RunFor(1.5f);
+		Assert.NotEqual(12, boss.state);
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	/// <summary>Boss3 as its prefab holds it: a jetpack poulpe (PoulpeIA marked boss3, its PoulpeHit and Hit_Receiver,
 	/// poulpe_jetpack) turned by PhysLookAt, still (kinematic, collider off) until StartBattle; its mine prefab.</summary>
 	static Boss3 Boss3(Vector3 at)
@@ -215,6 +233,30 @@ public class J20_Bosses : LevelTest
 		Assert.True(Vector3.Distance(boss.transform.position, exit) < away - 8, boss.transform.position.ToString());  // carried to its death point
 		EngineHost.RunFor(1f);
 		Assert.False(boss);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void J20_Boss3_WithoutAnExitDiesWhereItIs()
+	{
+		Game.uniq = null;
+		Boss3 boss = null;
+		LoadLevel(beforeStart: g =>
+		{
+			boss = Boss3(new Vector3(-5, 5, 0));
+			boss.death_point = null;
+			Command(boss.gameObject, "StartBattle", 0.1f);
+		});
+		EngineHost.RunFor(0.5f);
+		var receiver = boss.GetComponent<Hit_Receiver>();
+		receiver.Hit(false, new Vector3(20, 0, 0), boss.transform.position, hero.gameObject);
+		receiver.Hit(false, new Vector3(20, 0, 0), boss.transform.position, hero.gameObject);
+		Assert.False(boss.GetComponent<PoulpeHit>().isalive);
+		Assert.True(game.TestUniq("boss3"));
+		Assert.True(boss.anime_model.animation["panic"].enabled);
+		Vector3 at = boss.transform.position;
+		EngineHost.RunFor(1f);
+		Assert.Equal(at, boss.transform.position);
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -92,6 +92,17 @@ public class J22_Triggers : LevelTest
 		branch.gameObject.SendMessage("Trigger");
 		branch.gameObject.SendMessage("Trigger");          // switched off by its first success
 		Assert.Equal(new[] { "send : On to door", "send : Off to door" }, log.GetRange(log.Count - 2, 2).ToArray());
+
+		// Broadcasting, it triggers its child once, and its own broadcast does not run it again.
+		branch.On();
+		branch.Once = false;
+		branch.broadcast_trigger = true;
+		var child = new GameObject("child").AddComponent<Trigger_branch>();
+		child.transform.parent = branch.transform;
+		child.SendComand_if_on = new[] { new SendCmd { target = door.gameObject, comand = "Trigger" } };
+		int sent = log.Count;
+		branch.gameObject.SendMessage("Trigger");
+		Assert.Equal(new[] { "send : On to door", "send : Trigger to door" }, log.GetRange(sent, log.Count - sent).ToArray());
 	}
 
 	[Theory]

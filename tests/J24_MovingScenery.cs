@@ -46,6 +46,11 @@ public class J24_MovingScenery : EngineTest
 		door.gameObject.SendMessage("Trigger");        // reverses: back to where it was placed
 		EngineHost.RunFor(0.6f);
 		Assert.Equal(0f, door.transform.position.x, 3);
+
+		var single = new GameObject("single").AddComponent<linear_path>();   // one waypoint: it goes there and stays
+		single.paths = new[] { Waypoint(new Vector3(-3, 0, 0)) };
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(-3f, single.transform.position.x, 1);
 		Assert.Empty(EngineHost.Errors);
 	}
 

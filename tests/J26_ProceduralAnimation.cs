@@ -147,13 +147,20 @@ public class J26_ProceduralAnimation : EngineTest
 		Assert.Null(phys.GetComponent<Inertia_V4>());
 
 		var tail = new GameObject("tail").AddComponent<Inertia_V5>();
-		tail.ts = 1;
 		tail.follow = new GameObject("head").transform;
 		tail.follow.position = new Vector3(0, 1, 0);
 		tail.damping = 0.5f;
+		// Under a turned and scaled parent the pull is taken in the parent's space.
+		var holder = new GameObject("holder");
+		holder.transform.rotation = Quaternion.Euler(0, 0, 90);
+		holder.transform.localScale = new Vector3(2, 2, 2);
+		var tail2 = Child(holder, "tail2").AddComponent<Inertia_V5>();
+		tail2.follow = tail.follow;
+		tail2.damping = 0.5f;
 		EngineHost.RunFor(2);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.InRange(tail.transform.position.y, 0.95f, 1.05f);
+		Assert.True(Vector3.Distance(tail2.transform.position, tail.follow.position) < 0.05f, tail2.transform.position.ToString());
 	}
 
 	[Fact]

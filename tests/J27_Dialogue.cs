@@ -64,6 +64,7 @@ public class J27_Dialogue : LevelTest
 		Load();
 		var door = new GameObject("door");
 		Dialog_zone zone = Zone(door);
+		zone.anime = "nod";                    // an animation name on the hero's own line: it is spoken all the same
 		Step(3);
 		Enter(zone);
 		string tod_line = Line("TUTOB9"), scientist_line = Line("TUTOB13");

@@ -34,11 +34,11 @@ public class Atlas_spawner : MonoBehaviour
 			if (enable_group_current_level)
 				enable_group_current_level.SetActive(true);
 			Game.SendCMD(SendComand_current_level);
-			// On the current level, the player also spawns here when the last level is -1 or 8.
-			if (Game.level_last == -1 || Game.level_last == 8)
+			// On the current level, the player also spawns here when the last level is -1 or 8,
+			// unless the spawn below already does.
+			if ((Game.level_last == -1 || Game.level_last == 8) && Game.level_last + 1 != scene_number)
 				StartCoroutine(Spawn());
 		}
-		// If both this and the spawn above fire, Spawn runs twice, which has the same effect.
 		if (Game.level_last + 1 == scene_number)
 			StartCoroutine(Spawn());
 	}

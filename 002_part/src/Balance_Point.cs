@@ -11,7 +11,7 @@ public class Balance_Point : MonoBehaviour
 
 	public void OnTriggerStay(Collider collid)
 	{
-		if (!player)
+		if (!player && collid.GetComponent(typeof(Character_Control)))
 			((Character_Control)collid.GetComponent(typeof(Character_Control))).SetBalancePoint(self_script);
 	}
 	

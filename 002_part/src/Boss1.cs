@@ -410,7 +410,8 @@ public class Boss1 : MonoBehaviour {
 		} else if (state == 12) {
 			
 			// For one second, the target's velocity follows the mouth. Then it is launched
-			// forward, the boss recoils backward and the camera shakes.
+			// forward, the boss recoils backward and the camera shakes. A target that is gone ends
+			// the hold.
 			if (current_target as Transform && current_target.rigidbody && state_time < Time.time) {
 
 				rigidbody.AddForce (aspire_effect.transform.forward * -20, ForceMode.Acceleration);
@@ -426,6 +427,8 @@ public class Boss1 : MonoBehaviour {
 
 			} else if (current_target as Transform && current_target.rigidbody)
 				current_target.rigidbody.velocity = rigidbody.velocity + (aspire_effect.transform.position - current_target.position) * 5;
+			else
+				state = 0;
 
 		} else if (state == 14) {
 			

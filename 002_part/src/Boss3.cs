@@ -275,8 +275,8 @@ public class Boss3:MonoBehaviour{
 			Game.music_boss_time = 0f;
 						
 			// Faces the exit before the physics turns kinematic, and Move_Transition then carries
-			// the boss there over 3 s.
-			transform.forward = death_point.position - transform.position;
+			// the boss there over 3 s. Without an exit the boss stays where it died.
+			if (death_point) transform.forward = death_point.position - transform.position;
 			move_trans = (Move_Transition)gameObject.AddComponent (typeof(Move_Transition));
 			move_trans.scale_to_zero = false;
 			move_trans.trigger_end = true;
@@ -284,7 +284,7 @@ public class Boss3:MonoBehaviour{
 
 			rigidbody.isKinematic = true;
 									
-			move_trans.Transfere (gameObject.transform.position, death_point, new Vector3 (0, 60f, 0));
+			if (death_point) move_trans.Transfere (gameObject.transform.position, death_point, new Vector3 (0, 60f, 0));
 						
 			anime_model.animation.CrossFade ("panic", 0.5f);
 

@@ -69,7 +69,7 @@ public virtual void Update() {
 
 	// All buttons are hidden during the search, and only the chosen one is shown.
 	current_button.renderer.enabled = true;
-	if (Input.GetKey("mouse 0")) {
+	if (Input.GetKeyDown("mouse 0")) {
 		current_button.SendMessageUpwards("Trigger",SendMessageOptions.DontRequireReceiver);
 	}
 	Debug.DrawLine(Vector3.zero,current_button.transform.position);

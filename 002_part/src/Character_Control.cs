@@ -808,7 +808,7 @@ public partial class Character_Control : MonoBehaviour
 						damages_effect.transform.localPosition = new Vector3(damages_effect.transform.localPosition.x, 0, damages_effect.transform.localPosition.z);
 						damages_effect.transform.localPosition = new Vector3(damages_effect.transform.localPosition.x, damages_effect.transform.localPosition.y, 0);
 						}
-					else if(damages_effect && resist_point > max_resist_point*0.4f)
+					else if(damages_effect && resist_point >= max_resist_point*0.6f)
 						{Destroy(damages_effect);}
 					
 				//--->Shield

@@ -214,8 +214,9 @@ public class Dialog_zone : MonoBehaviour
                 Music.music_volume_reduce_timer = Time.time + reduce_music_time;
             }
             // Sources without PoulpeIA play the animation plus its queue on their own Animation.
-            // PoulpeIA sources play it on anime_model and freeze their AI for anime_time.
-            if (!String.IsNullOrEmpty(anime) && !(UnityEngine.Object)(PoulpeIA)response_source.GetComponent(typeof(PoulpeIA)))
+            // PoulpeIA sources play it on anime_model and freeze their AI for anime_time. A line
+            // spoken by the first player plays no animation.
+            if (!String.IsNullOrEmpty(anime) && response_source && !(UnityEngine.Object)(PoulpeIA)response_source.GetComponent(typeof(PoulpeIA)))
             {
                 response_source.animation.CrossFade(anime, fade);
                 for (i = 0; i < anime_queu.Length; i++)
@@ -225,7 +226,7 @@ public class Dialog_zone : MonoBehaviour
             }
             else
             {
-                if (!String.IsNullOrEmpty(anime))
+                if (!String.IsNullOrEmpty(anime) && response_source)
                 {
                     root_script = (PoulpeIA)response_source.GetComponent(typeof(PoulpeIA));
                     root_script.anime_freeze_time = Time.time + anime_time;

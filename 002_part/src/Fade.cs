@@ -32,7 +32,7 @@ public class Fade : MonoBehaviour {
 			if(objects[i].GetComponent(typeof(Fade_object))) {
 					//gestion des shader
 						//on mémorise le shader d'origine du renderer
-					((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).defaut_shader=objects[i].renderer.material.shader;
+					if(objects[i].renderer) ((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).defaut_shader=objects[i].renderer.material.shader;
 						//on récupère le shader de transparence
 					((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).fade_shader=Shader.Find(((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).shader);
 				}
@@ -42,7 +42,7 @@ public class Fade : MonoBehaviour {
 					objects[i].AddComponent(typeof(Fade_object));
 					//gestion des shader
 						//on mémorise le shader d'origine du renderer
-					((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).defaut_shader=objects[i].renderer.material.shader;
+					if(objects[i].renderer) ((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).defaut_shader=objects[i].renderer.material.shader;
 						//on récupère le shader de transparence
 					((Fade_object)(objects[i].GetComponent(typeof(Fade_object)))).fade_shader=Shader.Find("Transparent/Diffuse");
 				}
@@ -54,11 +54,13 @@ public class Fade : MonoBehaviour {
 				objects[i].collider.isTrigger=true;
 			}
 			//changement de couleur pour ne pas buger
+			if(objects[i].renderer) {
 			Color color=objects[i].renderer.material.color;
 			// The material alpha starts at 0, but Fade_object raises it back to 1 on its first
 			// frames.
 			color.a=0;
 			objects[i].renderer.material.color=color;
+			}
 		}
 	}
 	

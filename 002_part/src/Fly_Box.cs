@@ -27,15 +27,15 @@ public class Fly_Box : MonoBehaviour {
 		
 		if (Physics.Raycast(transform.position + new Vector3(0.5f,0,0), Vector3.down,out hit_right, distance,Masks.ti[4])) {
 			force=-(hit_right.distance-distance)*force_-(rigidbody.velocity.y*damping);
-			// Squaring makes the lift always upward, even when the damped value is negative.
-			force*=force;
+			// Squared with its sign, so a negative damped value still pulls down.
+			force*=Mathf.Abs(force);
 			rigidbody.AddForceAtPosition(new Vector3(0,force,0),transform.position + new Vector3(spacing,0,0));
 			if(hit_right.rigidbody)
 				hit_right.rigidbody.AddForceAtPosition(new Vector3(0,force*-1,0),hit_right.point);
 		}
 		if (Physics.Raycast(transform.position - new Vector3(0.5f,0,0), Vector3.down,out hit_left, distance,Masks.ti[4])) {
 			force=-(hit_left.distance-distance)*force_-(rigidbody.velocity.y*damping);
-			force*=force;
+			force*=Mathf.Abs(force);
 			rigidbody.AddForceAtPosition(new Vector3(0,force,0),transform.position - new Vector3(spacing,0,0));
 			if(hit_left.rigidbody)
 				hit_left.rigidbody.AddForceAtPosition(new Vector3(0,force*-1,0),hit_left.point);

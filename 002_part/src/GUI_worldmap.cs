@@ -310,9 +310,9 @@ public class GUI_worldmap : MonoBehaviour
 			}
 			
 			GUI.Box(new Rect(20,480,300,100), "Retour");
-			// Held escape also returns here from the detail page, before the map view is drawn
-			// next frame.
-			if (GUI.Button(new Rect(20,480,300,100), "Retour") || Input.GetKey("escape") || nav_menu.NavControl(new Rect(20,480,300,100), NavControlType.button))	current_select_map = -1;
+			// Escape returns from the detail page on its release, so the map view drawn next does
+			// not see it held and quit too.
+			if (GUI.Button(new Rect(20,480,300,100), "Retour") || Input.GetKeyUp("escape") || nav_menu.NavControl(new Rect(20,480,300,100), NavControlType.button))	current_select_map = -1;
 			
 			GUI.Box(new Rect(480,480,300,100), "Jouer !");
 			if (GUI.Button(new Rect(480,480,300,100), "Jouer !") || nav_menu.NavControl(new Rect(480,480,300,100), NavControlType.button)) LoadMap(scenes_loadnames[current_select_map]);

@@ -1475,7 +1475,6 @@ public partial class Game : MonoBehaviour
 	{
 		if (!battle)
 		{
-			PlayerPrefs.Save();
 			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("save", current_save), "_lvl"), level_in_progress);
 			// can_save gates only the leg count and the alert levels. Progress, uniqs, boxes,
 			// times and dialog counters are always written.
@@ -1502,6 +1501,7 @@ public partial class Game : MonoBehaviour
 			}
 			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("save", current_save), "_reply"), tod_reply_number);
 			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("save", current_save), "_death"), tod_death_number);
+			PlayerPrefs.Save();
 		}
 	}
 
@@ -2238,10 +2238,11 @@ public partial class Game : MonoBehaviour
 	public virtual IEnumerator LegGUITransition()
 	{
 		// One icon flies every 0.5 s. Overlapping runs of this coroutine share the static counter,
-		// so they consume it faster.
-		while (leg_transition_number != 0)
+		// so they consume it faster, and each stops once it is used up.
+		while (leg_transition_number > 0)
 		{
 			yield return new WaitForSeconds(0.5f);
+			if (leg_transition_number <= 0) break;
 			leg_transition_number--;
 			GameObject icon_leg_current = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GUI/icon_leg"));
 			icon_leg_current.guiTexture.enabled = true;

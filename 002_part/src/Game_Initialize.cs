@@ -46,8 +46,8 @@ public class Game_Initialize : MonoBehaviour
 				else
 				{
 					// The saved value is an index into Screen.resolutions, so it only holds while
-					// that list keeps the same order and length.
-					if (!((bool)isMobilePlatform) && ((Resolution[])((Resolution[])Screen.resolutions)).Length != 1 && PlayerPrefs.HasKey("resolution"))
+					// that list keeps the same order; an index past its end is taken as a first run.
+					if (!((bool)isMobilePlatform) && ((Resolution[])((Resolution[])Screen.resolutions)).Length != 1 && PlayerPrefs.HasKey("resolution") && PlayerPrefs.GetInt("resolution") < Screen.resolutions.Length)
 					{
 						Screen.SetResolution((int)Screen.resolutions[PlayerPrefs.GetInt("resolution")].width, (int)Screen.resolutions[PlayerPrefs.GetInt("resolution")].height, (bool)Screen.fullScreen);
 					}

@@ -563,20 +563,19 @@ public class GuiOption_v2 : MonoBehaviour {
 
             }
             
-            // Escape also closes the menu, but Update clears a key prompt on escape before this
-            // tab view can be drawn again, so a single escape during a prompt does not close the
+            // Escape also closes the menu, but Update clears a key prompt on escape's release, when
+            // escape is no longer held here, so a single escape during a prompt does not close the
             // menu.
             if ((GUI.Button(retour.rect_position, retour.text, skin.customStyles[retour.customStyles_number]) || Input.GetKey("escape") || (Input_Relay.xbox_controler[0] > 0 && Input.GetKey(Input_Relay.key_parry[0])) || nav_menu.NavControl(retour.rect_position, NavControlType.quit)))
             {
-                // Save is called before the four values below are set, so they are written to disk
-                // only by a later save.
-                PlayerPrefs.Save();
-
                 PlayerPrefs.SetInt("resolution", resolution);
 
                 PlayerPrefs.SetFloat("sound_volume", AudioListener.volume);
                 PlayerPrefs.SetFloat("music_volume", Game.music_volume);
                 PlayerPrefs.SetFloat("voice_volume", Game.voice_volume);
+
+                // Saved after the four values above are set, so they are written to disk now.
+                PlayerPrefs.Save();
 
                 // Destroying the game object ends the menu, and nothing in this class restores it.
                 Destroy(gameObject);
@@ -655,7 +654,7 @@ public class GuiOption_v2 : MonoBehaviour {
             }
             else
             {
-                if (Input.GetKey("escape"))
+                if (Input.GetKeyUp("escape"))
                 {
 
                     wait_for_key = false;
@@ -735,7 +734,7 @@ public class GuiOption_v2 : MonoBehaviour {
                 controler_enable = true;
                 Input_Relay.need_update = true;
             }
-            else if (wait_for_controler && Input.anyKey) {
+            else if (wait_for_controler && (Input.anyKey && !Input.GetKey("escape") || Input.GetKeyUp("escape"))) {
                 PlayerPrefs.DeleteKey("xbox_controler_p" + select_player_current);
                 controler = "Activer manette xbox360";
                 controler_enable = false;

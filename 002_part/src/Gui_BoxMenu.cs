@@ -558,8 +558,9 @@ public class Gui_BoxMenu : MonoBehaviour {
 												menu_current_id=-1;
 											}
 						}
-					}else{
-						// A frame with no matching touch releases the menu finger.
+					}else if(!(transition_time>=Time.time)){
+						// A frame with no matching touch releases the menu finger; during a
+						// transition the finger is not tracked, so it is kept.
 						menu_current_id=-1;
 					}
 					menu_pressed=false;

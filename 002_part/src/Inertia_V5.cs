@@ -13,13 +13,13 @@ public class Inertia_V5 : MonoBehaviour
 	private Vector3 velocity;
 	private Vector3 last_position = new Vector3(0,0,0);
 	private Vector3 current_position = new Vector3(0,0,0);
-	public float ts;
+	public float ts = 1.0F;
 	public float ft = 0.02F;
 	
 	public virtual void Start (){
 		
-		// Sets the global time scale and fixed step for the whole game; ts defaults to 0, which
-		// pauses time.
+		// Sets the global time scale and fixed step for the whole game; ts defaults to 1, the
+		// normal speed.
 		Time.timeScale = ts;
 		Time.fixedDeltaTime = ft;
 
@@ -36,8 +36,8 @@ public class Inertia_V5 : MonoBehaviour
 		velocity += add_force;
 		add_force = Vector3.zero;
 		
-		// Pull uses world positions but the result is applied to the local position.
-		velocity += (follow.position - transform.position) * force;
+		// Pull is taken in the parent's space, where the result is applied to the local position.
+		velocity += ((transform.parent ? transform.parent.InverseTransformPoint(follow.position) : follow.position) - transform.localPosition) * force;
 		// A damping above 1 makes the velocity grow each step.
 		velocity *= damping;
 		if(!!parent && parent.rigidbody)

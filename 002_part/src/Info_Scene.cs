@@ -40,6 +40,11 @@ public class Info_Scene : MonoBehaviour
 	
 	public virtual IEnumerator Start()
 	{
+		// Read before any wait, so the panel's own size is the reference before a trigger can
+		// grow it.
+		start_scale = scaled_parent.localScale.x;
+		current_scale = scaled_parent.localScale.x/start_scale;
+		
 		// Scene 0 shows the stored best time; others wait half a second, then show X.
 		if(scene_int == 0)
 		{
@@ -55,10 +60,6 @@ public class Info_Scene : MonoBehaviour
 		
 		yield return new WaitForEndOfFrame();
 
-		// Read after a frame so the scale set in the editor is the reference size.
-		start_scale = scaled_parent.localScale.x;
-		current_scale = scaled_parent.localScale.x/start_scale;
-		
 		//---aff nb leg
 		txt_leg.text = Best_time.legs[0][scene_int].leg_0 + " / " +legs_max;
 		//---fin aff leg

@@ -66,16 +66,16 @@ public class Input_Relay : MonoBehaviour{
 	public static float box_force;
 	
 	//Keyboard and joystick
-	public static int[] xbox_controler=new int[4];
-	public static KeyCode[] key_right=new KeyCode[4];
-	public static KeyCode[] key_left=new KeyCode[4];
-	public static KeyCode[] key_jump=new KeyCode[4];
-	public static KeyCode[] key_attack=new KeyCode[4];
-	public static KeyCode[] key_parry=new KeyCode[4];
-	public static KeyCode[] key_aspire=new KeyCode[4];
-	public static KeyCode[] key_box=new KeyCode[4];
-	public static KeyCode[] key_box_menu=new KeyCode[4];
-	public static KeyCode[] key_start=new KeyCode[4];
+	public static int[] xbox_controler=new int[5];
+	public static KeyCode[] key_right=new KeyCode[5];
+	public static KeyCode[] key_left=new KeyCode[5];
+	public static KeyCode[] key_jump=new KeyCode[5];
+	public static KeyCode[] key_attack=new KeyCode[5];
+	public static KeyCode[] key_parry=new KeyCode[5];
+	public static KeyCode[] key_aspire=new KeyCode[5];
+	public static KeyCode[] key_box=new KeyCode[5];
+	public static KeyCode[] key_box_menu=new KeyCode[5];
+	public static KeyCode[] key_start=new KeyCode[5];
 
 	// Result
 	public static float[] horizontal=new float[5];
@@ -412,8 +412,8 @@ public class Input_Relay : MonoBehaviour{
 				}
 			}
 			else{
+				touch_box_id=-1;
 				if (is_intuitive_mod){
-					touch_box_id=-1;
 					box[0]=false;
 				}
 				else{

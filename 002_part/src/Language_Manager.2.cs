@@ -471,22 +471,20 @@ public partial class Language_Manager : MonoBehaviour
 		Translations["French"]["{$MENU3}"] = "Lieux explores";
 		Translations["French"]["{$MENU4}"] = "Niveau de recherche";
 		Translations["French"]["{$MENU5}"] = "Jambes";
-		Translations["French"]["{$MENU6}"] = "Jambes trouves";
-		// The accented letters are absent from the stored strings in several MENU entries, so they
-		// are shown without them.
-		Translations["French"]["{$MENU7}"] = "Finissez le niveau pour dbloquer le mode chrono !";
+		Translations["French"]["{$MENU6}"] = "Jambes trouvées";
+		Translations["French"]["{$MENU7}"] = "Finissez le niveau pour débloquer le mode chrono !";
 		Translations["French"]["{$MENU8}"] = "Jouer !";
-		Translations["French"]["{$MENU9}"] = "Arnes";
+		Translations["French"]["{$MENU9}"] = "Arènes";
 		Translations["French"]["{$MENU10}"] = "Quitter";
 		Translations["French"]["{$MENU11}"] = "Options";
 		Translations["French"]["{$MENU12}"] = "Graphisme";
-		Translations["French"]["{$MENU13}"] = "Qualit Graphique";
+		Translations["French"]["{$MENU13}"] = "Qualité Graphique";
 		Translations["French"]["{$MENU14}"] = "Performance";
-		Translations["French"]["{$MENU15}"] = "Qualit";
-		Translations["French"]["{$MENU16}"] = "Vegtation";
+		Translations["French"]["{$MENU15}"] = "Qualité";
+		Translations["French"]["{$MENU16}"] = "Végétation";
 		Translations["French"]["{$MENU17}"] = "Desactive";
 		Translations["French"]["{$MENU18}"] = "Active";
-		Translations["French"]["{$MENU19}"] = "Plein cran";
+		Translations["French"]["{$MENU19}"] = "Plein écran";
 		Translations["French"]["{$MENU20}"] = "Oui";
 		Translations["French"]["{$MENU21}"] = "Non";
 		Translations["French"]["{$MENU22}"] = "Resolution";
@@ -508,7 +506,7 @@ public partial class Language_Manager : MonoBehaviour
 		Translations["French"]["{$MENU38}"] = "Codex";
 		Translations["French"]["{$MENU39}"] = "Retour au jeu";
 		Translations["French"]["{$MENU40}"] = "Options";
-		Translations["French"]["{$MENU41}"] = "Retour  la carte";
+		Translations["French"]["{$MENU41}"] = "Retour à la carte";
 		Translations["French"]["{$MENU42}"] = "Supprimer";
 		Translations["French"]["{$MENU43}"] = "Sauvegardes";
 		// The LEG keys run from 0 to 66 in both languages.
@@ -682,7 +680,7 @@ public partial class Language_Manager : MonoBehaviour
 		Translations["English"]["{$INTCON}"] = "Disable Intuitive controls";
 		Translations["English"]["{$INTCAN}"] = "Cancel";
 		Translations["English"]["{$INTALERT}"] = "IMPORTANT !\n\n Game controls have slightly changed towards more intuitive controls. Select the Option menu for more informations.";
-		Translations["English"]["{$INTINFO}"] = "Disabling intuitive controls mode will reactivate box aiming control and the protection button from the older versions of the game. We highly recommend new players NOT to enable intuitive mode.";
+		Translations["English"]["{$INTINFO}"] = "Disabling intuitive controls mode will reactivate box aiming control and the protection button from the older versions of the game. We highly recommend new players NOT to disable intuitive mode.";
 		Translations["English"]["{$CHRONO0}"] = "personal record beating time";
 		Translations["English"]["{$CHRONO1}"] = "Record time dévolepeur beat !\nThird Prize 1 leg!";
 		Translations["English"]["{$CHRONO2}"] = "Record time dévolepeur beat !\nSecond Price 2 legs!";
@@ -1041,7 +1039,7 @@ public partial class Language_Manager : MonoBehaviour
 		Translations["English"]["{$CODEX39}"] = "Lumi Box:\nAs its name indicates, the Lumi Box serves the purpose of casting light in the dark places. It although has another feature that shows all its potential during combat: the flash. Indeed, the Lumi Box intensifies its light as soon as its being hit, generating then a bright flash able to blind anyone in its reach.";
 		Translations["English"]["{$CODEX40}"] = "Infinite Lumi Box!\nThe darkness is haunting you since your childhood, or you simply like to blind your friends flashing them right into their eyes with bright lights ? Rejoice, we're giving you the gift you always dreamed of ! Infinite Lumi Boxes ! Yeah !";
 		Translations["English"]["{$CODEX41}"] = "Lumi Plant:\nIts ironically in the darkest areas buried deep is the Octopus world that we can find Lumi Plants. The latter indeed carries luminous seeds that can illuminate an area over a few feet's range. The Lumi Plant was without surprise used by the Octopuses toward the crafting of lamps as well as jewels.";
-		Translations["English"]["{$CODEX42}"] = "LEFT STICK: movements/jumps/box menu selection\nRIGHT STICK: aiming/box menu selection\nA: jumping/select menu\nB: guard\nX: hit\nY: absorb/catch (propell when hold with ROBOX))\nLB: open the box selection menu:\nTo play with a controller, you just have to activate this commands choice in the settings menu.";
+		Translations["English"]["{$CODEX42}"] = "LEFT STICK: movements/jumps/box menu selection\nRIGHT STICK: aiming/box menu selection\nA: jumping/select menu\nB: guard\nX: hit\nY: absorb/catch (propell when hold with ROBOX))\nLB: open the box selection menu\nRB: create a box (throw when held)\nLT: guard\nRT: guard\nREMINDER:\nTo play with a controller, you just have to activate this commands choice in the settings menu.";
 		Translations["English"]["{$CODEX43}"] = "Octopus gunner:\nEquipped with  heavy weapons, in this case  water contaminated machine guns, the Octopus gunners are fearsome soldiers that we call in as reinforcement when the situation requires it. Their weapon's rate of fire is spectacular and almost impossible to ward off, agility must then be used to avoid its bullets.";
 		Translations["English"]["{$CODEX44}"] = "Octopus scout:\nThe Octopus Scouts are from the elite soldiers. Indeed, their agility far above average makes them able to master and use the jet pack and therefore go on scouting missions. Although only having a simple baton and a contaminated water pistol, the Octopus scouts move fast and on high grounds. Hitting them becomes then a challenge !";
 		Translations["English"]["{$CODEX45}"] = "Octopus infantry soldier:\nThe Octopus infantry soldiers are the basic military force. They are on the front lines during the fights and its often to them that the area surveillance's task is given to. Provided with a baton and a contaminated water pistol, they don't constitute a real threat when they're alone. When there's more of then, its another story...";

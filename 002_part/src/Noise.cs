@@ -24,7 +24,7 @@ public class Noise : MonoBehaviour {
 	
 	//continu la fonction
 	public void Update (){
-		if(repeat > 0 && fixed_time < Time.time){
+		if(is_on && repeat > 0 && fixed_time < Time.time){
 			fixed_time = Time.time + repeat;
 			MakeNoise();
 		}

@@ -117,4 +117,10 @@ public class Rot_force : MonoBehaviour
 	{
 		UnityEngine.Object.Destroy(this.gameObject);
 	}
+
+	public virtual void OnDestroy()
+	{
+		// The helper body is not a child, so it goes with this object here.
+		if (this.pressure_sensor) UnityEngine.Object.Destroy(this.pressure_sensor.gameObject);
+	}
 }

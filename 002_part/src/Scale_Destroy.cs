@@ -47,12 +47,12 @@ public class Scale_Destroy : MonoBehaviour
 
 	public virtual void ScaleDestroy(float tm)
 	{
-		// The visual shrink runs only on these mobile and Store platforms; the object is destroyed
-		// after tm seconds everywhere.
+		// The visual shrink runs only on these mobile and Store platforms, over the last 2 seconds
+		// (a unit scale at 0.5 per second); the object is destroyed after tm seconds everywhere.
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.BlackBerryPlayer || Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.WP8Player || Application.platform == RuntimePlatform.MetroPlayerARM || Application.platform == RuntimePlatform.MetroPlayerX64 || Application.platform == RuntimePlatform.MetroPlayerX86)
 		{
 			this.is_on = true;
-			this.time_ = Time.time + tm;
+			this.time_ = Time.time + tm - 2f;
 		}
 		UnityEngine.Object.Destroy(this.gameObject, tm);
 	}

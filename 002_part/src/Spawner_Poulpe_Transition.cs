@@ -25,11 +25,11 @@ public class Spawner_Poulpe_Transition : MonoBehaviour {
 			}
 		}
 		// Aim point for the curve: velocity units above this spawner, offset by the
-		// spawner-to-tube vector.
+		// spawner-to-tube vector. The poulpe leaves along the curve, taken on past its end at 1.2.
 		Vector3 start_lookat = new Vector3(0, velocity, 0) + (transform.position-start.position);
 		GameObject last_poulpe = (GameObject)Instantiate(Resources.Load("Prefabs/Poulpes/Spawner poulpe"), transform.position, new Quaternion(0,0,0,0));
 		(last_poulpe.GetComponent(typeof(Spawner_Poulpe)) as Spawner_Poulpe).Ent = Ent;
-		(last_poulpe.GetComponent(typeof(Spawner_Poulpe)) as Spawner_Poulpe).velocity = (Vector3.Lerp(start.position, transform.position*1.2f + (start.position+start_lookat)*-0.2f, 1.2f))-transform.position;
+		(last_poulpe.GetComponent(typeof(Spawner_Poulpe)) as Spawner_Poulpe).velocity = (start.position + (transform.position*1.2f + (start.position+start_lookat)*-0.2f - start.position)*1.2f)-transform.position;
 		(last_poulpe.GetComponent(typeof(Spawner_Poulpe)) as Spawner_Poulpe).velocity.z = 0;
 		GameObject myclone = (GameObject)Instantiate(Ent, start.position, new Quaternion(0,0,0,0));
 		Move_Transition faf_1 = (myclone.AddComponent(typeof(Move_Transition)) as Move_Transition);

@@ -30,6 +30,8 @@ public class Trigger_branch : MonoBehaviour {
 		is_on = false;
 	}
 	public virtual void  Trigger (){
+		// The broadcast below reaches this branch too; that Trigger is ignored.
+		if (!canTrigger) return;
 		// Runs the "on" commands only when switched on and every condition passes; otherwise it
 		// runs the "off" commands.
 		if (is_on && Game.ConditionTest(condition)){
@@ -40,7 +42,9 @@ public class Trigger_branch : MonoBehaviour {
 			}
 			Game.SendCMD(SendComand_if_on);
 			if (broadcast_trigger){
+				canTrigger = false;
 				gameObject.BroadcastMessage("Trigger", SendMessageOptions.DontRequireReceiver);
+				canTrigger = true;
 			}
 			if (!string.IsNullOrEmpty(uniq)){
 				Game.relay.SaveUniq(uniq);

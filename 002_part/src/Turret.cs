@@ -108,7 +108,7 @@ public class Turret : MonoBehaviour {
 			if (death_vector && target && Vector3.Angle(transform.forward, death_vector.forward) < death_angle) {
 				target = null;
 			} else if (! target || target.tag == "Untagged" // grce au OR deffectué il n'y a pas d'erreur possible
-			    || (Vector3.Distance (transform.position+find_direction*find_distance, target.transform.position) > find_distance)
+			    || (Vector3.Distance (find_forward ? transform.position+find_direction*find_distance : transform.position, target.transform.position) > find_distance)
 			    || (Physics.Linecast(transform.position, target.transform.position, Masks.ti[((int)find_mask)]))
 			    ) {
 				target = null;

@@ -21,7 +21,7 @@ public class cb : MonoBehaviour
 	    timeleft -= Time.deltaTime;
 	    // Summing timeScale/deltaTime and dividing by frames gives the mean rate; it is scaled by
 	    // timeScale, so paused time reads as 0.
-	    accum += Time.timeScale/Time.deltaTime;
+	    accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 	    ++frames;
 	 
 	    // Interval ended - update GUI text and start new interval

@@ -37,7 +37,7 @@ public class dz : MonoBehaviour
         transform.localPosition = current_position;
 
         if (rigidbody && !rigidbody.isKinematic)
-             rigidbody.velocity = speed*Time.fixedDeltaTime;
+             rigidbody.velocity = speed;
 
 		// Distance is checked before time; either limit alone destroys the object.
 		if (distance > 0 && Vector3.Distance(start_position, transform.localPosition) > distance) {

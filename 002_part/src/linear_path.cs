@@ -42,7 +42,7 @@ public class linear_path : MonoBehaviour
         // Moves each waypoint to this object's parent so they stay fixed while the object moves.
         for (i = 0; i < Extensions.get_length(paths); i++)
         {
-            paths[i].transform.parent = base.transform.parent;
+            if (paths[i]) paths[i].transform.parent = base.transform.parent;
         }
         if (is_on)
         {
@@ -102,12 +102,12 @@ public class linear_path : MonoBehaviour
         if (is_on)
         {
             float num = (Time.time - start_time) / paths[current_path].travel_time;
-            if (num < 1 || !paths[current_path + 1])
+            if (num < 1 || current_path + 1 >= Extensions.get_length(paths) || !paths[current_path + 1])
             {
                 base.transform.position = DoubleLerp(current_path, num);
                 if (apply_rotation)
                 {
-                    base.transform.forward = Vector3.Lerp(paths[current_path].transform.forward, paths[current_path + 1].transform.forward, num);
+                    base.transform.forward = Vector3.Lerp(paths[current_path].transform.forward, NextPoint(current_path).forward, num);
                 }
             }
             else if (current_path + 2 < Extensions.get_length(paths))
@@ -163,13 +163,21 @@ public class linear_path : MonoBehaviour
         Vector3 result = default(Vector3);
         if (paths[pat].velocity == Vector3.zero)
         {
-            result = Vector3.Lerp(paths[pat].transform.position, paths[pat + 1].transform.position, trans) + new Vector3(0.01f, 0.01f, 0.01f);
+            result = Vector3.Lerp(paths[pat].transform.position, NextPoint(pat).position, trans) + new Vector3(0.01f, 0.01f, 0.01f);
         }
         else
         {
-            result = Vector3.Lerp(paths[pat].transform.position, Vector3.Lerp(paths[pat].transform.position + paths[pat].velocity, paths[pat + 1].transform.position, trans), trans) + new Vector3(0.01f, 0.01f, 0.01f);
+            result = Vector3.Lerp(paths[pat].transform.position, Vector3.Lerp(paths[pat].transform.position + paths[pat].velocity, NextPoint(pat).position, trans), trans) + new Vector3(0.01f, 0.01f, 0.01f);
         }
         return result;
+    }
+
+    /// <summary>
+    /// The waypoint after pat; where it is missing the path ends at pat itself.
+    /// </summary>
+    private Transform NextPoint(int pat)
+    {
+        return pat + 1 < Extensions.get_length(paths) && paths[pat + 1] ? paths[pat + 1].transform : paths[pat].transform;
     }
 
     public virtual void OnDrawGizmosSelected()
