@@ -117,17 +117,18 @@ public class J10_WorldMap : EngineTest
 		Game.time_best[0] = 75.5f;
 		new GameObject("Language_Manager").AddComponent<Language_Manager>();
 		Info_Scene first = Panel(0), second = Panel(1), third = Panel(2);
-		GameObject hero = null;
-		foreach (float x in new[] { 0f, 40f })      // the second is in the third panel's zone from the start
+		GameObject Body(string name, Vector3 at)
 		{
-			hero = new GameObject("hero");
-			hero.transform.position = new Vector3(x, x > 0f ? 0f : 50f, 0f);
-			hero.AddComponent<Rigidbody>().useGravity = false;
-			hero.AddComponent<BoxCollider>();
+			var body = new GameObject(name);
+			body.transform.position = at;
+			body.AddComponent<Rigidbody>().useGravity = false;
+			body.AddComponent<BoxCollider>();
+			return body;
 		}
+		GameObject hero = Body("hero", new Vector3(0f, 50f, 0f));
+		Body("early", new Vector3(40f, 0f, 0f));    // in the third panel's zone from the start
 		EngineHost.RunFor(1f);
 		Assert.Equal(1f, third.scaled_parent.localScale.x);
-		hero = GameObject.Find("hero");
 
 		Assert.Equal(Language_Manager.GetTranslation("{$LVL0}"), first.txt_title.text);
 		Assert.Equal("11 / 11", first.txt_leg.text);

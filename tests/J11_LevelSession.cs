@@ -159,6 +159,10 @@ public class J11_LevelSession : LevelTest
 		Load();
 		GameObject wall = Zone("wall", new Vector3(0f, 1f, -10f), "fade");
 		wall.transform.localScale = new Vector3(20f, 20f, 1f);
+		GameObject group = new GameObject("group");   // tagged, without a renderer of its own: it fades through its children
+		group.tag = "fade";
+		group.transform.position = new Vector3(40f, 1f, -10f);
+		Child(group, "part").AddComponent<MeshRenderer>();
 		hero.gameObject.AddComponent<Fade>().mask = 1 << 15;
 		EngineHost.RunFor(0.5f);
 		Assert.InRange(wall.renderer.material.color.a, 0.29f, 0.6f);
@@ -167,14 +171,6 @@ public class J11_LevelSession : LevelTest
 		hero.transform.position = new Vector3(40f, 1f, 0f);
 		EngineHost.RunFor(1.5f);
 		Assert.NotEqual("Transparent/Diffuse", wall.renderer.material.shader?.name);
-
-		// A tagged group without a renderer of its own fades through its children.
-		GameObject group = new GameObject("group");
-		group.tag = "fade";
-		group.transform.position = new Vector3(40f, 1f, -10f);
-		Child(group, "part").AddComponent<MeshRenderer>();
-		hero.gameObject.AddComponent<Fade>().mask = 1 << 15;
-		EngineHost.RunFor(0.5f);
 		Assert.True(group.GetComponent<Fade_object>().alpha < 1f);
 		Assert.Empty(EngineHost.Errors);
 	}
