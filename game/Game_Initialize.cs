@@ -18,7 +18,7 @@ public class Game_Initialize : MonoBehaviour
 	/// </summary>
 	public static void GameInitialize()
 	{
-		if (!((bool)game_Initialize))
+		if (!game_Initialize)
 		{
 			game_Initialize = true;
 			Game.SoundInitialize();
@@ -33,7 +33,7 @@ public class Game_Initialize : MonoBehaviour
 			}
 			if (OuyaSDK.IsOUYA())
 			{
-				Screen.SetResolution((int)1280, (int)720, (bool)true);
+				Screen.SetResolution(1280, 720, true);
 			}
 			else
 			{
@@ -41,25 +41,25 @@ public class Game_Initialize : MonoBehaviour
 				if (isMobilePlatform && Screen.height > 800)
 				{
 					Vector2 resolution = new Vector2(Screen.width * 0.7f, Screen.height * 0.7f);
-					Screen.SetResolution((int)resolution.x, (int)resolution.y, (bool)true);
+					Screen.SetResolution((int)resolution.x, (int)resolution.y, true);
 				}
 				else
 				{
 					// The saved value is an index into Screen.resolutions, so it only holds while
 					// that list keeps the same order; an index past its end is taken as a first run.
-					if (!((bool)isMobilePlatform) && ((Resolution[])((Resolution[])Screen.resolutions)).Length != 1 && PlayerPrefs.HasKey("resolution") && PlayerPrefs.GetInt("resolution") < Screen.resolutions.Length)
+					if (!isMobilePlatform && Screen.resolutions.Length != 1 && PlayerPrefs.HasKey("resolution") && PlayerPrefs.GetInt("resolution") < Screen.resolutions.Length)
 					{
-						Screen.SetResolution((int)Screen.resolutions[PlayerPrefs.GetInt("resolution")].width, (int)Screen.resolutions[PlayerPrefs.GetInt("resolution")].height, (bool)Screen.fullScreen);
+						Screen.SetResolution(Screen.resolutions[PlayerPrefs.GetInt("resolution")].width, Screen.resolutions[PlayerPrefs.GetInt("resolution")].height, Screen.fullScreen);
 					}
 					else
 					{
 						// First desktop run with more than one mode: raise quality and take the
 						// last listed resolution, then store its index for next time.
-						if (!((bool)isMobilePlatform) && ((Resolution[])((Resolution[])Screen.resolutions)).Length != 1)
+						if (!isMobilePlatform && Screen.resolutions.Length != 1)
 						{
 							QualitySettings.SetQualityLevel(2, true);
-							Screen.SetResolution((int)Screen.resolutions[((Resolution[])((Resolution[])Screen.resolutions)).Length - 1].width, (int)Screen.resolutions[((Resolution[])((Resolution[])Screen.resolutions)).Length - 1].height, (bool)Screen.fullScreen);
-							PlayerPrefs.SetInt("resolution", (int)(((Resolution[])((Resolution[])Screen.resolutions)).Length - 1));
+							Screen.SetResolution(Screen.resolutions[Screen.resolutions.Length - 1].width, Screen.resolutions[Screen.resolutions.Length - 1].height, Screen.fullScreen);
+							PlayerPrefs.SetInt("resolution", Screen.resolutions.Length - 1);
 						}
 					}
 				}
@@ -68,14 +68,14 @@ public class Game_Initialize : MonoBehaviour
 			// later runs keep it.
 			if (PlayerPrefs.HasKey("language"))
 			{
-				Language_Manager.current_language = (string)((string)PlayerPrefs.GetString("language"));
-				print((object)(" language : " + Language_Manager.current_language));
+				Language_Manager.current_language = PlayerPrefs.GetString("language");
+				print(" language : " + Language_Manager.current_language);
 			}
 			else
 			{
-				string currentLanguage = (string)((SystemLanguage)Application.systemLanguage).ToString();
-				Language_Manager.current_language = (string)((string)currentLanguage);
-				PlayerPrefs.SetString("language", (string)((SystemLanguage)Application.systemLanguage).ToString());
+				string currentLanguage = Application.systemLanguage.ToString();
+				Language_Manager.current_language = currentLanguage;
+				PlayerPrefs.SetString("language", Application.systemLanguage.ToString());
 			}
 		}
 	}
