@@ -1,5 +1,6 @@
 using UnityEngine;
-using System.Collections;[System.Serializable]
+using System.Collections;
+[System.Serializable]
 public partial class Character_Control : MonoBehaviour
 {	//-----------------------variable-----------------
 	private Game Game_local;
@@ -1446,7 +1447,7 @@ public partial class Character_Control : MonoBehaviour
 		}
 //---Body/Rock_projection---
 	else if(!(action_freeze_time >= Time.time) && !imbalance  && Mat.gameObject.layer!=14 && Mat.gameObject.layer!=20 && Mat.gameObject.layer!=10 &&
-		(bool) Mat.gameObject.rigidbody && !Mat.gameObject.rigidbody.isKinematic && !(Mat.gameObject.rigidbody.mass >= 2)
+		Mat.gameObject.rigidbody && !Mat.gameObject.rigidbody.isKinematic && !(Mat.gameObject.rigidbody.mass >= 2)
 		)
 		{
 		// Objects closing at 40 or more relative speed are not grabbed.
