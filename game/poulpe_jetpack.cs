@@ -58,7 +58,7 @@ public class poulpe_jetpack : MonoBehaviour
     {
         start_position = base.transform.position;
         poulpe_hit = (PoulpeHit)base.gameObject.GetComponent(typeof(PoulpeHit));
-        if ((bool)(PoulpeIA)base.gameObject.GetComponent(typeof(PoulpeIA)))
+        if ((PoulpeIA)base.gameObject.GetComponent(typeof(PoulpeIA)))
         {
             poulpe_ia = (PoulpeIA)base.gameObject.GetComponent(typeof(PoulpeIA));
         }
@@ -78,11 +78,11 @@ public class poulpe_jetpack : MonoBehaviour
             {
                 base.rigidbody.AddForce(0, 0.1f, 0, ForceMode.Impulse);
             }
-            else if ((bool)jetpack_effect && jetpack_effect.isPlaying)
+            else if (jetpack_effect && jetpack_effect.isPlaying)
             {
                 jetpack_effect.Stop();
             }
-            if ((bool)jetpack_sound)
+            if (jetpack_sound)
             {
                 jetpack_sound.volume = 0.8f;
                 jetpack_sound.pitch = 1.5f;
@@ -101,7 +101,7 @@ public class poulpe_jetpack : MonoBehaviour
             }
             // It chases while it has a target or the search time has not run out; max_distance
             // ties it to the start, and zero or less means no limit.
-            if ((bool)poulpe_ia.current_target || !(poulpe_ia.search_time <= Time.time))
+            if (poulpe_ia.current_target || !(poulpe_ia.search_time <= Time.time))
             {
                 if (max_distance <= 0 || !(Vector3.Distance(base.transform.position, start_position) >= max_distance))
                 {
@@ -119,13 +119,13 @@ public class poulpe_jetpack : MonoBehaviour
             }
             // Thrust is cut above the goal height unless it is touching the ground, or whenever it
             // touches the ceiling.
-            if ((!(base.transform.position.y <= current_position.y) && !trigger_down.contact) || ((bool)trigger_up && trigger_up.contact))
+            if ((!(base.transform.position.y <= current_position.y) && !trigger_down.contact) || (trigger_up && trigger_up.contact))
             {
-                if ((bool)jetpack_effect && jetpack_effect.isPlaying)
+                if (jetpack_effect && jetpack_effect.isPlaying)
                 {
                     jetpack_effect.Stop();
                 }
-                if ((bool)jetpack_sound)
+                if (jetpack_sound)
                 {
                     jetpack_sound.volume = 0.8f;
                     jetpack_sound.pitch = 1.5f;
@@ -134,11 +134,11 @@ public class poulpe_jetpack : MonoBehaviour
             else
             {
                 base.rigidbody.AddForce(0, y_force, 0, ForceMode.Impulse);
-                if ((bool)jetpack_effect)
+                if (jetpack_effect)
                 {
                     jetpack_effect.Play();
                 }
-                if ((bool)jetpack_sound)
+                if (jetpack_sound)
                 {
                     jetpack_sound.volume = 1f;
                     jetpack_sound.pitch = 2f;
