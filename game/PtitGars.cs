@@ -47,11 +47,11 @@ public class PtitGars : MonoBehaviour
 			this.animation.Blend("up", Mathf.Max(0f, this.inertia.y * -1), 0f);
 			this.animation.Blend("left", Mathf.Max(0f, this.inertia.x), 0f);
 			this.animation.Blend("right", Mathf.Max(0f, this.inertia.x * -1), 0f);
-			if ((bool)this.tod_ia)
+			if (this.tod_ia)
 			{
 				// The look target is pushed down by 2 and flattened onto the XY plane.
-				Vector3 vector3 = this.transform.forward + new Vector3(this.tod_ia.look_side, -2f, 0f) + this.tod_ia.look_direction;
-				this.lookat.forward = new Vector3(vector3.x, vector3.y, 0f);
+				Vector3 look_target = this.transform.forward + new Vector3(this.tod_ia.look_side, -2f, 0f) + this.tod_ia.look_direction;
+				this.lookat.forward = new Vector3(look_target.x, look_target.y, 0f);
 			}
 		}
 	}
