@@ -27,9 +27,9 @@ public class Rot_force : MonoBehaviour
 	public virtual void Start()
 	{
 		// A kinematic helper body named after this object is made at start.
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition(this.name, "_pressure_sensor"));
-		gameObject.transform.position = this.transform.position;
-		this.pressure_sensor = (Rigidbody)gameObject.AddComponent(typeof(Rigidbody));
+		GameObject sensor_object = new GameObject(RuntimeServices.op_Addition(this.name, "_pressure_sensor"));
+		sensor_object.transform.position = this.transform.position;
+		this.pressure_sensor = (Rigidbody)sensor_object.AddComponent(typeof(Rigidbody));
 		this.pressure_sensor.isKinematic = true;
 		this.current_force = this.force;
 	}
@@ -40,8 +40,8 @@ public class Rot_force : MonoBehaviour
 		{
 			// Adds spin only up to limit_speed; once angular speed reaches the limit, the clamp
 			// gives zero and nothing more is added.
-			float num = Mathf.Clamp(this.current_force.magnitude, 0f, this.limit_speed - this.rigidbody.angularVelocity.magnitude);
-			this.rigidbody.angularVelocity = this.rigidbody.angularVelocity + num * this.current_force.normalized;
+			float addforce = Mathf.Clamp(this.current_force.magnitude, 0f, this.limit_speed - this.rigidbody.angularVelocity.magnitude);
+			this.rigidbody.angularVelocity = this.rigidbody.angularVelocity + addforce * this.current_force.normalized;
 		}
 	}
 
