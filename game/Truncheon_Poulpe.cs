@@ -63,7 +63,7 @@ public class Truncheon_Poulpe : MonoBehaviour {
                     
 						root_script.Animes("blunt", Vector3.zero); 
 
-                        ((Sound)((GameObject)Instantiate(Game.relay.sound_object,this.transform.position, transform.rotation) as GameObject).GetComponent(typeof(Sound))).Play(sound, 1, 0.8f + (Random.value ) * 0.4f); 
+                        ((Sound)((GameObject)Instantiate(Game.relay.sound_object,this.transform.position, transform.rotation)).GetComponent(typeof(Sound))).Play(sound, 1, 0.8f + (Random.value ) * 0.4f); 
                     
 				
 					//exec
