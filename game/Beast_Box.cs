@@ -1,4 +1,5 @@
-using System;using UnityEngine;
+using System;
+using UnityEngine;
 
 public class Beast_Box : MonoBehaviour
 {
@@ -10,7 +11,7 @@ public class Beast_Box : MonoBehaviour
 	private int i;
 	private Beast_Box self_script;
 	private Vector3 vector3_buffer;
-	private Vector3 Vector020 = new Vector3(0, 2, 0);
+	private Vector3 grab_offset = new Vector3(0, 2, 0);
 
 	void Start()
 	{
@@ -49,7 +50,7 @@ public class Beast_Box : MonoBehaviour
 		for (i = 0; i < 4; i++)
 			if (Game.current_players_cc[i] &&
 				!Game.current_players_cc[i].box_grab && 
-				Vector3.Distance(Game.current_players_cc[i].transform.position + Vector020, ropeposition.position) < 2.5f)
+				Vector3.Distance(Game.current_players_cc[i].transform.position + grab_offset, ropeposition.position) < 2.5f)
 				Game.current_players_cc[i].BoxGrab(self_script);
 	}
 
