@@ -12,33 +12,33 @@ public class Ground_Step_root : MonoBehaviour
 	{
 		// Takes every Ground_Step in the scene, not only the children, so one root per scene is
 		// assumed.
-		leg = (Ground_Step[])((Ground_Step[])UnityEngine.Object.FindObjectsOfType(typeof(Ground_Step)));
+		leg = (Ground_Step[])UnityEngine.Object.FindObjectsOfType(typeof(Ground_Step));
 		i = 0;
 		for (; i < leg.Length; i++)
 		{
-			leg[i].ground_step_root = (Ground_Step_root)((Ground_Step_root)((Component)this).gameObject.GetComponent(typeof(Ground_Step_root)));
+			leg[i].ground_step_root = (Ground_Step_root)gameObject.GetComponent(typeof(Ground_Step_root));
 		}
 	}
 
 	public virtual void Step(int group)
 	{
-		i = (int)0;
+		i = 0;
 		for (; i < leg.Length; i++)
 		{
 			// Legs with a negative group neither step nor wait.
-			if ((int)leg[i].group >= 0)
+			if (leg[i].group >= 0)
 			{
-				if ((int)leg[i].group == (int)group)
+				if (leg[i].group == group)
 				{
-					leg[i].stage = (int)2;
-					leg[i].step_timer = (float)0;
+					leg[i].stage = 2;
+					leg[i].step_timer = 0;
 				}
 				else
 				{
 					// Legs already stepping keep going; idle legs wait 0.3 s.
-					if ((int)leg[i].stage < 2)
+					if (leg[i].stage < 2)
 					{
-						leg[i].step_timer = (float)(Time.time + 0.3f);
+						leg[i].step_timer = Time.time + 0.3f;
 					}
 				}
 			}
@@ -51,14 +51,14 @@ public class Ground_Step_root : MonoBehaviour
 	/// </summary>
 	public virtual void IsPhys()
 	{
-		i = (int)0;
+		i = 0;
 		for (; i < leg.Length; i++)
 		{
-			((Component)leg[i]).collider.enabled = (bool)true;
-			((Component)leg[i]).rigidbody.isKinematic = (bool)false;
-			((SpringJoint)(SpringJoint)((Component)leg[i]).GetComponent(typeof(SpringJoint))).spring = (float)10;
-			UnityEngine.Object.Destroy((UnityEngine.Object)(Ground_Step)((Ground_Step)((Component)leg[i]).GetComponent(typeof(Ground_Step))));
+			leg[i].collider.enabled = true;
+			leg[i].rigidbody.isKinematic = false;
+			((SpringJoint)leg[i].GetComponent(typeof(SpringJoint))).spring = 10;
+			UnityEngine.Object.Destroy((Ground_Step)leg[i].GetComponent(typeof(Ground_Step)));
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)(Ground_Step_root)((Ground_Step_root)((Component)this).gameObject.GetComponent(typeof(Ground_Step_root))));
+		UnityEngine.Object.Destroy((Ground_Step_root)gameObject.GetComponent(typeof(Ground_Step_root)));
 	}
 }
