@@ -49,9 +49,9 @@ public class Gun_Poulpe : MonoBehaviour {
 				fire_stage = 1;
 			}
 			
-			// Nothing advances while the creature is off state 1, dead, off balance or under
+			// Nothing advances while the creature is not hunting, dead, off balance or under
 			// either freeze timer, so a pending stage waits rather than being dropped.
-			if (root_script.state == 1 && poulpe_hit.isalive &&  poulpe_hit.imbalance == false 
+			if (root_script.state == (int)PoulpeIA.TETA.eye_hunt && poulpe_hit.isalive &&  poulpe_hit.imbalance == false 
 				&& root_script.action_freeze_time < Time.time && root_script.freeze_time < Time.time)
 			{
 				if (attack_trigger && attack_trigger_timer < Time.time)
@@ -68,7 +68,7 @@ public class Gun_Poulpe : MonoBehaviour {
 						// the range test is not the same as the transform distance used by the
 						// linecast.
 						float distance = Vector3.Distance(new Vector3(this.transform.position.x, this.transform.position.y, 0) + new Vector3(0, 1.6f, 0), root_script.current_target.position + new Vector3(0, 1, 0));
-						if (distance < 25 && !Physics.Linecast(this.transform.position, root_script.current_target.position, Masks.ti[5]))
+						if (distance < 25 && !Physics.Linecast(this.transform.position, root_script.current_target.position, Masks.ti[(int)Masks.T.obstacle_all]))
 						{
 							Game.music_combat_time = Time.time + 7;
 							if (distance < blunt_distance)
