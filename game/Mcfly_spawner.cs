@@ -20,7 +20,7 @@ public partial class Mcfly_spawner : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual new void Initialize()
     {
-        if (((bool)this.renderer))
+        if (this.renderer)
             this.renderer.enabled = false;
         fixed_time = UnityEngine.Time.time + 2;
         is_on = true;
@@ -32,11 +32,11 @@ public partial class Mcfly_spawner : UnityEngine.MonoBehaviour
         {
             // Checks once per second. Only one spawned object exists at a time.
             fixed_time = UnityEngine.Time.time + 1;
-            if (!((bool)mcfly))
+            if (!mcfly)
             {
                 mcfly = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Mcfly, this.transform.position, this.transform.rotation);
                 // Random sideways push within ±random_force/2, so ±50 by default.
-                mcfly.rigidbody.AddForce(new UnityEngine.Vector3((UnityEngine.Random.value - 0.5f) * random_force, ((float)0), ((float)0)));
+                mcfly.rigidbody.AddForce(new UnityEngine.Vector3((UnityEngine.Random.value - 0.5f) * random_force, 0, 0));
             }
             else
                 if (!(mcfly.transform.position.y >= -500))

@@ -42,7 +42,7 @@ public class Rotate_2 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)this.audio)
+		if (this.audio)
 		{
 			this.listener = this.audio;
 		}
@@ -55,12 +55,12 @@ public class Rotate_2 : MonoBehaviour
 		}
 		// Sounds are used only with exactly four clips: 0 running loop, 1 stopped loop, 2 start, 3
 		// stop.
-		if ((bool)this.audio && Extensions.get_length((System.Array)this.sound) == 4 && this.is_on)
+		if (this.audio && Extensions.get_length(this.sound) == 4 && this.is_on)
 		{
 			this.audio.clip = this.sound[0];
 			this.audio.Play();
 		}
-		else if ((bool)this.audio && Extensions.get_length((System.Array)this.sound) == 4)
+		else if (this.audio && Extensions.get_length(this.sound) == 4)
 		{
 			this.audio.clip = this.sound[1];
 			this.audio.Play();
@@ -70,12 +70,12 @@ public class Rotate_2 : MonoBehaviour
 	public virtual void Update()
 	{
 		// Objects without a renderer always rotate; rendered ones freeze while off screen.
-		if (!(bool)this.renderer || this.renderer.isVisible)
+		if (!this.renderer || this.renderer.isVisible)
 		{
 			if (this.is_on)
 			{
 				// The running loop resumes only after the start clip has finished (wait_to_play).
-				if ((bool)this.listener && Extensions.get_length((System.Array)this.sound) == 4 && this.sound_state != 0 && !(this.wait_to_play >= Time.time))
+				if (this.listener && Extensions.get_length(this.sound) == 4 && this.sound_state != 0 && !(this.wait_to_play >= Time.time))
 				{
 					this.listener.clip = this.sound[0];
 					this.listener.Play();
@@ -112,7 +112,7 @@ public class Rotate_2 : MonoBehaviour
 			}
 			else
 			{
-				if ((bool)this.audio && Extensions.get_length((System.Array)this.sound) == 4 && this.sound_state != 1 && !(this.wait_to_play >= Time.time))
+				if (this.audio && Extensions.get_length(this.sound) == 4 && this.sound_state != 1 && !(this.wait_to_play >= Time.time))
 				{
 					this.audio.clip = this.sound[1];
 					this.audio.Play();
@@ -134,7 +134,7 @@ public class Rotate_2 : MonoBehaviour
 			this.duration_time = Time.time + this.duration;
 		}
 		// The start clip plays only from the stopped state, so repeated On calls don't restart it.
-		if ((bool)this.audio && Extensions.get_length((System.Array)this.sound) == 4 && this.sound_state == 1)
+		if (this.audio && Extensions.get_length(this.sound) == 4 && this.sound_state == 1)
 		{
 			this.audio.PlayOneShot(this.sound[2]);
 			this.sound_state = 2;
@@ -145,7 +145,7 @@ public class Rotate_2 : MonoBehaviour
 	public virtual void Off()
 	{
 		this.is_on = false;
-		if ((bool)this.audio && Extensions.get_length((System.Array)this.sound) == 4 && this.sound_state == 0)
+		if (this.audio && Extensions.get_length(this.sound) == 4 && this.sound_state == 0)
 		{
 			this.audio.PlayOneShot(this.sound[3]);
 			this.sound_state = 3;
