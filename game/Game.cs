@@ -665,9 +665,8 @@ public partial class Game : MonoBehaviour
 			gui_stars[i] = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GUI/icon_stars"));
 			// Stars sit right to left from x 0.9 in steps of 0.02. Star 0 is at 0.9 and star 4 at
 			// 0.82.
-			float x = 0.9f - (float)i * 0.02f;
 			Vector3 position = gui_stars[i].transform.position;
-			position.x = x;
+			position.x = 0.9f - i * 0.02f;
 			gui_stars[i].transform.position = position;
 			gui_stars[i].transform.parent = gui_info.transform;
 		}
@@ -841,7 +840,7 @@ public partial class Game : MonoBehaviour
 	/// </summary>
 	public virtual void CameraPositionComparedToTod(Vector3 position_, float scale_)
 	{
-		if ((bool)players[0])
+		if (players[0])
 		{
 			vector3buffer = Vector3.Lerp(players[0].transform.position, position_, scale_);
 			CameraPosition(vector3buffer);
@@ -859,7 +858,7 @@ public partial class Game : MonoBehaviour
 		listener.position = vector3buffer;
 		for (i = 0; i < current_players_cc.Length; i++)
 		{
-			if ((bool)current_players_cc[i])
+			if (current_players_cc[i])
 			{
 				vector3buffer.Set(camera_main_transform.position.x, camera_main_transform.position.y, 0f);
 				Debug.DrawLine(vector3buffer, current_players_cc[i].transform.position, Color.green, 0.05f);
@@ -937,7 +936,7 @@ public partial class Game : MonoBehaviour
 		if (camera_cut_scene_transition != 0)
 		{
 			vector3buffer.Set(0f, 0f, 1f);
-			if ((bool)camera_cutscene_lookat)
+			if (camera_cutscene_lookat)
 			{
 				camera_main_transform.forward = Vector3.Lerp(vector3buffer, (camera_cutscene_lookat.position - camera_main_transform.position).normalized, camera_cut_scene_transition);
 			}
@@ -950,7 +949,7 @@ public partial class Game : MonoBehaviour
 		{
 			// The transition reaches 1 after 1.25 s of freeze.
 			camera_cut_scene_transition = Mathf.Min(1f, camera_cut_scene_transition + Time.deltaTime * 0.8f);
-			if ((bool)camera_cutscene_position)
+			if (camera_cutscene_position)
 			{
 				camera_cutscene_current_position = camera_cutscene_position.position + camera_cutscene_position_add;
 				camera_point = camera_cutscene_current_position;
@@ -958,7 +957,7 @@ public partial class Game : MonoBehaviour
 				// Two passes, i = 1 then i = -1, frame both diagonal corners of the cutscene box.
 				for (i = 1; i > -2; i -= 2)
 				{
-					camera_cutscene_z.Set(camera_cutscene_current_position.x + camera_cutscene_z_scale * (float)i, camera_cutscene_current_position.y + camera_cutscene_z_scale * (float)i, 0f);
+					camera_cutscene_z.Set(camera_cutscene_current_position.x + camera_cutscene_z_scale * i, camera_cutscene_current_position.y + camera_cutscene_z_scale * i, 0f);
 					camera_z_force = Mathf.Max(camera_z_force, Vector3.Angle(camera_main_transform.forward, camera_cutscene_z - camera_main_transform.position) / camera_main.fieldOfView - 1);
 				}
 			}
@@ -975,7 +974,7 @@ public partial class Game : MonoBehaviour
 			// focus values on the same scale as the 50 and 20 defaults.
 			camera_zoom_force = camera_zoom_force * (1f - Time.deltaTime) + camera_cutscene_zoom_force * 100f * Time.deltaTime;
 		}
-		else if ((bool)camera_focus_point)
+		else if (camera_focus_point)
 		{
 			camera_zoom_force = camera_zoom_force * (1f - Time.deltaTime) + ((Camera_Focus)camera_focus_point.GetComponent(typeof(Camera_Focus))).camera_zoom_force * 100f * Time.deltaTime;
 		}
@@ -1028,12 +1027,12 @@ public partial class Game : MonoBehaviour
 			{
 				current_off_player = 1;
 			}
-			if ((bool)players[current_off_player])
+			if (players[current_off_player])
 			{
 				if (!(Vector3.Distance(players[0].transform.position, players[current_off_player].transform.position) <= 30f))
 				{
 					player_off_timer[current_off_player - 1] = player_off_timer[current_off_player - 1] - 1.3f;
-					if ((bool)robox_off_effect)
+					if (robox_off_effect)
 					{
 						UnityEngine.Object.Instantiate(robox_off_effect, players[current_off_player].transform.position, new Quaternion(0f, 0f, 0f, 0f));
 					}
@@ -1056,7 +1055,7 @@ public partial class Game : MonoBehaviour
 			players_number = 0;
 			for (i = 0; i < 4; i++)
 			{
-				if ((bool)players[i])
+				if (players[i])
 				{
 					players_number++;
 				}
@@ -1201,7 +1200,7 @@ public partial class Game : MonoBehaviour
 			best_score = -1;
 			for (i = 0; i < 4; i++)
 			{
-				if ((bool)score_player[i])
+				if (score_player[i])
 				{
 					score_player[i].text = player_scores[i].ToString();
 					// Scores below 2, including 0 and negatives, use the singular unit.
@@ -1224,7 +1223,7 @@ public partial class Game : MonoBehaviour
 					best_player = -1;
 				}
 			}
-			if (best_player != -1 && (bool)players[best_player])
+			if (best_player != -1 && players[best_player])
 			{
 				crown.target = players[best_player].transform;
 			}
@@ -1313,7 +1312,7 @@ public partial class Game : MonoBehaviour
 		impact_type = 1;
 		// The physic material's staticFriction2 carries the impact type index here. 0 means no
 		// effect, and no material means type 1.
-		if ((bool)@object.collider.material)
+		if (@object.collider.material)
 		{
 			impact_type = (int)@object.collider.material.staticFriction2;
 		}
@@ -1425,7 +1424,7 @@ public partial class Game : MonoBehaviour
 			}
 			for (i = 0; i < 5; i++)
 			{
-				if (!(search_levels[level_int] < (float)(i + 1)))
+				if (!(search_levels[level_int] < i + 1))
 				{
 					gui_stars[i].guiTexture.color = gui_stars_color_enable;
 				}
@@ -1517,7 +1516,7 @@ public partial class Game : MonoBehaviour
 		{
 			for (i = 0; i < cmd.Length; i++)
 			{
-				if ((bool)cmd[i].target)
+				if (cmd[i].target)
 				{
 					cmd[i].target.SendMessage(cmd[i].comand, SendMessageOptions.DontRequireReceiver);
 					print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("send : ", cmd[i].comand), " to "), cmd[i].target.name));
@@ -1534,7 +1533,7 @@ public partial class Game : MonoBehaviour
 		{
 			for (i = 0; i < cmd.Length; i++)
 			{
-				if ((bool)cmd[i].target)
+				if (cmd[i].target)
 				{
 					Gizmos.DrawLine(start.position, cmd[i].target.transform.position);
 				}
@@ -1575,7 +1574,7 @@ public partial class Game : MonoBehaviour
 			for (i = 0; i < anm.Length; i++)
 			{
 				// Entries without a model or an animation name are skipped.
-				if ((bool)anm[i].model && !string.IsNullOrEmpty(anm[i].animation))
+				if (anm[i].model && !string.IsNullOrEmpty(anm[i].animation))
 				{
 					anm[i].model.CrossFade(anm[i].animation, anm[i].fade);
 				}
@@ -1591,7 +1590,7 @@ public partial class Game : MonoBehaviour
 		{
 			for (i = 0; i < anm.Length; i++)
 			{
-				if ((bool)anm[i].model)
+				if (anm[i].model)
 				{
 					Gizmos.DrawLine(start.position, anm[i].model.transform.position);
 				}
@@ -1650,7 +1649,7 @@ public partial class Game : MonoBehaviour
 		result.result = true;
 		for (i = 0; i < condition.Length; i++)
 		{
-			if ((bool)condition[i])
+			if (condition[i])
 			{
 				condition[i].SendMessage("ConditionTest", result);
 				if (!result.result)
@@ -1666,9 +1665,9 @@ public partial class Game : MonoBehaviour
 	{
 		if (!battle)
 		{
-			if ((bool)players[0])
+			if (players[0])
 			{
-				((Sound)((GameObject)UnityEngine.Object.Instantiate(relay.sound_object, players[0].transform.position, transform.rotation) as GameObject).GetComponent(typeof(Sound))).Play(codex_news_sound, 1f, 1f);
+				((Sound)((GameObject)UnityEngine.Object.Instantiate(relay.sound_object, players[0].transform.position, transform.rotation)).GetComponent(typeof(Sound))).Play(codex_news_sound, 1f, 1f);
 			}
 			// Writes 1 so that the notice comes back on the next Start.
 			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("save", current_save), "_codex_news"), 1);
@@ -1687,7 +1686,7 @@ public partial class Game : MonoBehaviour
 		// Slot 0 is left alone, so only robox players vanish.
 		for (i = 1; i < 4; i++)
 		{
-			if ((bool)players[i])
+			if (players[i])
 			{
 				StartCoroutine_Auto(((Character_Control)players[i].GetComponent(typeof(Character_Control))).Death("vanish"));
 			}
@@ -1808,7 +1807,7 @@ public partial class Game : MonoBehaviour
 				txt = RuntimeServices.op_Addition(RuntimeServices.op_Addition("+ ", point_number), " pts");
 			}
 			Vector3 point_position = new Vector3();
-			if ((bool)players[player_pt])
+			if (players[player_pt])
 			{
 				vector3buffer.Set(0f, 0f, -1.5f);
 				point_position = camera_main.WorldToViewportPoint(players[player_pt].transform.position + vector3buffer);
@@ -1824,11 +1823,11 @@ public partial class Game : MonoBehaviour
 			{
 				// The font grows by 0.3 px per point in either direction. Plus 10 points gives
 				// size 23, and minus 10 gives 23 as well.
-				point.guiText.fontSize = (int)(20f + (float)point_number * -0.3f);
+				point.guiText.fontSize = (int)(20f + point_number * -0.3f);
 			}
 			else
 			{
-				point.guiText.fontSize = (int)(20f + (float)point_number * 0.3f);
+				point.guiText.fontSize = (int)(20f + point_number * 0.3f);
 			}
 			GuiTexture_Transition point_transition = (GuiTexture_Transition)point.AddComponent(typeof(GuiTexture_Transition));
 			point_transition.end_scale = 15;
@@ -1855,8 +1854,8 @@ public partial class Game : MonoBehaviour
 	public virtual void Chrono(float time_float, bool ten)
 	{
 		timer_min = (int)(time_float / 60f);
-		timer_sec = (int)(time_float - (float)timer_min * 60f);
-		timer_ten = (int)((time_float - (float)timer_min * 60f - (float)timer_sec) * 100f);
+		timer_sec = (int)(time_float - timer_min * 60f);
+		timer_ten = (int)((time_float - timer_min * 60f - timer_sec) * 100f);
 		gui_timer.text = " ";
 		if (timer_min < 10)
 		{
@@ -1890,10 +1889,9 @@ public partial class Game : MonoBehaviour
 			{
 				chrono_scale = Mathf.PingPong(time_float * 8f, 1f);
 			}
-			float scale = Mathf.Lerp(140f, 64f, chrono_scale);
 			Rect rect = default(Rect);
 			rect = gui_timer.guiTexture.pixelInset;
-			rect.width = scale;
+			rect.width = Mathf.Lerp(140f, 64f, chrono_scale);
 			gui_timer.guiTexture.pixelInset = rect;
 			rect = gui_timer.guiTexture.pixelInset;
 			rect.height = rect.width;
@@ -1931,7 +1929,7 @@ public partial class Game : MonoBehaviour
 			Score();
 			if (best_player != -1)
 			{
-				if ((bool)players[best_player])
+				if (players[best_player])
 				{
 					camera_main.transform.position = new Vector3(players[best_player].transform.position.x, players[best_player].transform.position.y, camera_main.transform.position.z);
 					cutscene_target = players[best_player].transform;
@@ -2013,7 +2011,7 @@ public partial class Game : MonoBehaviour
 			Score();
 			if (best_player != -1)
 			{
-				if ((bool)players[best_player])
+				if (players[best_player])
 				{
 					camera_main.transform.position = new Vector3(players[best_player].transform.position.x, players[best_player].transform.position.y, camera_main.transform.position.z);
 					cutscene_target = players[best_player].transform;
@@ -2049,7 +2047,7 @@ public partial class Game : MonoBehaviour
 			Score();
 			if (best_player != -1)
 			{
-				if ((bool)players[best_player])
+				if (players[best_player])
 				{
 					camera_main.transform.position = new Vector3(players[best_player].transform.position.x, players[best_player].transform.position.y, camera_main.transform.position.z);
 					cutscene_target = players[best_player].transform;
@@ -2172,7 +2170,7 @@ public partial class Game : MonoBehaviour
 						robox_distance = 0f;
 						for (y = 0; y < current_players_cc.Length; y++)
 						{
-							if ((bool)current_players_cc[y])
+							if (current_players_cc[y])
 							{
 								robox_distance += Vector3.Distance(current_players_cc[y].transform.position, robox_wait[i].transform.position);
 							}
@@ -2470,7 +2468,7 @@ public partial class Game : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 			while (announcement.Count != 0)
 			{
-				((Nav_Menu)camera_main.GetComponent(typeof(Nav_Menu))).CheatInfo((string)announcement[0]);
+				((Nav_Menu)camera_main.GetComponent(typeof(Nav_Menu))).CheatInfo(announcement[0]);
 				announcement.RemoveAt(0);
 				yield return new WaitForSeconds(6.5f);
 			}
