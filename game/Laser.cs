@@ -33,12 +33,12 @@ public partial class Laser : UnityEngine.MonoBehaviour
     public Laser()
     {
         mask = 1;
-        damage = ((float)11);
-        force = ((float)5);
-        spreading = ((float)0.3f);
-        speed = ((float)40);
+        damage = 11;
+        force = 5;
+        spreading = 0.3f;
+        speed = 40;
         // This is added to forward.y every second, so shots slowly arc downward.
-        fall_speed = ((float)-0.05f);
+        fall_speed = -0.05f;
         game_effect_start_int = 4;
         game_effect_end_int = 4;
         player_owner = -1;
@@ -49,10 +49,10 @@ public partial class Laser : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual new void Start()
     {
-        ((Sound)(((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Game.relay.sound_object, this.transform.position, this.transform.rotation)).GetComponent(typeof(Sound)))).Play(sound[0], ((float)1f), 0.8f + (UnityEngine.Random.value * 0.4f));
+        ((Sound)(((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Game.relay.sound_object, this.transform.position, this.transform.rotation)).GetComponent(typeof(Sound)))).Play(sound[0], 1f, 0.8f + (UnityEngine.Random.value * 0.4f));
         prevpos = this.transform.position;
         prevpos2 = this.transform.position;
-        UnityEngine.Object.Destroy(this.gameObject, ((float)4));
+        UnityEngine.Object.Destroy(this.gameObject, 4);
         // Adds up to ±0.05 jitter on x and y to the aim, giving a slight random spread. z stays
         // untouched.
         vector3buffer.Set(UnityEngine.Random.value - 0.5f, UnityEngine.Random.value - 0.5f, 0f);
@@ -80,7 +80,7 @@ public partial class Laser : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual new void FixedUpdate()
     {
-        if (UnityEngine.Physics.Raycast(prevpos2, this.transform.forward, out hit, ((float)3), Masks.ti[mask]))
+        if (UnityEngine.Physics.Raycast(prevpos2, this.transform.forward, out hit, 3, Masks.ti[mask]))
         {
             String response = "hit";
             if ((Hit_Receiver)hit.transform.GetComponent(typeof(Hit_Receiver)))
@@ -94,9 +94,9 @@ public partial class Laser : UnityEngine.MonoBehaviour
             if (response != "dodge")
             {
                 Game.PlayEffect(game_effect_end_int, this.transform.position, this.transform.forward);
-                if (((bool)hit.rigidbody))
+                if (hit.rigidbody)
                     hit.rigidbody.AddForceAtPosition(force * this.transform.forward, hit.point, UnityEngine.ForceMode.Impulse);
-                ((Sound)(((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Game.relay.sound_object, this.transform.position, this.transform.rotation)).GetComponent(typeof(Sound)))).Play(sound[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(sound, UnityEngine.Random.Range(1, 4))], ((float)1f), 0.8f + (UnityEngine.Random.value * 0.4f));
+                ((Sound)(((UnityEngine.GameObject)UnityEngine.Object.Instantiate(Game.relay.sound_object, this.transform.position, this.transform.rotation)).GetComponent(typeof(Sound)))).Play(sound[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(sound, UnityEngine.Random.Range(1, 4))], 1f, 0.8f + (UnityEngine.Random.value * 0.4f));
                 Game.relay.Impact(hit.collider.gameObject, 10f * this.transform.forward, hit.point);
             // Only non-turret shots bounce off an active parry. Every other hit destroys the shot.
             if (((response == "active_parry") && !(turrent)))
@@ -106,7 +106,7 @@ public partial class Laser : UnityEngine.MonoBehaviour
                 // Reflects about the direction from the hit object's centre to the shot. Zeroing z
                 // keeps the bounce in the 2.5D play plane.
                 vector3buffer = UnityEngine.Vector3.Reflect(this.transform.forward, (hit.transform.position - this.transform.position).normalized);
-                vector3buffer.z = ((float)0);
+                vector3buffer.z = 0;
                 if (Input_Relay.is_intuitive_mod)
                     vector3buffer = (vector3buffer - this.transform.forward - this.transform.forward - this.transform.forward).normalized;
                 this.transform.forward = vector3buffer;

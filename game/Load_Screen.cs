@@ -23,7 +23,7 @@ public partial class Load_Screen : UnityEngine.MonoBehaviour
     public virtual IEnumerator Start()
     {
         // Random.value times Length gives an index from 0 to Length-1 in almost all cases.
-        int random_int = ((int)(UnityEngine.Random.value * ((System.Array)characters).Length));
+        int random_int = ((int)(UnityEngine.Random.value * characters.Length));
         gui_texture.texture = characters[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(characters, random_int)];
         random_int = ((int)(UnityEngine.Random.value * help_number));
         gui_text.text = Language_Manager.GetTranslation("{$LOADHELP" + random_int + "}");

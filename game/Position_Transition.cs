@@ -36,11 +36,11 @@ public class Position_Transition : MonoBehaviour
 			// removal comes on frame 34.
 			transition += 0.03f / time;
 		}
-		((Transform) this.transform).position = UnityEngine.Vector3.Lerp(start_position, end_position, transition);
+		this.transform.position = UnityEngine.Vector3.Lerp(start_position, end_position, transition);
 		// Lerp clamps, so the object rests exactly at end_position.
 		if (!(transition <= 1))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object) (((Position_Transition) ((UnityEngine.Component) this.GetComponent(typeof(Position_Transition)))) as UnityEngine.Object));
+			UnityEngine.Object.Destroy((Position_Transition) this.GetComponent(typeof(Position_Transition)));
 		}
 	}
 }
