@@ -26,8 +26,8 @@ public virtual void Start() {
 		buttons[i].renderer.enabled = false;
 		i++;
 	}
-	direction = (new GameObject("menu_direction") as GameObject).transform;
-	distance = (new GameObject("menu_distance") as GameObject).transform;
+	direction = new GameObject("menu_direction").transform;
+	distance = new GameObject("menu_distance").transform;
 	distance.parent = direction;
 	distance.parent.position = Vector3.zero;
 	current_button = buttons[start_button];

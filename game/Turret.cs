@@ -109,7 +109,7 @@ public class Turret : MonoBehaviour {
 				target = null;
 			} else if (! target || target.tag == "Untagged" // grce au OR deffectué il n'y a pas d'erreur possible
 			    || (Vector3.Distance (find_forward ? transform.position+find_direction*find_distance : transform.position, target.transform.position) > find_distance)
-			    || (Physics.Linecast(transform.position, target.transform.position, Masks.ti[((int)find_mask)]))
+			    || (Physics.Linecast(transform.position, target.transform.position, Masks.ti[find_mask]))
 			    ) {
 				target = null;
 				closest_distance = find_distance;
@@ -123,7 +123,7 @@ public class Turret : MonoBehaviour {
 					else
 						distance=Vector3.Distance(Game.relay.team[y].list[i].position, transform.position);
 					if (distance < closest_distance)
-					if (! Physics.Linecast(transform.position, Game.relay.team[y].list[i].position, Masks.ti[((int)find_mask)]))
+					if (! Physics.Linecast(transform.position, Game.relay.team[y].list[i].position, Masks.ti[find_mask]))
 					{ // no wall
 						closest_distance =distance;
 						target = Game.relay.team[y].list[i];
@@ -186,7 +186,7 @@ public class Turret : MonoBehaviour {
 				if (! effect_aspire.isPlaying)
 					effect_aspire.Play ();
 				
-				if (Physics.Raycast (transform.position, transform.forward, out aspire_hit, aspire_distance, Masks.ti[((int)aspire_mask)])
+				if (Physics.Raycast (transform.position, transform.forward, out aspire_hit, aspire_distance, Masks.ti[aspire_mask])
 					 && aspire_hit.rigidbody)
 				if (! aspire_hit.rigidbody.isKinematic)
 				if (aspire_hit.rigidbody != parent_rigidbody) {
