@@ -187,7 +187,7 @@ public class PoulpeIA : MonoBehaviour
 			}
 			if (Game_local.battle)
 			{
-				state = 1;
+				state = (int)TETA.eye_hunt;
 			}
 			lookat_defaut = lookat.localEulerAngles;
 			lookat_vector.Set(look_side, 0, 0);
@@ -195,9 +195,9 @@ public class PoulpeIA : MonoBehaviour
 			poulpe_hit.poulpe_ia = this;
 			if (Game_local.battle && Game.battle_mode == BattleMode.survival)
 			{
-				Camera_Focus_2 ck;
-				ck = ((Camera_Focus_2)(gameObject.AddComponent(typeof(Camera_Focus_2))));
-				ck.set_position = true;
+				Camera_Focus_2 camera_focus;
+				camera_focus = ((Camera_Focus_2)(gameObject.AddComponent(typeof(Camera_Focus_2))));
+				camera_focus.set_position = true;
 			}
 			gameObject.BroadcastMessage("Initialize", SendMessageOptions.DontRequireReceiver);
 			StartCoroutine_Auto(OptiUpdate());
@@ -344,12 +344,12 @@ public class PoulpeIA : MonoBehaviour
 			{
 				vector3buffer.Set(conctact_spacing, 0.2f, 0);
 				vector3buffer2.Set(conctact_spacing, conctact_lenght, 0);
-				contact = Physics.Linecast(transform.position + vector3buffer, transform.position + vector3buffer2, ((int)(Masks.ti[0])));
+				contact = Physics.Linecast(transform.position + vector3buffer, transform.position + vector3buffer2, Masks.ti[0]);
 				if (! contact)
 				{
 					vector3buffer.Set(conctact_spacing * - 1f, 0.2f, 0);
 					vector3buffer2.Set(conctact_spacing * - 1f, conctact_lenght, 0);
-					contact = Physics.Linecast(transform.position + vector3buffer, transform.position + vector3buffer2, ((int)(Masks.ti[0])));
+					contact = Physics.Linecast(transform.position + vector3buffer, transform.position + vector3buffer2, Masks.ti[0]);
 				}
 			}
 			// A state at or below -0.1 skips all perception and decision work; only the contact
@@ -429,7 +429,7 @@ public class PoulpeIA : MonoBehaviour
 											{
 												if (player_distance < closer_player)
 												{
-													if (! Physics.Linecast(lookat.position + vector3buffer, Game_local.team[y].list[i].position, ((int)(Masks.ti[5]))))
+													if (! Physics.Linecast(lookat.position + vector3buffer, Game_local.team[y].list[i].position, Masks.ti[(int)Masks.T.obstacle_all]))
 													{
 														closer_player = player_distance;
 														current_target = Game_local.team[y].list[i];
@@ -446,8 +446,8 @@ public class PoulpeIA : MonoBehaviour
 													if (! (Vector3.Angle(lookat.forward, Game_local.team[y].list[i].position - transform.position) >= 70))
 													{
 														// The line of sight starts 0.5 above the lookat
-														// point and is blocked by anything on mask 5.
-														if (! Physics.Linecast(lookat.position + vector3buffer, Game_local.team[y].list[i].position, ((int)(Masks.ti[5]))))
+														// point and is blocked by anything on the obstacle_all mask.
+														if (! Physics.Linecast(lookat.position + vector3buffer, Game_local.team[y].list[i].position, Masks.ti[(int)Masks.T.obstacle_all]))
 														{
 															closer_player = player_distance;
 															current_target = Game_local.team[y].list[i];
@@ -466,9 +466,9 @@ public class PoulpeIA : MonoBehaviour
 								current_target = null;
 								search_time = Time.time + 4 + (UnityEngine.Random.value * 6);
 							}
-							if (state < 1 && current_target)
+							if (state < (int)TETA.eye_hunt && current_target)
 							{
-								state = 1;
+								state = (int)TETA.eye_hunt;
 								BroadcastMessage("ShutUp", SendMessageOptions.DontRequireReceiver);
 								if (dialog_pack)
 								{
@@ -480,11 +480,11 @@ public class PoulpeIA : MonoBehaviour
 							// A fighter steps forward only while the target is beyond
 							// attack_distance; a civil enemy moves whenever it has a target or is
 							// still searching.
-							if (closer_player > attack_distance && state == 1 && current_target || civil && current_target || civil && search_time > Time.time)
+							if (closer_player > attack_distance && state == (int)TETA.eye_hunt && current_target || civil && current_target || civil && search_time > Time.time)
 							{
 								StartCoroutine_Auto(Walk());
 							}
-							if (! current_target && state == 1 && ! (fixed_search_time >= Time.time))
+							if (! current_target && state == (int)TETA.eye_hunt && ! (fixed_search_time >= Time.time))
 							{
 								fixed_search_time = Time.time + 0.5f + UnityEngine.Random.value;
 								// Once the search window has run out, or for a civil enemy, it
@@ -664,7 +664,7 @@ public class PoulpeIA : MonoBehaviour
 		vector3buffer2.Set(look_side * 1.5f, - 1.5f, 0);
 		// A step is taken only if a downward-forward probe from the head hits ground on mask 1
 		// farther than 1.3 units along the probe, and at most once every 0.7 seconds.
-		if (can_walk && ! (walk_time >= Time.time) && ! (action_freeze_time >= Time.time) && ! poulpe_hit.imbalance && Physics.Linecast(lookat.position + vector3buffer, lookat.position + vector3buffer2, out walk_hit, ((int)(Masks.ti[1]))) && ! (walk_hit.distance <= 1.3f))
+		if (can_walk && ! (walk_time >= Time.time) && ! (action_freeze_time >= Time.time) && ! poulpe_hit.imbalance && Physics.Linecast(lookat.position + vector3buffer, lookat.position + vector3buffer2, out walk_hit, Masks.ti[1]) && ! (walk_hit.distance <= 1.3f))
 		{
 			walk_time = Time.time + 0.7f;
 			yield return new WaitForEndOfFrame();
@@ -712,14 +712,14 @@ public class PoulpeIA : MonoBehaviour
 			}
 			else
 			{
-				if (state < 1)
+				if (state < (int)TETA.eye_hunt)
 				{
 					if (! (noise_distance >= 25 * noise.volume))
 					{
 						// Alertness grows by the noise's suspect value, capped at 1.
 						state = Mathf.Min(state + noise.suspect, 1);
 						LookAt((noise.from - transform.position).normalized);
-						if (state == 1 && noise.suspect > 0.5f || fear > 0.5f)
+						if (state == (int)TETA.eye_hunt && noise.suspect > 0.5f || fear > 0.5f)
 						{
 							last_target_position = noise.from;
 							// The search lasts 5 seconds per unit of volume.
@@ -742,7 +742,7 @@ public class PoulpeIA : MonoBehaviour
 	}
 	public virtual void Aggressive()
 	{
-		state = 1;
+		state = (int)TETA.eye_hunt;
 	}
 	public virtual void Clear()
 	{
@@ -947,9 +947,9 @@ public class PoulpeIA : MonoBehaviour
 	}
 	public virtual void Warning( Vector3 new_position)
 	{
-		if (state < 1)
+		if (state < (int)TETA.eye_hunt)
 		{
-			state = 1;
+			state = (int)TETA.eye_hunt;
 		}
 		if (! current_target)
 		{
@@ -967,7 +967,7 @@ public class PoulpeIA : MonoBehaviour
 			dialog_pack_script.ForcePlayList(4);
 		}
 		Animes("parry", vector3up);
-		state = 1;
+		state = (int)TETA.eye_hunt;
 		current_target = null;
 		flash_time = Time.time + 6;
 		BroadcastMessage("Stop", SendMessageOptions.DontRequireReceiver);
