@@ -173,11 +173,11 @@ public class GUI_worldmap : MonoBehaviour
 		GUI.skin = skin;
 		
 		
-		// The 800x600 layout scrolls on smaller screens and is centred by restprec on larger ones.
+		// The 800x600 layout scrolls on smaller screens and is centred by menu_rect on larger ones.
 		scroll_general = GUI.BeginScrollView(new Rect(0,0, Screen.width, Screen.height), scroll_general, new Rect(0,0,800,600));
-		Rect restprec  = new Rect( Mathf.Max(0,Screen.width-800) * 0.5f, Mathf.Max(0,Screen.height-600) * 0.5f,800,600);
+		Rect menu_rect  = new Rect( Mathf.Max(0,Screen.width-800) * 0.5f, Mathf.Max(0,Screen.height-600) * 0.5f,800,600);
 		
-		GUI.BeginGroup (restprec);
+		GUI.BeginGroup (menu_rect);
 		
 			
 		if (current_select_map == -1)

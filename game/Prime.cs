@@ -44,8 +44,8 @@ public class Prime : MonoBehaviour
 	{
 		// Each leg starts at the first player's position and flies to end_position over 0.7
 		// seconds, via a random point within 2 units around 8 units up.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.leg_model, Game.relay.players[0].transform.position, new Quaternion(0f, 0f, 0f, 0f));
-		Move_Transition move_Transition = (Move_Transition)gameObject.AddComponent(typeof(Move_Transition));
+		GameObject leg = (GameObject)UnityEngine.Object.Instantiate(this.leg_model, Game.relay.players[0].transform.position, new Quaternion(0f, 0f, 0f, 0f));
+		Move_Transition move_Transition = (Move_Transition)leg.AddComponent(typeof(Move_Transition));
 		move_Transition.scale_to_zero = false;
 		move_Transition.transition_time = 0.7f;
 		move_Transition.Transfere(Game.relay.players[0].transform.position, this.end_position, UnityEngine.Random.insideUnitCircle * 2f + new Vector2(0f, 8f));
