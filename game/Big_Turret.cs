@@ -1,4 +1,5 @@
-using System;using UnityEngine;
+using System;
+using UnityEngine;
 
 public class Big_Turret : MonoBehaviour
 {
@@ -108,7 +109,7 @@ public class Big_Turret : MonoBehaviour
 		{
 			laser.SetPosition(0, canon.position);
 			RaycastHit hit = new RaycastHit();
-			if (Physics.Raycast(canon.position, canon.forward, out hit, 100, (int)Masks.ti[0]))
+			if (Physics.Raycast(canon.position, canon.forward, out hit, 100, Masks.ti[0]))
 				laser.SetPosition(1, hit.point);
 			else
 				laser.SetPosition(1, canon.position + canon.forward * 100);
