@@ -166,7 +166,7 @@ public class Boss4 : MonoBehaviour
 
 						if (distance < shortest_dist)
 						{
-							if (!Physics.Linecast(transform.position + new Vector3(0, 1, 0), Game.relay.team[0].list[i].transform.position, Masks.ti[5]))
+							if (!Physics.Linecast(transform.position + new Vector3(0, 1, 0), Game.relay.team[0].list[i].transform.position, Masks.ti[(int)Masks.T.obstacle_all]))
 							{
 								shortest_dist = distance;
 
@@ -409,11 +409,11 @@ public class Boss4 : MonoBehaviour
 	{
 		GameObject mat_transition_launcher = Instantiate(matters[mat], transform.position + Random.insideUnitSphere.normalized * 20, new Quaternion(0, 0, 0, 0)) as GameObject;
 
-		Move_Transition s = mat_transition_launcher.AddComponent(typeof(Move_Transition)) as Move_Transition;
+		Move_Transition move_transition = mat_transition_launcher.AddComponent(typeof(Move_Transition)) as Move_Transition;
 
-		s.scale_to_zero = false;
-		s.transition_time = .7f;
-		s.Transfere(mat_transition_launcher.transform.position, transform, new Vector3(0, 5, 0));
+		move_transition.scale_to_zero = false;
+		move_transition.transition_time = .7f;
+		move_transition.Transfere(mat_transition_launcher.transform.position, transform, new Vector3(0, 5, 0));
 	}
 
 
