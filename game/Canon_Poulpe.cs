@@ -39,7 +39,7 @@ public class Canon_Poulpe : MonoBehaviour
             fire_stage = 1;
         }
         if (
-            root_script.state == 1
+            root_script.state == (int)PoulpeIA.TETA.eye_hunt
             && poulpe_hit.isalive
             && root_script.contact
             && !poulpe_hit.imbalance
@@ -121,7 +121,7 @@ public class Canon_Poulpe : MonoBehaviour
                             root_script.lookat.forward,
                             out hiting,
                             this.blunt_distance,
-                            (int)(Masks.ti)[1]
+                            Masks.ti[1]
                         )
                     )
                     {
