@@ -50,7 +50,7 @@ public virtual void Trigger() {
 
 	tank_open.SetActive(true);
 
-	(tank_phys as Rigidbody).gameObject.SetActive(true);
+	tank_phys.gameObject.SetActive(true);
 
 	// Random impulse up to 3.5 on each axis, so the opened tank jumps in a different way each
 	// time.

@@ -87,7 +87,7 @@ public class DeadBag : MonoBehaviour {
 			// The hit sound plays only within 30 units of the camera, pitch varied between 0.8 and
 			// 1.2.
 			if (Vector3.Distance(Camera.main.transform.position, transform.position) < 30)
-			((Sound)((GameObject)Instantiate(Game.relay.sound_object,transform.position, transform.rotation) as GameObject).GetComponent(typeof(Sound))).Play(sound,1,0.8f+Random.value*0.4f);
+			((Sound)((GameObject)Instantiate(Game.relay.sound_object,transform.position, transform.rotation)).GetComponent(typeof(Sound))).Play(sound,1,0.8f+Random.value*0.4f);
 
 
 		}

@@ -309,7 +309,7 @@ public class Input_Relay : MonoBehaviour{
 					else{
 						box_force=0;
 						box_direction.Set(Game.current_players_cc[0].look_side, 
-									((Game.current_players_cc[0] as Component).rigidbody.velocity.y * .05f ) +.2f,
+									(Game.current_players_cc[0].rigidbody.velocity.y * .05f ) +.2f,
 									0);
 						box_direction.Normalize();
 					}									
