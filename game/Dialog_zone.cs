@@ -110,7 +110,7 @@ public class Dialog_zone : MonoBehaviour
         {
             // Passes for colliders with no Character_Control, and for Character_Control objects
             // only when their tod flag is set.
-            if (((UnityEngine.Object)(Character_Control)collid.gameObject.GetComponent(typeof(Character_Control)) && ((Character_Control)collid.gameObject.GetComponent(typeof(Character_Control))).tod) || !(UnityEngine.Object)(Character_Control)collid.gameObject.GetComponent(typeof(Character_Control)))
+            if (((Character_Control)collid.gameObject.GetComponent(typeof(Character_Control)) && ((Character_Control)collid.gameObject.GetComponent(typeof(Character_Control))).tod) || !(Character_Control)collid.gameObject.GetComponent(typeof(Character_Control)))
             {
                 fixed_time = Time.time + 0.7f;
                 StartCoroutine_Auto(PlayDialog());
@@ -216,7 +216,7 @@ public class Dialog_zone : MonoBehaviour
             // Sources without PoulpeIA play the animation plus its queue on their own Animation.
             // PoulpeIA sources play it on anime_model and freeze their AI for anime_time. A line
             // spoken by the first player plays no animation.
-            if (!String.IsNullOrEmpty(anime) && response_source && !(UnityEngine.Object)(PoulpeIA)response_source.GetComponent(typeof(PoulpeIA)))
+            if (!String.IsNullOrEmpty(anime) && response_source && !(PoulpeIA)response_source.GetComponent(typeof(PoulpeIA)))
             {
                 response_source.animation.CrossFade(anime, fade);
                 for (i = 0; i < anime_queu.Length; i++)
@@ -272,7 +272,7 @@ public class Dialog_zone : MonoBehaviour
             child_transform = transform.FindChild("NextDialog");
             if (child_transform)
             {
-                child = ((Dialog_zone)((object)child_transform.GetComponent(typeof(Dialog_zone))));
+                child = ((Dialog_zone)child_transform.GetComponent(typeof(Dialog_zone)));
                 if (response_time >= 0)
                 {
                     // dialog_density is pushed at least 3 s past its old value and past the end of
