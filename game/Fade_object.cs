@@ -58,10 +58,8 @@ public class Fade_object : MonoBehaviour {
 		alpha=Mathf.Min(alpha+Time.deltaTime,1);
 		if(alpha<1) {
 			for(i=0;i<child_material.Length;i++) {
-				float alpha_test;
-				alpha_test=alpha;
 				Color color=child_material[i].material.color;
-				color.a=alpha_test;
+				color.a=alpha;
 				child_material[i].material.color=color;
 			}
 			//shader
