@@ -57,22 +57,22 @@ public class Ground_Step : MonoBehaviour
 
 	private float transition_start = 0.5f;
 
-	private Vector3 velocity;
+	private Vector3 middle_point;
 
 	public virtual void Start()
 	{
 		// The resting leg length is measured once here and used as the reach limit for every step.
-		leg_height = (float)Vector3.Distance(((Component)this).transform.position, root.position);
+		leg_height = Vector3.Distance(this.transform.position, root.position);
 		CreatTarget();
-		start_position = (Vector3)((Component)this).transform.position;
+		start_position = this.transform.position;
 	}
 
 	public virtual void CreatTarget()
 	{
-		target = (Transform)((GameObject)new GameObject(((UnityEngine.Object)this).name + " target")).transform;
+		target = new GameObject(this.name + " target").transform;
 		// The target rides on the body until a landing point reparents it to the hit collider.
-		target.parent = (Transform)((Component)rigidbody_root).transform;
-		target.position = (Vector3)((Component)this).transform.position;
+		target.parent = rigidbody_root.transform;
+		target.position = this.transform.position;
 	}
 
 	public virtual void Update()
@@ -81,23 +81,23 @@ public class Ground_Step : MonoBehaviour
 		contact = default(Vector3);
 		if (arachnid)
 		{
-			contact = (Vector3)vector_.position;
+			contact = vector_.position;
 		}
 		else
 		{
-			contact = (Vector3)root.position;
+			contact = root.position;
 		}
-		if ((bool)((UnityEngine.Object)foot))
+		if (foot)
 		{
-			foot.LookAt(foot.position + Vector3.up, ((Component)rigidbody_root).transform.forward);
+			foot.LookAt(foot.position + Vector3.up, rigidbody_root.transform.forward);
 		}
-		if (!((bool)(UnityEngine.Object)target))
+		if (!target)
 		{
 			CreatTarget();
 		}
 		// The probe points straight down by leg length plus leg_height_add, leading by body
 		// velocity times balance_velocity so a moving body steps ahead.
-		Vector3 probe_end = vector_.position + new Vector3((float)0, (float)((float)(leg_height + leg_height_add) * -1), (float)0) + rigidbody_root.velocity * balance_velocity;
+		Vector3 probe_end = vector_.position + new Vector3(0, (leg_height + leg_height_add) * -1, 0) + rigidbody_root.velocity * balance_velocity;
 		RaycastHit hit = default(RaycastHit);
 		if (stage == 0)
 		{
@@ -105,107 +105,107 @@ public class Ground_Step : MonoBehaviour
 		}
 		else if (stage == 1)
 		{
-			if ((float)Vector3.Distance(target.position, root.position) > (float)leg_height)
+			if (Vector3.Distance(target.position, root.position) > leg_height)
 			{
 				step_timer = 0;
 				// Step puts every leg in this group into stage 2 and makes the other legs wait.
 				ground_step_root.Step(group);
 				stage = 2;
 			}
-			else if (!((double)max_lateral <= 0) && (float)Mathf.Abs(vector_.InverseTransformPoint(target.position).x) > (float)max_lateral)
+			else if (!(max_lateral <= 0) && Mathf.Abs(vector_.InverseTransformPoint(target.position).x) > max_lateral)
 			{
 				step_timer = 0;
 				ground_step_root.Step(group);
 				stage = 2;
 			}
-			else if (!((double)step_timer >= (double)Time.time))
+			else if (!(step_timer >= Time.time))
 			{
 				// Tilt is only checked after the timer expires, which lets the root's 0.3 s hold
 				// delay it.
-				if ((float)Vector3.Angle(vector_.forward, ((Vector3)(target.position - contact)).normalized) > (float)balance)
+				if (Vector3.Angle(vector_.forward, (target.position - contact).normalized) > balance)
 				{
 					ground_step_root.Step(group);
 					stage = 2;
 				}
 			}
 		}
-		else if (stage == 2 && !((double)step_timer >= (double)Time.time))
+		else if (stage == 2 && !(step_timer >= Time.time))
 		{
-			if ((bool)(Physics.Linecast(contact, probe_end, out hit, (int)Masks.ti[5])) && !((float)hit.distance >= (float)((float)(leg_height + leg_height_add))))
+			if (Physics.Linecast(contact, probe_end, out hit, Masks.ti[(int)Masks.T.obstacle_all]) && !(hit.distance >= leg_height + leg_height_add))
 			{
-				target.parent = (Transform)((Component)hit.collider).transform;
-				target.position = hit.point + new Vector3((float)0, (float)foot_height, (float)0);
-				Transition(new Vector3((float)0, (float)step_height, (float)0), (float)step_time);
-				can_sound = (bool)true;
-				((Component)rigidbody_root).SendMessage("StopLift", (object)step_time, SendMessageOptions.DontRequireReceiver);
-				step_timer = (float)(Time.time + step_time);
-				stage = (int)3;
-				Debug.DrawLine(contact, target.position, Color.green, (float)1);
+				target.parent = hit.collider.transform;
+				target.position = hit.point + new Vector3(0, foot_height, 0);
+				Transition(new Vector3(0, step_height, 0), step_time);
+				can_sound = true;
+				rigidbody_root.SendMessage("StopLift", step_time, SendMessageOptions.DontRequireReceiver);
+				step_timer = Time.time + step_time;
+				stage = 3;
+				Debug.DrawLine(contact, target.position, Color.green, 1);
 			}
 			else
 			{
 				// With force_step the foot lands in mid-air at the probe end instead of waiting
 				// for ground.
-				if ((bool)force_step)
+				if (force_step)
 				{
-					target.parent = (Transform)null;
-					target.position = probe_end + new Vector3((float)0, (float)foot_height, (float)0);
-					Transition(new Vector3((float)0, (float)step_height, (float)0), (float)step_time);
-					can_sound = (bool)true;
-					((Component)rigidbody_root).SendMessage("StopLift", (object)step_time, SendMessageOptions.DontRequireReceiver);
-					step_timer = (float)(Time.time + step_time);
-					stage = (int)3;
-					Debug.DrawLine(contact, target.position, Color.red, (float)1);
+					target.parent = null;
+					target.position = probe_end + new Vector3(0, foot_height, 0);
+					Transition(new Vector3(0, step_height, 0), step_time);
+					can_sound = true;
+					rigidbody_root.SendMessage("StopLift", step_time, SendMessageOptions.DontRequireReceiver);
+					step_timer = Time.time + step_time;
+					stage = 3;
+					Debug.DrawLine(contact, target.position, Color.red, 1);
 				}
 				else
 				{
 					// Without ground the foot moves halfway toward the probe end and tries again
 					// after 0.2 s.
-					target.position = (Vector3)((Vector3)(root.position + probe_end) * 0.5f);
-					Transition(new Vector3((float)0, (float)0, (float)0), (float)step_time * 2);
-					velocity = (Vector3)target.position;
-					step_timer = (float)(Time.time + 0.2f);
+					target.position = (root.position + probe_end) * 0.5f;
+					Transition(new Vector3(0, 0, 0), step_time * 2);
+					middle_point = target.position;
+					step_timer = Time.time + 0.2f;
 					Debug.DrawLine(contact, probe_end, Color.red, 0.2f);
 				}
 			}
 		}
 		if (stage == 3)
 		{
-			if (!((double)step_timer >= (double)Time.time))
+			if (!(step_timer >= Time.time))
 			{
-				step_timer = (float)(Time.time + step_time * 0.5f);
-				stage = (int)0;
+				step_timer = Time.time + step_time * 0.5f;
+				stage = 0;
 			}
 		}
 		// accel goes from 0 to 1 over transition_time and keeps growing after, so the curve
 		// overshoots the target; e.g. 0.15 s into a 0.3 s step gives 0.5.
-		float accel = (float)((Time.time - transition_start) / transition_time);
-		((Component)this).transform.position = (Vector3)Vector3.Lerp(start_position, Vector3.Lerp(velocity, target.position, accel), accel);
+		float accel = (Time.time - transition_start) / transition_time;
+		this.transform.position = Vector3.Lerp(start_position, Vector3.Lerp(middle_point, target.position, accel), accel);
 		// The footstep sound plays once, when the transition has run its full time.
-		if ((bool)((UnityEngine.Object)sound) && (bool)can_sound && !((double)accel <= (double)1))
+		if (sound && can_sound && !(accel <= 1))
 		{
-			can_sound = (bool)false;
-			((Sound)(UnityEngine.Object.Instantiate((UnityEngine.Object)Game.relay.sound_object, ((Component)this).transform.position, ((Component)this).transform.rotation) as GameObject).GetComponent(typeof(Sound))).Play(sound, 0.3f, 0.8f + UnityEngine.Random.value * 0.4f);
+			can_sound = false;
+			((Sound)(UnityEngine.Object.Instantiate(Game.relay.sound_object, this.transform.position, this.transform.rotation) as GameObject).GetComponent(typeof(Sound))).Play(sound, 0.3f, 0.8f + UnityEngine.Random.value * 0.4f);
 		}
 	}
 
 	/// <summary>
-	/// The middle point of the curve sits velo above the current position, which gives the lift of
+	/// The middle point of the curve sits offset above the current position, which gives the lift of
 	/// the step.
 	/// </summary>
-	public virtual void Transition(Vector3 velo, float tim)
+	public virtual void Transition(Vector3 offset, float tim)
 	{
-		velocity = (Vector3)((Vector3)((Component)this).transform.position + velo);
-		start_position = (Vector3)((Component)this).transform.position;
-		transition_time = (float)tim;
-		transition_start = (float)Time.time;
+		middle_point = this.transform.position + offset;
+		start_position = this.transform.position;
+		transition_time = tim;
+		transition_start = Time.time;
 	}
 
 	public virtual void OnDrawGizmosSelected()
 	{
-		if ((bool)((UnityEngine.Object)vector_) && (bool)((UnityEngine.Object)root))
+		if (vector_ && root)
 		{
-			Gizmos.DrawLine(root.position, vector_.position + vector_.forward * (float)Vector3.Distance(((Component)this).transform.position, root.position));
+			Gizmos.DrawLine(root.position, vector_.position + vector_.forward * Vector3.Distance(this.transform.position, root.position));
 		}
 	}
 }
