@@ -12,11 +12,11 @@ public partial class Luciole : UnityEngine.MonoBehaviour
     public UnityEngine.Animation anime_model;
     private Boolean is_alive;
     private UnityEngine.Transform parent_;
-    private UnityEngine.Vector3 vector_;
+    private UnityEngine.Vector3 collector_offset;
     public Luciole()
     {
         is_alive = true;
-        vector_ = new UnityEngine.Vector3(((float)0), 0.5f, ((float)0));
+        collector_offset = new UnityEngine.Vector3(0, 0.5f, 0);
     }
     public virtual new IEnumerator Aspire()
     {
@@ -24,7 +24,7 @@ public partial class Luciole : UnityEngine.MonoBehaviour
         {
             // Each physics step closes 10% of the gap to 0.5 above the collector. The gap shrinks
             // to about 4% after 30 steps.
-            this.transform.position = this.transform.position + ((parent_.position + vector_ - this.transform.position) * 0.1f);
+            this.transform.position = this.transform.position + ((parent_.position + collector_offset - this.transform.position) * 0.1f);
             yield return new UnityEngine.WaitForFixedUpdate();
         }
     }
