@@ -41,7 +41,7 @@ public class Rope : MonoBehaviour
 
 	private Rope self_script;
 
-	private Vector3 vector020;
+	private Vector3 grab_offset;
 
 	private float distance;
 
@@ -57,7 +57,7 @@ public class Rope : MonoBehaviour
 	{
 		this.length = 5;
 		this.gravity = 1f;
-		this.vector020 = new Vector3(0f, 2f, 0f);
+		this.grab_offset = new Vector3(0f, 2f, 0f);
 		this.vector3zero = Vector3.zero;
 	}
 
@@ -75,8 +75,8 @@ public class Rope : MonoBehaviour
 		this.i = 0;
 		while (this.i < this.length)
 		{
-			this.ropeposition[this.i] = this.transform.position - new Vector3(0f, (float)this.i, 0f);
-			this.last_pose[this.i] = this.transform.position - new Vector3(0f, (float)this.i, 0f);
+			this.ropeposition[this.i] = this.transform.position - new Vector3(0f, this.i, 0f);
+			this.last_pose[this.i] = this.transform.position - new Vector3(0f, this.i, 0f);
 			this.i++;
 		}
 		this.self_script = (Rope)this.GetComponent(typeof(Rope));
@@ -87,14 +87,14 @@ public class Rope : MonoBehaviour
 		this.i = 0;
 		// A free player within 1.5 rope lengths grabs the first point within one unit of a spot 2
 		// units above their position. The last point is never grabbable.
-		for (; this.i < Extensions.get_length((System.Array)Game.current_players_cc); this.i++)
+		for (; this.i < Extensions.get_length(Game.current_players_cc); this.i++)
 		{
-			if ((bool)Game.current_players_cc[this.i] && !(bool)Game.current_players_cc[this.i].rope && !(Vector3.Distance(Game.current_players_cc[this.i].transform.position, this.transform.position) >= (float)this.length * 1.5f))
+			if (Game.current_players_cc[this.i] && !Game.current_players_cc[this.i].rope && !(Vector3.Distance(Game.current_players_cc[this.i].transform.position, this.transform.position) >= this.length * 1.5f))
 			{
 				this.j = 0;
 				for (; this.j < this.length - 1; this.j++)
 				{
-					if (!(Vector3.Distance(Game.current_players_cc[this.i].transform.position + this.vector020, this.ropeposition[this.j]) >= 1f))
+					if (!(Vector3.Distance(Game.current_players_cc[this.i].transform.position + this.grab_offset, this.ropeposition[this.j]) >= 1f))
 					{
 						Game.current_players_cc[this.i].RopeGrab(this.self_script, this.j);
 						break;
@@ -136,7 +136,7 @@ public class Rope : MonoBehaviour
 				}
 				// Caps point i at i*1.3 units straight-line from the anchor, so the rope can
 				// stretch at most 30%.
-				this.smooth_distance = (float)this.i * 1.3f;
+				this.smooth_distance = this.i * 1.3f;
 				this.rigid_distance = this.ropeposition[this.i] - this.transform.position;
 				if (!(this.rigid_distance.magnitude <= this.smooth_distance))
 				{
@@ -156,7 +156,7 @@ public class Rope : MonoBehaviour
 				this.j = 0;
 				// Each sphere_collider entry packs centre x, y and radius in z; points inside are
 				// pushed out to the surface.
-				while (this.j < Extensions.get_length((System.Array)this.sphere_collider))
+				while (this.j < Extensions.get_length(this.sphere_collider))
 				{
 					this.vector3buffer.Set(this.sphere_collider[this.j].x, this.sphere_collider[this.j].y, 0f);
 					this.sc_distance = this.ropeposition[this.i] - this.vector3buffer;
@@ -174,17 +174,17 @@ public class Rope : MonoBehaviour
 
 	public virtual void OnDrawGizmosSelected()
 	{
-		Gizmos.DrawLine(this.transform.position, this.transform.position + new Vector3(0f, (float)(this.length * -1), 0f));
+		Gizmos.DrawLine(this.transform.position, this.transform.position + new Vector3(0f, this.length * -1, 0f));
 		if (!(this.wall_left >= 0f))
 		{
-			Gizmos.DrawLine(new Vector3(this.wall_left + this.transform.position.x, this.transform.position.y, 0f), new Vector3(this.wall_left + this.transform.position.x, this.transform.position.y - (float)this.length, 0f));
+			Gizmos.DrawLine(new Vector3(this.wall_left + this.transform.position.x, this.transform.position.y, 0f), new Vector3(this.wall_left + this.transform.position.x, this.transform.position.y - this.length, 0f));
 		}
 		if (!(this.wall_right <= 0f))
 		{
-			Gizmos.DrawLine(new Vector3(this.wall_right + this.transform.position.x, this.transform.position.y, 0f), new Vector3(this.wall_right + this.transform.position.x, this.transform.position.y - (float)this.length, 0f));
+			Gizmos.DrawLine(new Vector3(this.wall_right + this.transform.position.x, this.transform.position.y, 0f), new Vector3(this.wall_right + this.transform.position.x, this.transform.position.y - this.length, 0f));
 		}
 		this.i = 0;
-		for (; this.i < Extensions.get_length((System.Array)this.sphere_collider); this.i++)
+		for (; this.i < Extensions.get_length(this.sphere_collider); this.i++)
 		{
 			Gizmos.DrawWireSphere(new Vector3(this.sphere_collider[this.i].x, this.sphere_collider[this.i].y, 0f), this.sphere_collider[this.i].z);
 		}
