@@ -1,4 +1,5 @@
-using System;using UnityEngine;
+using System;
+using UnityEngine;
 
 public class AspiBox : MonoBehaviour
 {
@@ -31,7 +32,7 @@ public class AspiBox : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		aspire_objects = Physics.OverlapSphere(transform.position, 30, (int)Masks.ti[3]);
+		aspire_objects = Physics.OverlapSphere(transform.position, 30, Masks.ti[3]);
 		for (i = 0; i < aspire_objects.Length; i++)
 		{
 			if (aspire_objects[i].rigidbody && aspire_objects[i].gameObject != gameObject)
