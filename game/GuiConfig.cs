@@ -9,18 +9,18 @@ public class GuiConfig : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		// Level buttons only print a message; the four corner boxes mark the screen edges.
-		GUI.Box(new Rect((float)10, (float)10, (float)100, (float)90), "Loader Menu", customButton);
-		if (GUI.Button(new Rect((float)20, (float)40, (float)80, (float)20), "Level 1", customButton))
+		GUI.Box(new Rect(10, 10, 100, 90), "Loader Menu", customButton);
+		if (GUI.Button(new Rect(20, 40, 80, 20), "Level 1", customButton))
 		{
-			print((object)"level1");
+			print("level1");
 		}
-		if (GUI.Button(new Rect((float)20, (float)70, (float)80, (float)20), "Level 2", customButton))
+		if (GUI.Button(new Rect(20, 70, 80, 20), "Level 2", customButton))
 		{
-			print((object)"level2");
+			print("level2");
 		}
-		GUI.Box(new Rect((float)0, (float)0, (float)100, (float)50), "Top-left");
-		GUI.Box(new Rect((float)((float)Screen.width - 100), (float)0, (float)100, (float)50), "Top-right");
-		GUI.Box(new Rect((float)0, (float)(-50 + Screen.height), (float)100, (float)50), "Bottom-left");
-		GUI.Box(new Rect((float)((float)Screen.width - 100), (float)(-50 + Screen.height), (float)100, (float)50), "Bottom-right");
+		GUI.Box(new Rect(0, 0, 100, 50), "Top-left");
+		GUI.Box(new Rect(Screen.width - 100, 0, 100, 50), "Top-right");
+		GUI.Box(new Rect(0, -50 + Screen.height, 100, 50), "Bottom-left");
+		GUI.Box(new Rect(Screen.width - 100, -50 + Screen.height, 100, 50), "Bottom-right");
 	}
 }
