@@ -22,8 +22,8 @@ public class IK_A : MonoBehaviour {
 		
 	
     arm_C = hand;
-	arm_B = ((Transform)arm_C.parent).transform;
-	arm_A = ((Transform)arm_B.parent).transform;
+	arm_B = arm_C.parent.transform;
+	arm_A = arm_B.parent.transform;
 	
 	// Reach is fixed to the shoulder-to-hand distance at setup, so the arm should be straight
 	// then.
@@ -67,10 +67,10 @@ public class IK_A : MonoBehaviour {
 		
 	// Distance ratio 1 gives 0 bend; 0 gives full bend. Example: ratio 0.5 gives cos 45 degrees
 	// about 0.71, so about -64 and 128 degrees.
-	float angle = Mathf.Cos(distance * (float)(Mathf.PI / 2));
+	float angle = Mathf.Cos(distance * (Mathf.PI / 2));
 	
-	arm_A.localEulerAngles = new Vector3(0, (float)Mathf.Lerp( 0, -90, angle), 0);
-	arm_B.localEulerAngles = new Vector3(0, (float)Mathf.Lerp(0, 180, angle), 0);
+	arm_A.localEulerAngles = new Vector3(0, Mathf.Lerp( 0, -90, angle), 0);
+	arm_B.localEulerAngles = new Vector3(0, Mathf.Lerp(0, 180, angle), 0);
 	
 	// Target is clamped to reach after solving, so the clamp shows up in the next frame's pose.
 	if (Vector3.Distance(target.position, arm_root.position) > max_distance)
