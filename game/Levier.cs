@@ -56,8 +56,8 @@ public partial class Levier : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual new void On()
     {
-        if (((bool)light_go))
-            if (((bool)material_on))
+        if (light_go)
+            if (material_on)
             {
                 light_go.material = material_on;
                 light_go.gameObject.SetActive(true);
@@ -70,8 +70,8 @@ public partial class Levier : UnityEngine.MonoBehaviour
     
     public virtual new void Off()
     {
-        if (((bool)light_go))
-            if (((bool)material_off))
+        if (light_go)
+            if (material_off)
             {
                 light_go.material = material_off;
                 light_go.gameObject.SetActive(true);
@@ -86,15 +86,15 @@ public partial class Levier : UnityEngine.MonoBehaviour
         // The angle check runs at most every 0.3 s, not every frame.
         if (!(fixedtime >= UnityEngine.Time.time))
         {
-            fixedtime = UnityEngine.Time.time + ((float)0.3f);
+            fixedtime = UnityEngine.Time.time + 0.3f;
             if (test)
             {
                 // Requires a parent transform. The lever axis is measured against parent.right.
-                UnityEngine.Debug.DrawLine(this.transform.position, this.transform.position + (this.transform.parent.right * ((float)5)), UnityEngine.Color.yellow, ((float)0.3f));
+                UnityEngine.Debug.DrawLine(this.transform.position, this.transform.position + (this.transform.parent.right * 5), UnityEngine.Color.yellow, 0.3f);
                 if (is_on)
-                    UnityEngine.Debug.DrawLine(this.transform.position, this.transform.position + (this.transform.up * ((float)5)), UnityEngine.Color.green, ((float)0.3f));
+                    UnityEngine.Debug.DrawLine(this.transform.position, this.transform.position + (this.transform.up * 5), UnityEngine.Color.green, 0.3f);
                 else
-                    UnityEngine.Debug.DrawLine(this.transform.position, this.transform.position + (this.transform.up * ((float)5)), UnityEngine.Color.red, ((float)0.3f));
+                    UnityEngine.Debug.DrawLine(this.transform.position, this.transform.position + (this.transform.up * 5), UnityEngine.Color.red, 0.3f);
             }
             // Turns on above 98° and off below 88°. The 10° band between them stops flickering at
             // the threshold. is_on is set first so a state fires only once per crossing.
@@ -110,7 +110,7 @@ public partial class Levier : UnityEngine.MonoBehaviour
                 {
                     // Null entries are skipped. toggle sends "Trigger" whatever the direction.
                     // Otherwise inverse swaps "On" and "Off".
-                    if (((bool)Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)]))
+                    if (Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)])
                         if (!(toggle))
                             if (!(inverse))
                                 Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)].BroadcastMessage("On", UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -131,7 +131,7 @@ public partial class Levier : UnityEngine.MonoBehaviour
                 i = 0;
                 while (i < UnityScript.Lang.Extensions.get_length(Trigger))
                 {
-                    if (((bool)Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)]))
+                    if (Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)])
                         if (!(toggle))
                             if (!(inverse))
                                 Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)].BroadcastMessage("Off", UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -150,7 +150,7 @@ public partial class Levier : UnityEngine.MonoBehaviour
         i = 0;
         while (i < UnityScript.Lang.Extensions.get_length(Trigger))
         {
-            if (((bool)Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)]))
+            if (Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)])
                 UnityEngine.Gizmos.DrawLine(this.transform.position, Trigger[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(Trigger, i)].transform.position);
             ++i;
         }
