@@ -29,7 +29,7 @@ public class Scientific : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)this.dialog_pack)
+		if (this.dialog_pack)
 		{
 			this.dialog_pack = (GameObject)UnityEngine.Object.Instantiate(this.dialog_pack);
 			this.dialog_pack.transform.parent = this.transform;
@@ -49,7 +49,7 @@ public class Scientific : MonoBehaviour
 				this.Direction(new Vector3(0f, 0f, 0f));
 				this.collider.enabled = false;
 				this.animation.CrossFade("work", 0.3f);
-				if ((bool)this.dialog_pack && !(UnityEngine.Random.value >= 0.3f))
+				if (this.dialog_pack && !(UnityEngine.Random.value >= 0.3f))
 				{
 					((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).PlayList(0);
 				}
@@ -90,7 +90,7 @@ public class Scientific : MonoBehaviour
 			}
 			this.animation.CrossFade("alerte", 0.3f);
 			this.collider.enabled = false;
-			if ((bool)this.dialog_pack && !this.audio.isPlaying)
+			if (this.dialog_pack && !this.audio.isPlaying)
 			{
 				((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).ForcePlayList(1);
 			}

@@ -94,20 +94,20 @@ public class linear_path : MonoBehaviour
     }
 
     /// <summary>
-    /// num is segment progress from 0 to 1; it can run past 1 when the next point is missing, as in
-    /// a single-waypoint path.
+    /// progress runs from 0 to 1 over the segment; it can pass 1 when the next point is missing, as
+    /// in a single-waypoint path.
     /// </summary>
     public virtual void Update()
     {
         if (is_on)
         {
-            float num = (Time.time - start_time) / paths[current_path].travel_time;
-            if (num < 1 || current_path + 1 >= Extensions.get_length(paths) || !paths[current_path + 1])
+            float progress = (Time.time - start_time) / paths[current_path].travel_time;
+            if (progress < 1 || current_path + 1 >= Extensions.get_length(paths) || !paths[current_path + 1])
             {
-                base.transform.position = DoubleLerp(current_path, num);
+                base.transform.position = DoubleLerp(current_path, progress);
                 if (apply_rotation)
                 {
-                    base.transform.forward = Vector3.Lerp(paths[current_path].transform.forward, NextPoint(current_path).forward, num);
+                    base.transform.forward = Vector3.Lerp(paths[current_path].transform.forward, NextPoint(current_path).forward, progress);
                 }
             }
             else if (current_path + 2 < Extensions.get_length(paths))
@@ -221,11 +221,11 @@ public class linear_path : MonoBehaviour
         }
         for (i = 0; i < Extensions.get_length(paths); i++)
         {
-            if (i + 1 < Extensions.get_length(paths) && (bool)paths[i] && (bool)paths[i + 1])
+            if (i + 1 < Extensions.get_length(paths) && paths[i] && paths[i + 1])
             {
                 Gizmos.DrawLine(paths[i].transform.position, paths[i + 1].transform.position);
             }
-            if (apply_rotation && (bool)paths[i])
+            if (apply_rotation && paths[i])
             {
                 Gizmos.DrawLine(paths[i].transform.position, paths[i].transform.position + paths[i].transform.forward);
             }
