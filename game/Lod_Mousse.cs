@@ -76,7 +76,7 @@ public partial class Lod_Mousse : UnityEngine.MonoBehaviour
         while (i < UnityScript.Lang.Extensions.get_length(objects))
         {
             // -1 means no LOD assigned yet, so the first pass always applies a mesh or a hide.
-            current_lod[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(current_lod, i)] = ((int)-1);
+            current_lod[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(current_lod, i)] = -1;
             objects[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objects, i)].renderer.enabled = false;
             ++i;
         }
@@ -90,14 +90,14 @@ public partial class Lod_Mousse : UnityEngine.MonoBehaviour
         {
             // Budget of 2% of the objects per frame, accumulated as a fraction. With 200 objects,
             // 4 are updated per frame and a full sweep takes 50 frames.
-            max += ((System.Array)objects).Length * 0.02f;
+            max += objects.Length * 0.02f;
             j = current + 1;
             while (j < max)
             {
                 current = j;
                 // j keeps growing. Repeat wraps it to an object index.
                 float p = UnityEngine.Mathf.Repeat(j, UnityScript.Lang.Extensions.get_length(objects));
-                float a = UnityEngine.Vector3.Distance(objects[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objects, ((int)p))].transform.position, UnityEngine.Camera.main.transform.position);
+                float distance = UnityEngine.Vector3.Distance(objects[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objects, ((int)p))].transform.position, UnityEngine.Camera.main.transform.position);
                 int lod = UnityScript.Lang.Extensions.get_length(lods);
                 d = 0;
                 while (d < UnityScript.Lang.Extensions.get_length(lods))
@@ -106,7 +106,7 @@ public partial class Lod_Mousse : UnityEngine.MonoBehaviour
                     // distances must be ascending with at least lods.Length entries. Example:
                     // distances {10, 20} and quality -16 give limits -6 and 4. At distance 3 that
                     // picks LOD 1, and at 5 the object is hidden.
-                    if (!(a >= distances[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(distances, d)] + Game.lod_quality))
+                    if (!(distance >= distances[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(distances, d)] + Game.lod_quality))
                     {
                         lod = d;
                         // Setting d to 99 ends the search at the first match.
@@ -136,7 +136,7 @@ public partial class Lod_Mousse : UnityEngine.MonoBehaviour
             d = 0;
             while (d < UnityScript.Lang.Extensions.get_length(objects))
             {
-                current_lod[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(current_lod, d)] = ((int)-1);
+                current_lod[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(current_lod, d)] = -1;
                 objects[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(objects, d)].renderer.enabled = false;
                 ++d;
             }
