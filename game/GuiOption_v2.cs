@@ -679,7 +679,7 @@ public class GuiOption_v2 : MonoBehaviour {
 
 			    // Key names are "key_" + action + "_p" + player index 0 to 3, the same pattern
 			    // InputConflict checks.
-			    PlayerPrefs.SetInt("key_" + key_list[input_current] + "_p" + select_player_current, (int)key_i);
+			    PlayerPrefs.SetInt("key_" + key_list[input_current] + "_p" + select_player_current, key_i);
 
 			    // Flags the relay to reload bindings from preferences after any change.
 			    Input_Relay.need_update = true;

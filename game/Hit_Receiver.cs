@@ -40,7 +40,7 @@ public class Hit_Receiver : MonoBehaviour {
     public virtual string Hit(bool phys, Vector3 force, Vector3 point, GameObject hitsource) {
 		if (root_script)
 			root_script.gameObject.SendMessage("SendHit", new UnityScript.Lang.Array(new object[] { phys, force, point, hitsource, hResult }), SendMessageOptions.DontRequireReceiver);
-        return (string)hResult.result;
+        return hResult.result;
     }
 
 	

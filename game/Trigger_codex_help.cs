@@ -26,7 +26,7 @@ public class Trigger_codex_help : MonoBehaviour {
 	public bool is_on=true; // for scripts actuators
 
 	void Start () {
- nav_menu = (Nav_Menu)Camera.main.GetComponent<Nav_Menu>();
+ nav_menu = Camera.main.GetComponent<Nav_Menu>();
 		if (renderer)
 			renderer.enabled = false;
 	group_help = new bool[3];
