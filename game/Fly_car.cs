@@ -25,23 +25,19 @@ public class Fly_car : MonoBehaviour {
 		// Below its starting height the car is pushed up in proportion to the drop plus a constant
 		// lift.
 		if(transform.position.y<height) {
-			float y;
-			y=rigidbody.velocity.y+(height-transform.position.y)*antigrav_force+add_y_force;
 			Vector3 buffer_3;
 			buffer_3=rigidbody.velocity;
-			buffer_3.y =y ;
+			buffer_3.y =rigidbody.velocity.y+(height-transform.position.y)*antigrav_force+add_y_force ;
 			rigidbody.velocity=buffer_3;
 		}
 		// Stops accelerating once moving along acceleration's sign at or beyond speed.
 		if((rigidbody.velocity.x*acceleration>=0)&&(Mathf.Abs(rigidbody.velocity.x)>=speed))
 			return ;
 				
-		float buff;
-		buff=rigidbody.velocity.x+acceleration;
-		Vector3 vector;
-		vector=rigidbody.velocity;
-		vector.x =buff ;
-		rigidbody.velocity=vector;
+		Vector3 velocity;
+		velocity=rigidbody.velocity;
+		velocity.x =rigidbody.velocity.x+acceleration ;
+		rigidbody.velocity=velocity;
 	}
 	
 	public void Kill () {
