@@ -138,14 +138,14 @@ public class MekaArm_v2 : MonoBehaviour
 				}
 
 				var minDistance = 9999999f;
-				GameObject[] hawks = GameObject.FindGameObjectsWithTag("Player");
-				for (i = 0; i < hawks.Length; i++)
+				GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+				for (i = 0; i < players.Length; i++)
 				{
-					var tmpDistance = Vector3.Distance(transform.position, hawks[i].transform.position);
+					var tmpDistance = Vector3.Distance(transform.position, players[i].transform.position);
 					if (minDistance > tmpDistance)
 					{
 						minDistance = tmpDistance;
-						current_target = hawks[i].transform;
+						current_target = players[i].transform;
 					}
 				}
 
