@@ -34,18 +34,18 @@ public class Glu_box_v3 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		springs0 = (Transform[])new Transform[4];
-		springs1 = (Transform[])new Transform[4];
-		collider0 = (Collider[])new Collider[4];
-		collider1 = (Collider[])new Collider[4];
-		speed0 = (Vector3[])new Vector3[4];
-		speed1 = (Vector3[])new Vector3[4];
+		springs0 = new Transform[4];
+		springs1 = new Transform[4];
+		collider0 = new Collider[4];
+		collider1 = new Collider[4];
+		speed0 = new Vector3[4];
+		speed1 = new Vector3[4];
 	}
 
 	public virtual void FixedUpdate()
 	{
 		// A kinematic box neither grabs nor pulls.
-		if (!((bool)((Component)this).rigidbody.isKinematic))
+		if (!this.rigidbody.isKinematic)
 		{
 			Vector3 pos_to_angle = default(Vector3);
 			pos_to_angle = default(Vector3);
@@ -55,10 +55,10 @@ public class Glu_box_v3 : MonoBehaviour
 			spr_to_pos = default(Vector3);
 			float dis = default(float);
 			dis = default(float);
-			i = (int)0;
+			i = 0;
 			for (; i < 4; i++)
 			{
-				if ((bool)((UnityEngine.Object)springs0[i]))
+				if (springs0[i])
 				{
 					// An anchor on a conveyor slides with the conveyor's speed so the box is
 					// carried along.
@@ -71,47 +71,47 @@ public class Glu_box_v3 : MonoBehaviour
 					// than the same gap in x or y.
 					vector3buffer.Set(springs0[i].position.x, springs0[i].position.y, springs0[i].position.z * 8);
 					vector3buffer2.Set(angles[i].position.x, angles[i].position.y, angles[i].position.z * 8);
-					dis = (float)Vector3.Distance(vector3buffer, vector3buffer2);
-					if (!((double)dis <= (double)max_distance))
+					dis = Vector3.Distance(vector3buffer, vector3buffer2);
+					if (!(dis <= max_distance))
 					{
-						UnityEngine.Object.Destroy((UnityEngine.Object)((Component)springs0[i]).gameObject);
-						springs0[i] = (Transform)null;
-						collider0[i] = (Collider)null;
+						UnityEngine.Object.Destroy(springs0[i].gameObject);
+						springs0[i] = null;
+						collider0[i] = null;
 					}
 					else
 					{
 						// Pull on the box grows with stretch times force; the surface gets the
 						// opposite pull only in x and y.
-						spr_to_pos = (Vector3)(springs0[i].position - angles[i].position) * force;
-						if ((bool)((UnityEngine.Object)((Component)collider0[i]).rigidbody))
+						spr_to_pos = (springs0[i].position - angles[i].position) * force;
+						if (collider0[i].rigidbody)
 						{
-							vector3buffer.Set(spr_to_pos.x * -1f, spr_to_pos.y * -1f, (float)0);
-							((Component)collider0[i]).rigidbody.AddForceAtPosition(vector3buffer, springs0[i].position);
+							vector3buffer.Set(spr_to_pos.x * -1f, spr_to_pos.y * -1f, 0);
+							collider0[i].rigidbody.AddForceAtPosition(vector3buffer, springs0[i].position);
 						}
-						((Component)this).rigidbody.AddForceAtPosition(spr_to_pos, angles[i].position);
+						this.rigidbody.AddForceAtPosition(spr_to_pos, angles[i].position);
 					}
 				}
 				else
 				{
 					// Empty slot: cast 1 unit along this angle; CollidTest with 1 checks the other
 					// slot so both anchors of one angle don't take the same collider.
-					if ((bool)(Physics.Raycast(((Component)this).transform.position, angles[i].forward, out hit, (float)1, (int)Masks.ti[0])) && (bool)(CollidTest(hit, 1, i)))
+					if (Physics.Raycast(this.transform.position, angles[i].forward, out hit, 1, Masks.ti[0]) && CollidTest(hit, 1, i))
 					{
-						springs0[i] = (Transform)((GameObject)new GameObject("spr")).transform;
-						springs0[i].parent = (Transform)hit.transform;
-						springs0[i].position = (Vector3)hit.point;
-						collider0[i] = (Collider)hit.collider;
-						if ((bool)((UnityEngine.Object)(Conveyor)(object)((Component)collider0[i]).GetComponent(typeof(Conveyor))))
+						springs0[i] = new GameObject("spr").transform;
+						springs0[i].parent = hit.transform;
+						springs0[i].position = hit.point;
+						collider0[i] = hit.collider;
+						if ((Conveyor)collider0[i].GetComponent(typeof(Conveyor)))
 						{
-							speed0[i] = (Vector3)((Conveyor)(object)((Component)collider0[i]).GetComponent(typeof(Conveyor))).speed;
+							speed0[i] = ((Conveyor)collider0[i].GetComponent(typeof(Conveyor))).speed;
 						}
 						else
 						{
-							speed0[i] = (Vector3)vector3zero;
+							speed0[i] = vector3zero;
 						}
 					}
 				}
-				if ((bool)((UnityEngine.Object)springs1[i]))
+				if (springs1[i])
 				{
 					if (speed1[i] != vector3zero)
 					{
@@ -120,40 +120,40 @@ public class Glu_box_v3 : MonoBehaviour
 					Debug.DrawLine(springs1[i].position, angles[i].position, Color.yellow);
 					vector3buffer.Set(springs1[i].position.x, springs1[i].position.y, springs1[i].position.z * 8);
 					vector3buffer2.Set(angles[i].position.x, angles[i].position.y, angles[i].position.z * 8);
-					dis = (float)Vector3.Distance(vector3buffer, vector3buffer2);
-					if (!((double)dis <= (double)max_distance))
+					dis = Vector3.Distance(vector3buffer, vector3buffer2);
+					if (!(dis <= max_distance))
 					{
-						UnityEngine.Object.Destroy((UnityEngine.Object)((Component)springs1[i]).gameObject);
-						springs1[i] = (Transform)null;
-						collider1[i] = (Collider)null;
+						UnityEngine.Object.Destroy(springs1[i].gameObject);
+						springs1[i] = null;
+						collider1[i] = null;
 					}
 					else
 					{
-						spr_to_pos = (Vector3)(springs1[i].position - angles[i].position) * force;
-						if ((bool)((UnityEngine.Object)((Component)collider1[i]).rigidbody))
+						spr_to_pos = (springs1[i].position - angles[i].position) * force;
+						if (collider1[i].rigidbody)
 						{
-							vector3buffer.Set(spr_to_pos.x * -1, spr_to_pos.y * -1f, (float)0);
-							((Component)collider1[i]).rigidbody.AddForceAtPosition(vector3buffer, springs1[i].position);
+							vector3buffer.Set(spr_to_pos.x * -1, spr_to_pos.y * -1f, 0);
+							collider1[i].rigidbody.AddForceAtPosition(vector3buffer, springs1[i].position);
 						}
-						((Component)this).rigidbody.AddForceAtPosition(spr_to_pos, angles[i].position);
+						this.rigidbody.AddForceAtPosition(spr_to_pos, angles[i].position);
 					}
 				}
 				else
 				{
 					// Mirror of the first slot: CollidTest with 0 compares against collider0.
-					if ((bool)(Physics.Raycast(((Component)this).transform.position, angles[i].forward, out hit, (float)1, (int)Masks.ti[0])) && (bool)(CollidTest(hit, 0, i)))
+					if (Physics.Raycast(this.transform.position, angles[i].forward, out hit, 1, Masks.ti[0]) && CollidTest(hit, 0, i))
 					{
-						springs1[i] = (Transform)((GameObject)new GameObject("spr")).transform;
-						springs1[i].parent = (Transform)hit.transform;
-						springs1[i].position = (Vector3)hit.point;
-						collider1[i] = (Collider)hit.collider;
-						if ((bool)((UnityEngine.Object)(Conveyor)(object)((Component)collider1[i]).GetComponent(typeof(Conveyor))))
+						springs1[i] = new GameObject("spr").transform;
+						springs1[i].parent = hit.transform;
+						springs1[i].position = hit.point;
+						collider1[i] = hit.collider;
+						if ((Conveyor)collider1[i].GetComponent(typeof(Conveyor)))
 						{
-							speed1[i] = (Vector3)((Conveyor)(object)((Component)collider1[i]).GetComponent(typeof(Conveyor))).speed;
+							speed1[i] = ((Conveyor)collider1[i].GetComponent(typeof(Conveyor))).speed;
 						}
 						else
 						{
-							speed1[i] = (Vector3)vector3zero;
+							speed1[i] = vector3zero;
 						}
 					}
 				}
@@ -167,33 +167,33 @@ public class Glu_box_v3 : MonoBehaviour
 	/// </summary>
 	public virtual bool CollidTest(RaycastHit ht, int cl, int nb)
 	{
-		bool can = (bool)false;
+		bool can = false;
 		if (cl == 0)
 		{
-			if ((bool)((UnityEngine.Object)collider0[nb]))
+			if (collider0[nb])
 			{
-				if ((UnityEngine.Object)collider0[nb] != (UnityEngine.Object)ht.collider)
+				if (collider0[nb] != ht.collider)
 				{
-					can = (bool)true;
+					can = true;
 				}
 			}
 			else
 			{
-				can = (bool)true;
+				can = true;
 			}
 		}
 		else
 		{
-			if ((bool)((UnityEngine.Object)collider1[nb]))
+			if (collider1[nb])
 			{
-				if ((UnityEngine.Object)collider1[nb] != (UnityEngine.Object)ht.collider)
+				if (collider1[nb] != ht.collider)
 				{
-					can = (bool)true;
+					can = true;
 				}
 			}
 			else
 			{
-				can = (bool)true;
+				can = true;
 			}
 		}
 		return can;
