@@ -69,19 +69,17 @@ public class GUI_Follow : MonoBehaviour
 					// Alpha is Lerp(1, 0, d/15 - 1) with d the camera distance: fully opaque up to
 					// 15 units, transparent from 30 on; at 22.5 units it is 0.5. Lerp clamps t, so
 					// alpha stays in 0..1.
-					float Fdist = Mathf.Lerp(1f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-					var Fpass = this.guiText.material.color;
-					Fpass.a = Fdist;
-					this.guiText.material.color = Fpass;
+					var color = this.guiText.material.color;
+					color.a = Mathf.Lerp(1f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+					this.guiText.material.color = color;
 				}
 				else
 				{
 					// Mirror of the inverse case: transparent up to 15 units, opaque from 30 units
 					// on.
-					float Fdist = Mathf.Lerp(0f, 1f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-					var Fpass = this.guiText.material.color;
-					Fpass.a = Fdist;
-					this.guiText.material.color = Fpass;
+					var color = this.guiText.material.color;
+					color.a = Mathf.Lerp(0f, 1f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+					this.guiText.material.color = color;
 				}
 			}
 			// textrues (coop for now)
@@ -95,19 +93,17 @@ public class GUI_Follow : MonoBehaviour
 					if(first_gui)
 					{
 						first_gui = false;
-						int Fa = 0;
-						var Fap = this.guiTexture.color;
-						Fap.a = Fa;
-						this.guiTexture.color = Fap;							
+						var color = this.guiTexture.color;
+						color.a = 0;
+						this.guiTexture.color = color;							
 					}
 					else
 					{
 						
 						first_gui = true;
-						int Ga = 0; 
-						var Gap = gui_2.color;
-						Gap.a = Ga;
-						gui_2.color = Gap;
+						var color = gui_2.color;
+						color.a = 0;
+						gui_2.color = color;
 					}
 				}
 				
@@ -117,34 +113,30 @@ public class GUI_Follow : MonoBehaviour
 					{
 						// Textures use half the range of text: alpha tops out at 0.5, with the
 						// same 15 to 30 unit band.
-						float Fdist = Mathf.Lerp(0.5f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-						var Fpass = this.guiTexture.color;
-						Fpass.a = Fdist;
-						this.guiTexture.color = Fpass;
+						var color = this.guiTexture.color;
+						color.a = Mathf.Lerp(0.5f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+						this.guiTexture.color = color;
 					}
 					else
 					{
-						float Fdist = Mathf.Lerp(0f, 0.5f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-						var Fpass = this.guiTexture.color;
-						Fpass.a = Fdist;
-						this.guiTexture.color = Fpass;					
+						var color = this.guiTexture.color;
+						color.a = Mathf.Lerp(0f, 0.5f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+						this.guiTexture.color = color;					
 					}
 				}
 				else
 				{
 					if (inverse_fade)
 					{
-						float Fdist = Mathf.Lerp(0.5f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-						var Fpass = gui_2.color;
-						Fpass.a = Fdist;
-						gui_2.color = Fpass;
+						var color = gui_2.color;
+						color.a = Mathf.Lerp(0.5f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+						gui_2.color = color;
 					}
 					else
 					{
-						float Fdist = Mathf.Lerp(0f, 0.5f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-						var Fpass = gui_2.color;
-						Fpass.a = Fdist;
-						gui_2.color = Fpass;					
+						var color = gui_2.color;
+						color.a = Mathf.Lerp(0f, 0.5f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+						gui_2.color = color;					
 					}
 				}
 			}
@@ -153,17 +145,15 @@ public class GUI_Follow : MonoBehaviour
 			{
 				if (inverse_fade)
 				{
-					float Fdist = Mathf.Lerp(0.5f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-					var Fpass = this.guiTexture.color;
-					Fpass.a = Fdist;
-					this.guiTexture.color = Fpass;
+					var color = this.guiTexture.color;
+					color.a = Mathf.Lerp(0.5f, 0f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+					this.guiTexture.color = color;
 				}
 				else
 				{
-					float Fdist = Mathf.Lerp(0f, 0.5f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
-					var Fpass = this.guiTexture.color;
-					Fpass.a = Fdist;
-					this.guiTexture.color = Fpass;					
+					var color = this.guiTexture.color;
+					color.a = Mathf.Lerp(0f, 0.5f, Vector3.Distance(target.position, Camera.main.transform.position) / 15 - 1);
+					this.guiTexture.color = color;					
 				}
 			}
 		}
