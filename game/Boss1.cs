@@ -49,7 +49,7 @@ public class Boss1 : MonoBehaviour {
 	private Vector3 force_up;
 	private Vector3 force_right;
 	
-	private Vector3 vector3_050 = new Vector3(0,-5,0);
+	private Vector3 slam_push = new Vector3(0,-5,0);
 	
 	private float boring_time;
 	
@@ -103,13 +103,13 @@ public class Boss1 : MonoBehaviour {
 				for (y = 0; y < 3; y++) 
 				if (y != team)
 				for (i = 0; i < Game.relay.team[y].list.Count; i++)
-				if (Game.relay.team[y].list[i] as Transform) {
+				if (Game.relay.team[y].list[i]) {
 					
 					float distance_buffer = Vector3.Distance (transform.position, Game.relay.team[y].list[i].position);
 					
 					if (distance_buffer < distance_buffer_min)
 					if (Vector3.Angle (transform.forward, Game.relay.team[y].list[i].position - transform.position) < 90)
-					if (!Physics.Linecast (transform.position, Game.relay.team[y].list[i].position, (int)Masks.ti[5]))
+					if (!Physics.Linecast (transform.position, Game.relay.team[y].list[i].position, Masks.ti[(int)Masks.T.obstacle_all]))
 					if (!Game.relay.team[y].list[i].rigidbody.isKinematic) {
 						
 						distance_buffer_min = distance_buffer;
@@ -119,7 +119,7 @@ public class Boss1 : MonoBehaviour {
 					
 				}
 				
-				if (current_target as Transform) {
+				if (current_target) {
 					
 					Game.music_boss_time = Time.time + 14;
 					
@@ -141,7 +141,7 @@ public class Boss1 : MonoBehaviour {
 					}
 				}
 			} else if (state == 2 && state_time < Time.time)
-			if (current_target as Transform && Vector3.Distance (current_target.position, ((Ik_v3)hand[current_hand].GetComponent (typeof(Ik_v3))).look_at.position) < (((Ik_v3)hand[current_hand].GetComponent (typeof(Ik_v3))).max_distance * 1.3F)) {
+			if (current_target && Vector3.Distance (current_target.position, ((Ik_v3)hand[current_hand].GetComponent (typeof(Ik_v3))).look_at.position) < (((Ik_v3)hand[current_hand].GetComponent (typeof(Ik_v3))).max_distance * 1.3F)) {
 				Debug.DrawLine(transform.position, transform.position + (transform.forward + new Vector3(0,0.4F,0)).normalized * 10, Color.red, 5);
 				// The forward test is tilted up by 0.4 so targets slightly above the boss still
 				// count as in front.
@@ -159,7 +159,7 @@ public class Boss1 : MonoBehaviour {
 			}
 			
 			else if (state == 9)
-			if (current_target as Transform && nervousness > 20 &&
+			if (current_target && nervousness > 20 &&
 			    Vector3.Distance (aspire_effect.transform.position + aspire_effect.transform.forward * 15, current_target.position) < 16) {
 				nervousness = 0;
 				Hand_pose (0, 2);
@@ -248,7 +248,7 @@ public class Boss1 : MonoBehaviour {
 			
 			// Within 2 units, the hand snaps onto the target and the boss picks either a throw
 			// (state 4) or a slam (state 7).
-			if (current_target as Transform)
+			if (current_target)
 			if (Vector3.Distance (hand [current_hand].transform.position, current_target.position) < 2) {
 				
 				hand_anime [current_hand].Play ("close");
@@ -294,8 +294,8 @@ public class Boss1 : MonoBehaviour {
 				
 				if (state == 8) {
 					
-					hand[current_hand].rigidbody.velocity = hand[current_hand].rigidbody.velocity + vector3_050;
-					current_target.rigidbody.velocity = current_target.rigidbody.velocity + vector3_050;
+					hand[current_hand].rigidbody.velocity = hand[current_hand].rigidbody.velocity + slam_push;
+					current_target.rigidbody.velocity = current_target.rigidbody.velocity + slam_push;
 					
 				}
 			}
@@ -351,7 +351,7 @@ public class Boss1 : MonoBehaviour {
 
 			// The suction area is a sphere of radius 10 centred 9 units in front of the mouth, the
 			// first gizmo sphere.
-			Collider[] colliders_buffer = Physics.OverlapSphere (aspire_effect.transform.position + aspire_effect.transform.forward * 9, 10, (int)Masks.ti[3]);
+			Collider[] colliders_buffer = Physics.OverlapSphere (aspire_effect.transform.position + aspire_effect.transform.forward * 9, 10, Masks.ti[3]);
 
 			for (i = 0; i < colliders_buffer.Length; i++) if (colliders_buffer[i].rigidbody)
 				if (colliders_buffer[i].gameObject != gameObject)
@@ -412,7 +412,7 @@ public class Boss1 : MonoBehaviour {
 			// For one second, the target's velocity follows the mouth. Then it is launched
 			// forward, the boss recoils backward and the camera shakes. A target that is gone ends
 			// the hold.
-			if (current_target as Transform && current_target.rigidbody && state_time < Time.time) {
+			if (current_target && current_target.rigidbody && state_time < Time.time) {
 
 				rigidbody.AddForce (aspire_effect.transform.forward * -20, ForceMode.Acceleration);
 				current_target.rigidbody.AddForce (aspire_effect.transform.forward * 50, ForceMode.Acceleration);
@@ -425,7 +425,7 @@ public class Boss1 : MonoBehaviour {
 				
 				state = 0;
 
-			} else if (current_target as Transform && current_target.rigidbody)
+			} else if (current_target && current_target.rigidbody)
 				current_target.rigidbody.velocity = rigidbody.velocity + (aspire_effect.transform.position - current_target.position) * 5;
 			else
 				state = 0;
@@ -451,7 +451,7 @@ public class Boss1 : MonoBehaviour {
 			
 		}
 		
-		if (current_target as Transform) {
+		if (current_target) {
 			
 			// The facing follows the target only when no freeze is active. z is -0.1 so the facing
 			// is never a zero vector.
