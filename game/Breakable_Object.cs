@@ -144,7 +144,7 @@ public virtual void SendHit(UnityScript.Lang.Array hit_ar) {
 	}
 	//Destroy
 	if (max_resist_point != -1.0f && !(resist_point > 0.0f) && is_alive == true) {
-		StartCoroutine_Auto((Break(force)) as IEnumerator);
+		StartCoroutine_Auto(Break(force));
 	}
 	}
 	// The result is set to "hit" even when the object is dead or unbreakable, so the sender always
@@ -186,7 +186,7 @@ public virtual void Death(string death_type) {
 		if (death_type == "vanish") {
 			UnityEngine.Object.Destroy(gameObject);
 		} else {
-			StartCoroutine_Auto((Break(Vector3.zero)) as IEnumerator);
+			StartCoroutine_Auto(Break(Vector3.zero));
 		}
 	}
 }
@@ -270,7 +270,7 @@ public virtual IEnumerator Break(Vector3 force) {
 
 public virtual void Trigger() {
 	if (is_alive == true) {
-		StartCoroutine_Auto((Break(Vector3.zero)) as IEnumerator);
+		StartCoroutine_Auto(Break(Vector3.zero));
 	}
 }
 
