@@ -56,7 +56,7 @@ using UnityEngine;
 	
 	// Expects the shoulder two levels above this transform and parent_ and reference to be
 	// assigned.
-	shoulder = ((Transform)transform.parent.parent);
+	shoulder = transform.parent.parent;
 	
 	
 	pole.position = shoulder.position;
@@ -117,7 +117,7 @@ using UnityEngine;
 		
 		// The limit is measured in world space but applied to the local position, which only
 		// matches when parent_ has no rotation or scale.
-		Vector3 current_local_position = ((Transform)parent_).TransformPoint(current_position) - shoulder.position;
+		Vector3 current_local_position = parent_.TransformPoint(current_position) - shoulder.position;
 		if (add_contraint_time < Time.time)
 		{
 			if (current_local_position.magnitude > max_distance)
@@ -173,7 +173,7 @@ using UnityEngine;
     /// Sets both positions equal so the next step gets no velocity jump.
     /// </summary>
     public virtual void  SetPosition ( Vector3 pos  ) {
-		current_position = ((Transform) parent_).InverseTransformPoint(pos);
+		current_position = parent_.InverseTransformPoint(pos);
 		last_position = current_position;
     }
 	
