@@ -40,7 +40,7 @@ public class Random_Dialog : MonoBehaviour
 	public virtual void Start()
 	{
 		this.dialog = (Dialog)this.gameObject.AddComponent(typeof(Dialog));
-		if ((bool)this.dialog_pack)
+		if (this.dialog_pack)
 		{
 			this.dialog_pack = (GameObject)UnityEngine.Object.Instantiate(this.dialog_pack);
 			this.dialog_pack.transform.parent = this.transform;
@@ -48,10 +48,10 @@ public class Random_Dialog : MonoBehaviour
 		}
 		// Picks a playlist index in 0..length-1; Random.value can reach 1, which gives an index
 		// equal to the length.
-		if ((bool)this.dialog_pack) this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length((System.Array)((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
+		if (this.dialog_pack) this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length(((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
 		if (this.play_once_at_start)
 		{
-			if ((bool)this.dialog_pack) ((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).ForcePlayList(this.random_playlist);
+			if (this.dialog_pack) ((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).ForcePlayList(this.random_playlist);
 			// A one-shot speaker plays once and removes itself after 5 seconds.
 			UnityEngine.Object.Destroy(this.gameObject, 5f);
 		}
@@ -69,11 +69,11 @@ public class Random_Dialog : MonoBehaviour
 		{
 			this.random_time = Time.time + this.frequency + UnityEngine.Random.value * this.add_random_second;
 			// Without a fixed playlist, a new index is drawn for every play.
-			if (!this.fixed_playlist && (bool)this.dialog_pack)
+			if (!this.fixed_playlist && this.dialog_pack)
 			{
-				this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length((System.Array)((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
+				this.random_playlist = (int)(UnityEngine.Random.value * Extensions.get_length(((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).dialog_pack));
 			}
-			if ((bool)this.dialog_pack)
+			if (this.dialog_pack)
 			{
 				((Dialog_Pack)this.dialog_pack.GetComponent(typeof(Dialog_Pack))).PlayList(this.random_playlist);
 			}
