@@ -32,9 +32,8 @@ public class Scale_Destroy : MonoBehaviour
 		{
 			// Shrinks by 0.5 per second after a delay and copies x onto y and z, so the shape
 			// stays uniform.
-			float num = this.transform.localScale.x - Time.deltaTime * 0.5f;
 			Vector3 localScale = this.transform.localScale;
-			localScale.x = num;
+			localScale.x = this.transform.localScale.x - Time.deltaTime * 0.5f;
 			this.transform.localScale = localScale;
 			localScale = this.transform.localScale;
 			localScale.y = this.transform.localScale.x;

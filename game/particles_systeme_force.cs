@@ -65,8 +65,8 @@ public class particles_systeme_force : MonoBehaviour
 		{
 			if (size.y + size.x != 0)
 			{
-				float num = Mathf.Lerp(size.x, size.y, force);
-				base.transform.localScale = new Vector3(num, num, num);
+				float scale = Mathf.Lerp(size.x, size.y, force);
+				base.transform.localScale = new Vector3(scale, scale, scale);
 			}
 			if (lifetime.y + lifetime.x != 0)
 			{
