@@ -32,12 +32,12 @@ public class Spawner_Poulpe_Transition : MonoBehaviour {
 		(last_poulpe.GetComponent(typeof(Spawner_Poulpe)) as Spawner_Poulpe).velocity = (start.position + (transform.position*1.2f + (start.position+start_lookat)*-0.2f - start.position)*1.2f)-transform.position;
 		(last_poulpe.GetComponent(typeof(Spawner_Poulpe)) as Spawner_Poulpe).velocity.z = 0;
 		GameObject myclone = (GameObject)Instantiate(Ent, start.position, new Quaternion(0,0,0,0));
-		Move_Transition faf_1 = (myclone.AddComponent(typeof(Move_Transition)) as Move_Transition);
-		faf_1.scale_to_zero = false;
-		faf_1.trigger_end = true;
+		Move_Transition transition = (myclone.AddComponent(typeof(Move_Transition)) as Move_Transition);
+		transition.scale_to_zero = false;
+		transition.trigger_end = true;
 		// Travel time grows with distance: 20 units gives 1 second.
-		faf_1.transition_time = Vector3.Distance(start.position, last_poulpe.transform.position)*0.05f;
-		faf_1.Transfere(start.position, last_poulpe.transform, start_lookat);
+		transition.transition_time = Vector3.Distance(start.position, last_poulpe.transform.position)*0.05f;
+		transition.Transfere(start.position, last_poulpe.transform, start_lookat);
 	}
 	/// <summary>
 	/// Draws the same curve Trigger follows, as ten segments from the nearest tube to this spawner.
