@@ -30,7 +30,7 @@ public class Dialog_Pack : MonoBehaviour {
 
 	public float wait;
 	private float distance = 30;
-	private int rand_value;
+	private int line_index;
 
 	public int id;
 	private int i;
@@ -112,18 +112,18 @@ public class Dialog_Pack : MonoBehaviour {
 				last_dialog_int+=1	;
 
 		// A shared counter cycles lines in order across all packs instead of picking randomly.
-		rand_value = last_dialog_int % dialog_pack[pack_number].dialog_list.Length;
+		line_index = last_dialog_int % dialog_pack[pack_number].dialog_list.Length;
 
 
-		if (dialog_pack!=null) ((Dialog)transform.parent.GetComponent(typeof(Dialog))).PlayDialog(dialog_pack[pack_number].dialog_list[rand_value].texte);
+		if (dialog_pack!=null) ((Dialog)transform.parent.GetComponent(typeof(Dialog))).PlayDialog(dialog_pack[pack_number].dialog_list[line_index].texte);
 
 		// The clip is loaded by name from Resources; the sound_eng field only gates playback.
-		if (dialog_pack[pack_number].dialog_list[rand_value].sound_eng!=null)
+		if (dialog_pack[pack_number].dialog_list[line_index].sound_eng!=null)
 		{
 
 		transform.parent.audio.Stop();
 			
-			transform.parent.audio.PlayOneShot((AudioClip)Resources.Load(dialog_pack[pack_number].dialog_list[rand_value].sound_str_eng),Game.voice_volume);
+			transform.parent.audio.PlayOneShot((AudioClip)Resources.Load(dialog_pack[pack_number].dialog_list[line_index].sound_str_eng),Game.voice_volume);
 
 		}
 		
