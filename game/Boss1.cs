@@ -238,7 +238,7 @@ public class Boss1 : MonoBehaviour {
 			
 			// Keeps the grabbing hand's controller on the z = 0 plane of the side-scrolling play
 			// area.
-			hand_ctrl[current_hand].transform.position = hand_ctrl[current_hand].transform.position = new Vector3 (hand_ctrl[current_hand].transform.position.x, hand_ctrl[current_hand].transform.position.y , 0);
+			hand_ctrl[current_hand].transform.position = new Vector3 (hand_ctrl[current_hand].transform.position.x, hand_ctrl[current_hand].transform.position.y , 0);
 	
 			if (state_time < Time.time) {
 				hand_anime [current_hand].Play ("close");
@@ -489,7 +489,7 @@ public class Boss1 : MonoBehaviour {
 			
 		} else  if (!Game.relay.battle && direction_freeze_time < Time.time && boring_time < Time.time) {
 			
-			direction.forward = new Vector3(Game.relay.players[0].transform.position.x - transform.position.x, 0, -0.1F).normalized;;
+			direction.forward = new Vector3(Game.relay.players[0].transform.position.x - transform.position.x, 0, -0.1F).normalized;
 			boring_time = Time.time + 3;
 			
 		}

@@ -526,7 +526,7 @@ public partial class Character_Control : MonoBehaviour
 	}
 	
 	public  virtual void  OnDestroy()
-	{Game_local.team[team].list.Remove(transform);;}
+	{Game_local.team[team].list.Remove(transform);}
 	
 	public  virtual void  TodRagdoll()
 	{

@@ -192,7 +192,7 @@ public class GuiOption_v2 : MonoBehaviour {
 
 
         // With only one listed resolution the picker keeps its placeholder labels and resolutions
-        // stays null; the Length check at 257 makes sure it is never indexed then.
+        // stays null; the Length check in OnGUI makes sure it is never indexed then.
         if (Screen.resolutions.Length != 1) {
             resolutions = Screen.resolutions;
             selectresolution = new string[resolutions.Length];
@@ -748,7 +748,7 @@ public class GuiOption_v2 : MonoBehaviour {
     {
         if (PlayerPrefs.HasKey("xbox_controler_p" + select_player_current))
         {
-            controler = controler = "Manette Xbox 360 " + PlayerPrefs.GetInt("xbox_controler_p" + select_player_current);
+            controler = "Manette Xbox 360 " + PlayerPrefs.GetInt("xbox_controler_p" + select_player_current);
             controler_enable = true;
         }
         else

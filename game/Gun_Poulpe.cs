@@ -81,7 +81,7 @@ public class Gun_Poulpe : MonoBehaviour {
 							else if (reload_time < Time.time)
 							{
 								fire_stage = 2;
-								fire_time = Time.time + 0.5f; ; 
+								fire_time = Time.time + 0.5f; 
 							}
 							else
 							{
