@@ -197,17 +197,17 @@ public class Info_Scene : MonoBehaviour
 	
 	public virtual string ToMinute(float time_)
 	{
-		string bob = null;
+		string time_text = null;
 		if(time_ > 0)
 		{
 			// 125 seconds gives "2 min 5 sec"; zero or negative time shows X.
 			int min = (int)(time_ / 60);
-			bob = min + " min " + (time_ - min * 60) + " sec";
+			time_text = min + " min " + (time_ - min * 60) + " sec";
 			
 		}
 		else
-			bob = "X";
-		return bob;
+			time_text = "X";
+		return time_text;
 	}
 	public virtual void Main ()
 	{
